@@ -1,0 +1,2 @@
+namespace Com.Renvario.Connectivity {
+}

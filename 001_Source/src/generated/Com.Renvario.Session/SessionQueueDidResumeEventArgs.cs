@@ -1,0 +1,24 @@
+using System;
+using System.Collections.Generic;
+using Android.Runtime;
+
+namespace Com.Renvario.Session {
+	public class SessionQueueDidResumeEventArgs : global::System.EventArgs {
+		
+		private ISession p0;
+		private Com.Renvario.Queue.IKTQueue p1;
+		public SessionQueueDidResumeEventArgs (ISession p0, Com.Renvario.Queue.IKTQueue p1)
+		{
+		this.p0 = p0;
+		this.p1 = p1;
+		}
+		
+		public ISession P0 {
+			get { return p0; }
+		}
+		
+		public Com.Renvario.Queue.IKTQueue P1 {
+			get { return p1; }
+		}
+	}
+}

@@ -1,0 +1,10 @@
+namespace com.android.vending.billing
+{
+    using Android.OS;
+    using Android.Runtime;
+
+    internal interface IMarketBillingService : IInterface
+    {
+        Bundle SendBillingRequest(Bundle bundle);
+    }
+}

@@ -1,0 +1,2 @@
+namespace BF_GUI {
+}
