@@ -8,6 +8,10 @@ namespace VellaVo
 	internal class GardenTile
 	{
 		private const int WITHER_TEXTURE_OFFSET_Y = -2;
+
+		// tile size in pixels on the garden map
+		public const int SIZE_X = 116;
+		public const int SIZE_Y = 68;
 		
 		public GardenTileContainer Container { get { return m_clContainer; } }
 		
@@ -48,6 +52,23 @@ namespace VellaVo
 			
 			clSpriteBatch.Draw( sTexture.m_clTexture, new Rectangle( iScreenX, iScreenY + yOffset, sTexture.m_sRect.Width, sTexture.m_sRect.Height ), sTexture.m_sRect, sBlendColor );
 			m_clContainer.DrawAnimations( clSpriteBatch, iScreenX, iScreenY, sTexture.m_sRect );
+		}
+
+		// casts a spell on this tile; the server's answer replaces the tile
+		protected void CastSpell( Enums.SpellTypes eSpellType, int iParam )
+		{
+			m_clContainer.SpellInProgress = true;
+			new ServerCall.AcademyInterface.cast_spell( new ServerCall.AcademyInterface.cast_spell.GatherCastSpellCB( this.GatherCastSpell ), eSpellType, m_clContainer.X, m_clContainer.Y, iParam );
+		}
+
+		private void GatherCastSpell( ServerCall.AcademyInterface.cast_spell clCastSpell )
+		{
+			if (!clCastSpell.ConnectionTimeOut && !clCastSpell.CallFailed)
+			{
+				m_clContainer.UpdateTile( clCastSpell );
+				if (clCastSpell.added_plants != null)
+					m_clContainer.StartAnimHarvestResult( clCastSpell.m_iAddedSeeds, clCastSpell.added_xp, clCastSpell.added_mana, clCastSpell.m_iAddedMiragie );
+			}
 		}
 
 		private Enums.ResourceTypes m_eType;

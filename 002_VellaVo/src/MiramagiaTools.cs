@@ -11,17 +11,8 @@ using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using GameStates;
 using BF_Graphic;
-using BF_Graphic.Min3DUI;
-using BF_Graphic.UberShader;
-using BF_Graphic.UberShader.Lights;
-using BF_Graphic.UberShader.Materials;
-using BF_Audio;
-using MiramagiaCore;
 using ServerCall;
-using ServerCall.SavingsBankInterface;
-using MiramagiaMonoGame;
 
-using Android.Facebook;
 using Com.Facebook.Android;
 
 namespace VellaVo

@@ -186,4 +186,10 @@ namespace BF_Graphic
 		public Texture2D[] m_clTextures;                   // Texture
 		public Rectangle[] m_sRects;                        // Texture Rect
 	};
+
+	// Texture types under the name ETextureType: a single image texture is a TileTexture of type TILE_1
+	internal static class ETextureType
+	{
+		public const TileTexture.EType ImageTexture = TileTexture.EType.TILE_1;
+	};
 }

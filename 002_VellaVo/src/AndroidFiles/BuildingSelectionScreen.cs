@@ -6,9 +6,9 @@ using GameStates;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework;
-using BF_GameEngine;
-using BF_Sound;
-using BF_Input;
+//using BF_GameEngine;
+//using BF_Sound;
+//using BF_Input;
 
 namespace VellaVo
 {

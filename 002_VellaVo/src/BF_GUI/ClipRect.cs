@@ -14,7 +14,7 @@ namespace BF_GUI
 
         public override void BeginRender(SpriteBatch clSpriteBatch)
         {
-            clSpriteBatch.Begin(SpriteSortMode.Deferred, null, null, null, null, null, m_clParentTransform.m_sTransform);
+            clSpriteBatch.Begin(SpriteSortMode.Deferred, null, null, null, clSpriteBatch.GraphicsDevice.RasterizerState, null, m_clParentTransform.m_sTransform);
         }
 
         public override void EndRender(SpriteBatch clSpriteBatch)
@@ -40,7 +40,7 @@ namespace BF_GUI
             SetClippingRect();
             BF_Graphic.Graphic.EnableScissorRect(true);
 
-            clSpriteBatch.Begin(SpriteSortMode.Deferred, null, null, null, null, null, m_clParentTransform.m_sTransform);
+            clSpriteBatch.Begin(SpriteSortMode.Deferred, null, null, null, clSpriteBatch.GraphicsDevice.RasterizerState, null, m_clParentTransform.m_sTransform);
 
             // render contexts
             for (int i = 0; i < m_children.Count; i++)

@@ -16,7 +16,8 @@ namespace BF_GUI
         {
             SELECTED,
             NOT_SELECTED,
-            DISABLED
+            DISABLED,
+            Pressed = SELECTED
         }
 
         private const int NUM_STATES = 3;

@@ -16,6 +16,12 @@ namespace BF_Graphic
             m_iFontID = iFontID;
             m_fScaleFactor = fScaleFactor;
         }
+
+        // font name of another port, as the id of the font MiramagiaGame.InitFontPool registers
+        public static class EFont
+        {
+            public const int FONT_ARIAL_BLACK_12_BORDER_YELLOW = VellaVo.FontIndex.FREE_SANS_SMALL_BOLD;
+        }
     }
 
     class FontPool

@@ -25,6 +25,11 @@ namespace VellaVo
             MUSHROOM_BAG = 14,
             NONE = 15
         }
+        // graphic layers of a plant tile above its growth stages 0..3
+        public enum BonusLayers
+        {
+            WITHER = 4
+        }
         public enum BuildingPositions
         {
             TOP_LEFT,
@@ -71,6 +76,12 @@ namespace VellaVo
             PACKET_E,
             PACKET_F
         }
+        // font names of other ports, as ids of the fonts MiramagiaGame.InitFontPool registers
+        public enum EFonts
+        {
+            FONT_DIALOG_TEXT = FontIndex.FREE_SANS_SMALL,
+            FONT_DIALOG_BUTTON = FontIndex.FREE_SANS_SMALL_BOLD
+        }
         public enum ErrorCodes
         {
             ERROR_CODE_ASSERTION = 7,
@@ -91,6 +102,15 @@ namespace VellaVo
             SUCCESS,
             SERVER_CALL_FAILED,
             TIMEOUT
+        }
+        public enum FontType
+        {
+            ARIAL_10 = FontIndex.FREE_SANS
+        }
+        public enum FontTypes
+        {
+            FAT_GAME_FONT = FontIndex.FREE_SANS_SMALL_BOLD,
+            FAT_BUTTON_FONT = FontIndex.FREE_SANS_BIG_BOLD
         }
         public enum FortuneTellerRewardIds
         {
@@ -113,7 +133,10 @@ namespace VellaVo
             GOLD_ACCOUNT,
             WEEKLY_WIN,
             DYE,
-            DUPLICATOR_CREDIT
+            DUPLICATOR_CREDIT,
+            // rewards that need an object id, so the fortune teller does not preload them
+            DEFAULT = SEHGRAS,
+            EDUCATIONAL_POS = PLANT
         }
         public enum FrontgardenItemTypes
         {
@@ -651,6 +674,10 @@ namespace VellaVo
             MALE,
             FEMALE
         }
+        public enum HolidayActiveStatus
+        {
+            HOLIDAY_ACTIVE = 1
+        }
         public enum MagicMansionInteriorItemTypes
         {
             CRYSTAL_CHAIR = 2027,
@@ -665,6 +692,12 @@ namespace VellaVo
             EISTANZ_DANCEFLOOR = 2062,
             XMAS_COOKIE_DESK = 1024,
             KRÄUTERSCHRANK = 3043
+        }
+        // pixel sizes in the 480x320 layout
+        public enum Misc
+        {
+            TREE_WIDTH = 96,
+            WIDTH_REZ = 480
         }
         public enum PlantFlags
         {
@@ -695,6 +728,12 @@ namespace VellaVo
             FAIRY_PACKAGE,
             ONE_TIME_OFFER
         }
+        // product groups of the weekly win
+        public enum ProductGroups
+        {
+            CLOTHING = (int)WeeklyPrizeProductGroups.ACCESSORY,
+            BASIS_ENERGY = (int)WeeklyPrizeProductGroups.RESOURCE
+        }
         public enum ResourceGroups
         {
             NONE,
@@ -711,6 +750,10 @@ namespace VellaVo
             CRAFTED_ITEMS,
             MUSHROOM_POWER_UPS,
             DYE = 14
+        }
+        public enum ResourceID
+        {
+            RUBIES = (int)ResourceTypes.PAYMENT
         }
         public enum ResourceTypes
         {
@@ -1137,13 +1180,21 @@ namespace VellaVo
             GOLD_ACCOUNT = 16,
             DUPLICATOR_CREDIT = 17
         }
+        // icons of the wheel of fortune stopper (TileTextureID.WHEEL_OF_FORTUNE_STOP)
+        public enum WheelOfFortuneIconIds
+        {
+            RED_RING,
+            BLUE_RING,
+            FULL_RING
+        }
         public enum ZoneTypes
         {
             NONE,
             TEMPUS_VERIS,
             TEMPUS_AESTATIS,
             TEMPUS_AUTUMNI,
-            TEMPUS_CAELUM
+            TEMPUS_CAELUM,
+            TEMPUS_ASTRUM
         }
 
         public static bool IsPlantTile( Enums.ResourceTypes eType )

@@ -5,7 +5,7 @@ using GameStates;
 using BF_GUI;
 using Microsoft.Xna.Framework;
 using BF_Graphic;
-using BF_Network.Network.Types;
+//using BF_Network.Network.Types;
 
 namespace VellaVo
 {

@@ -234,7 +234,7 @@ namespace VellaVo
 			int iRow = clLytTable.GetNumRows() - 1;
 
 			TextBox clTbLabel = new TextBox();
-			clTbLabel.Init(strLabel, m_sLabelFont, Color.Black, Color.Transparent, 4, 2, 2, 2, Graphic.ETextAlignmentV.ALIGN_CENTERED, Graphic.ETextAlignmentH.ALIGN_LEFT, false);
+			clTbLabel.Init(strLabel, m_sLabelFont, Color.Black, Color.Transparent, 4, 2, 2, 2, ETextAlignmentV.ALIGN_CENTERED, ETextAlignmentH.ALIGN_LEFT, false);
 			clTbLabel.FitSizeToContents();
 			LinearLayout.SCell sLabelCell = LinearLayout.CreateDefaultCell(clTbLabel);
 			sLabelCell.m_fWeight = 0.5f;
@@ -242,7 +242,7 @@ namespace VellaVo
 			clLytTable.AddCell(iRow, sLabelCell);
 
 			clTbValue = new TextBox();
-			clTbValue.Init(strValue, m_sValueFont, Color.Black, Color.Transparent, 2, 2, 4, 2, Graphic.ETextAlignmentV.ALIGN_CENTERED, Graphic.ETextAlignmentH.ALIGN_CENTERED, false);
+			clTbValue.Init(strValue, m_sValueFont, Color.Black, Color.Transparent, 2, 2, 4, 2, ETextAlignmentV.ALIGN_CENTERED, ETextAlignmentH.ALIGN_CENTERED, false);
 			clTbValue.FitSizeToContents();
 			LinearLayout.SCell sValueCell = LinearLayout.CreateDefaultCell(clTbValue);
 			sValueCell.m_fWeight = 0.5f;
@@ -257,7 +257,7 @@ namespace VellaVo
 			int iRow = clLytTable.GetNumRows() - 1;
 
 			TextBox clTbLabel = new TextBox();
-			clTbLabel.Init(strLabel, m_sLabelFont, Color.Black, Color.Transparent, 4, 2, 2, 2, Graphic.ETextAlignmentV.ALIGN_CENTERED, Graphic.ETextAlignmentH.ALIGN_LEFT, true);
+			clTbLabel.Init(strLabel, m_sLabelFont, Color.Black, Color.Transparent, 4, 2, 2, 2, ETextAlignmentV.ALIGN_CENTERED, ETextAlignmentH.ALIGN_LEFT, true);
 			clTbLabel.FitSizeToContents();
 			LinearLayout.SCell sLabelCell = LinearLayout.CreateDefaultCell(clTbLabel);
 			sLabelCell.m_fWeight = 0.5f;
@@ -280,7 +280,7 @@ namespace VellaVo
 			m_sValueFont = new FontID(1, 1.0f);
 
 			TextBox clLblBuildingInfo = new TextBox();
-			clLblBuildingInfo.Init(Translations.GetString("IDS_BUILDING_LVL"), new FontID(7, 1.0f), Color.Black, Color.White * 0.5f, 4, 2, 2, 2, Graphic.ETextAlignmentV.ALIGN_CENTERED, Graphic.ETextAlignmentH.ALIGN_LEFT, true);
+			clLblBuildingInfo.Init(Translations.GetString("IDS_BUILDING_LVL"), new FontID(7, 1.0f), Color.Black, Color.White * 0.5f, 4, 2, 2, 2, ETextAlignmentV.ALIGN_CENTERED, ETextAlignmentH.ALIGN_LEFT, true);
 			clLblBuildingInfo.FitSizeToContents();
 			clLayout.AddRow(ROW_WIDTH, ROW_HEIGHT, 0, 0, 0, 0, -1);
 			LinearLayout.SCell sCellBuildingInfo = LinearLayout.CreateDefaultCell(clLblBuildingInfo);
@@ -334,7 +334,7 @@ namespace VellaVo
 				clCurrentColor = CUser.Instance.Gold >= sBuildingInfo.m_iCurrentUpgradeCosts ? Color.Green : Color.Red;
 			}
 			m_clTbUpgradeCosts = new TextBox();
-			m_clTbUpgradeCosts.Init(strCurCosts, m_sValueFont, clCurrentColor, Color.Transparent, 2, 2, 2, 2, Graphic.ETextAlignmentV.ALIGN_CENTERED, Graphic.ETextAlignmentH.ALIGN_CENTERED, true);
+			m_clTbUpgradeCosts.Init(strCurCosts, m_sValueFont, clCurrentColor, Color.Transparent, 2, 2, 2, 2, ETextAlignmentV.ALIGN_CENTERED, ETextAlignmentH.ALIGN_CENTERED, true);
 			m_clTbUpgradeCosts.FitSizeToContents();
 
 			m_clLblUpgradeCosts = new LabelledControl();
@@ -349,7 +349,7 @@ namespace VellaVo
 				strCurTime = Utilities.ConvertSecondsToHoursString(sBuildingInfo.m_iCurrentUpgradeDuration);
 			}
 			m_clTbUpgradeDuration = new TextBox();
-			m_clTbUpgradeDuration.Init(strCurTime, m_sValueFont, Color.Black, Color.Transparent, 2, 2, 2, 2, Graphic.ETextAlignmentV.ALIGN_CENTERED, Graphic.ETextAlignmentH.ALIGN_CENTERED, true);
+			m_clTbUpgradeDuration.Init(strCurTime, m_sValueFont, Color.Black, Color.Transparent, 2, 2, 2, 2, ETextAlignmentV.ALIGN_CENTERED, ETextAlignmentH.ALIGN_CENTERED, true);
 			m_clTbUpgradeDuration.FitSizeToContents();
 
 			m_clLblUpgradeDuration = new LabelledControl();
@@ -369,7 +369,7 @@ namespace VellaVo
 			FontID sBtEventFont = new FontID(8, 1.0f);
 			
 			m_clBtExtend = new TextButton();
-			m_clBtExtend.Init(Translations.GetString("IDS_EXTEND"), sBtEventFont, Color.White, Color.White, 20, BUTTONS_BOTTOM_OFFSET, 20, BUTTONS_BOTTOM_OFFSET, Graphic.ETextAlignmentV.ALIGN_CENTERED, Graphic.ETextAlignmentH.ALIGN_CENTERED, false);
+			m_clBtExtend.Init(Translations.GetString("IDS_EXTEND"), sBtEventFont, Color.White, Color.White, 20, BUTTONS_BOTTOM_OFFSET, 20, BUTTONS_BOTTOM_OFFSET, ETextAlignmentV.ALIGN_CENTERED, ETextAlignmentH.ALIGN_CENTERED, false);
 			m_clBtExtend.SetTexture(Button.EVisualStates.VsInactive, TextureManager.GetTextButtonBackground(Button.EVisualStates.VsInactive));
 			m_clBtExtend.SetTexture(Button.EVisualStates.VsActive, TextureManager.GetTextButtonBackground(Button.EVisualStates.VsActive));
 			m_clBtExtend.SetTexture(Button.EVisualStates.VsDisabled, TextureManager.GetTextButtonBackground(Button.EVisualStates.VsDisabled));
@@ -394,7 +394,7 @@ namespace VellaVo
 			clLayout.AddCell(sCellExtension);
 
 			m_clBtCancelExtension = new TextButton();
-			m_clBtCancelExtension.Init(Translations.GetString("IDS_CANCEL_BUILD"), sBtEventFont, Color.White, Color.White, 20, BUTTONS_BOTTOM_OFFSET, 20, BUTTONS_BOTTOM_OFFSET, Graphic.ETextAlignmentV.ALIGN_CENTERED, Graphic.ETextAlignmentH.ALIGN_CENTERED, false);
+			m_clBtCancelExtension.Init(Translations.GetString("IDS_CANCEL_BUILD"), sBtEventFont, Color.White, Color.White, 20, BUTTONS_BOTTOM_OFFSET, 20, BUTTONS_BOTTOM_OFFSET, ETextAlignmentV.ALIGN_CENTERED, ETextAlignmentH.ALIGN_CENTERED, false);
 			m_clBtCancelExtension.SetTexture(Button.EVisualStates.VsInactive, TextureManager.GetTextButtonBackground(Button.EVisualStates.VsInactive));
 			m_clBtCancelExtension.SetTexture(Button.EVisualStates.VsActive, TextureManager.GetTextButtonBackground(Button.EVisualStates.VsActive));
 			m_clBtCancelExtension.SetTexture(Button.EVisualStates.VsDisabled, TextureManager.GetTextButtonBackground(Button.EVisualStates.VsDisabled));

@@ -14,8 +14,8 @@ using ServerCall.UserInterface;
 using GameBilling3;
 using BF_GUI;
 using BF_Graphic;
-using BF_Media;
-using BF_InputHandler;
+//using BF_Media;
+//using BF_InputHandler;
 
 using GameStates;
 

@@ -40,7 +40,7 @@ namespace VellaVo
             
             m_clImage = new Image();
             
-            if (m_eType == Enums.ResourceTypes.RESOURCE_TYPES_NONE)
+            if (m_eType == Enums.ResourceTypes.NONE)
             {
                 m_clImage.SetTexture(clTexture);
             }
@@ -74,7 +74,7 @@ namespace VellaVo
             m_eType = eType;
             m_strFormat = strFormat;
             
-            if (m_eType == Enums.ResourceTypes.RESOURCE_TYPES_NONE)
+            if (m_eType == Enums.ResourceTypes.NONE)
             {
                 m_clImage.SetTexture(clTexture);
             }
@@ -130,7 +130,7 @@ namespace VellaVo
         {
             base.Update(fElapsedTime);
             
-            if (m_eType != Enums.ResourceTypes.RESOURCE_TYPES_NONE)
+            if (m_eType != Enums.ResourceTypes.NONE)
             {
                 if (m_fTime > 0.25f)
                 {
@@ -174,7 +174,7 @@ namespace VellaVo
 
         private string GetStringValue()
         {
-            if (m_eType == Enums.ResourceTypes.RESOURCE_TYPES_NONE)
+            if (m_eType == Enums.ResourceTypes.NONE)
             {
                 return m_strFormat;
             }

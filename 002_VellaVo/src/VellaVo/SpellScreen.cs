@@ -6,8 +6,8 @@ using Microsoft.Xna.Framework.Graphics;
 using BF_Graphic;
 using BF_GUI;
 using GameStates;
-using ServerCall.ShopInterface;
-using ServerCall.DropInterface;
+//using ServerCall.ShopInterface;
+//using ServerCall.DropInterface;
 
 namespace VellaVo
 {

@@ -31,6 +31,23 @@ namespace BF_Graphic
       ALIGN_BOTTOM
     };
 
+    /// <summary>
+    /// Die Text-Ausrichtungen BF_Graphic.ETextAlignmentV unter dem Namen Graphic.ETextAlignmentV.
+    /// </summary>
+    public static class ETextAlignmentV
+    {
+      public const BF_Graphic.ETextAlignmentV ALIGN_CENTERED = BF_Graphic.ETextAlignmentV.ALIGN_CENTERED;
+    };
+
+    /// <summary>
+    /// Die Text-Ausrichtungen BF_Graphic.ETextAlignmentH unter dem Namen Graphic.ETextAlignmentH.
+    /// </summary>
+    public static class ETextAlignmentH
+    {
+      public const BF_Graphic.ETextAlignmentH ALIGN_LEFT = BF_Graphic.ETextAlignmentH.ALIGN_LEFT;
+      public const BF_Graphic.ETextAlignmentH ALIGN_CENTERED = BF_Graphic.ETextAlignmentH.ALIGN_CENTERED;
+    };
+
     #endregion
 
     #region private attributes
@@ -54,7 +71,7 @@ namespace BF_Graphic
       }
       set 
       {
-        s_clGraphicsDevice.RasterizerState.ScissorTestEnable = value;
+        EnableScissorRect( value );
       }
     }
 
@@ -138,7 +155,7 @@ namespace BF_Graphic
     /// <param name="bEnable">Ist true falls das Scissor Rect aktiviert werden soll.</param>
     public static void EnableScissorRect( bool bEnable )
     {
-      s_clGraphicsDevice.RasterizerState.ScissorTestEnable = bEnable;
+      s_clGraphicsDevice.RasterizerState = new RasterizerState() { ScissorTestEnable = bEnable };
     }
 
     /// <summary>
@@ -150,7 +167,7 @@ namespace BF_Graphic
     /// <param name="eHAlignment">Horizontale Ausrichtung an clTargetRect.</param>
     /// <param name="iVOffsetAfterAlign">Pixel die an die vertikale Ausrichtung angehängt werden.</param>
     /// <param name="iHOffsetAfterAlign">Pixel die an die horizontale Ausrichtung angehängt werden.</param>
-    public static void AlignInRect( ref Rectangle clRect, Rectangle clTargetRect, EAlignmentV eVAlignment, EAlignmentH eHAlignment, int iVOffsetAfterAlign, int iHOffsetAfterAlign )
+    public static void AlignInRect( ref Rectangle clRect, Rectangle clTargetRect, EAlignmentV eVAlignment, EAlignmentH eHAlignment, int iVOffsetAfterAlign = 0, int iHOffsetAfterAlign = 0 )
     {
       switch ( eVAlignment )
       {

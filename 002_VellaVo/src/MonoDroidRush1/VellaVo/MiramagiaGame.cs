@@ -110,7 +110,7 @@ namespace VellaVo
         protected override void Initialize()
         {
             TouchPanel.EnabledGestures = (GestureType.Tap | GestureType.DragComplete | GestureType.Flick | GestureType.FreeDrag | GestureType.Hold | GestureType.Pinch | GestureType.DoubleTap);
-            GameActivity activity = (GameActivity)Activity;
+            GameActivity activity = (GameActivity)Game.Activity;
 
             InitFontPool();
             BillingManager.Initialize(activity);
@@ -503,13 +503,13 @@ namespace VellaVo
 		
         protected void SetupRPC()
         {
-            GameActivity activity = (GameActivity)Activity;
+            GameActivity activity = (GameActivity)Game.Activity;
             PackageInfo info = activity.PackageManager.GetPackageInfo(activity.PackageName, 0);
 
             RPC.MobileVersion = info.VersionName;
         }
 
-        protected override void OnExiting(Object sender, EventArgs args)
+        protected override void OnExiting(Object sender, ExitingEventArgs args)
         {
             GUI.Release();
             Graphic.Release();
@@ -537,7 +537,7 @@ namespace VellaVo
             {
                 m_bFacebookLoginAfterDeviceReset = false;
 
-                if( m_eFacebookLoginResult == Enums.FacebookLoginResult.SUCCEEDED )
+                if( m_eFacebookLoginResult == Enums.FacebookLoginResult.SUCCESS )
                 {
                     GameStates.StateManager.RequestState( GameStates.States.LOADING_WORLD );
                 }
@@ -569,7 +569,7 @@ namespace VellaVo
 
         public void OpenGooglePlayStoreAppEntry()
         {
-            GameActivity activity = (GameActivity)Activity;
+            GameActivity activity = (GameActivity)Game.Activity;
             try
             {
                 activity.OpenGooglePlayStoreAppEntry();
@@ -582,7 +582,7 @@ namespace VellaVo
 		
 		public void ShowToast( string strMessage )
 		{
-			Toast.MakeText( Activity, strMessage, ToastLength.Long ).Show();
+			Toast.MakeText( Game.Activity, strMessage, ToastLength.Long ).Show();
 		}
 
 		
@@ -664,7 +664,7 @@ namespace VellaVo
         {
             bool bKeyboard = false;
 
-            Android.Content.Context context = Activity;
+            Android.Content.Context context = Game.Activity;
             if( context.Resources.Configuration.Keyboard != Android.Content.Res.KeyboardType.Nokeys )
             {
                 if( context.Resources.Configuration.HardKeyboardHidden != Android.Content.Res.HardKeyboardHidden.Yes )

@@ -6,7 +6,7 @@ using System.Text;
 using Microsoft.Xna.Framework.Content;
 using BF_GUI;
 using BF_Graphic;
-using Ollivander;
+//using Ollivander;
 
 namespace VellaVo
 {

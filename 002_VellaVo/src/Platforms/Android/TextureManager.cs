@@ -9,6 +9,14 @@ namespace VellaVo
 {
     internal static class TextureManager
 	{
+		// font names of another port, as ids of the fonts MiramagiaGame.InitFontPool registers
+		public enum Fonts
+		{
+			TAHOMA_11		= FontIndex.FREE_SANS_SMALL,
+			TAHOMA_15_BOLD	= FontIndex.FREE_SANS_BIG_BOLD,
+			PHIL_SANS_22	= FontIndex.FREE_SANS_SMALL_TINY_BOLD
+		}
+
 		private static ContentManager m_clContent;
 		public static void Init( ContentManager clContentManager )
 		{
@@ -1282,6 +1290,11 @@ namespace VellaVo
             case Enums.TileTextureID.MUSHROOM_MAP: return TileTexture.CreateTile1(m_clContent.Load<Texture2D>("interface/mushroom_map.png"), new Rectangle(0, 0, 214, 119));
             }
             return GetBackground();
+        }
+
+        public static STexture GetTexture( Enums.TextureID eTextureID )
+        {
+            return GetTexture( eTextureID, 0 );
         }
 
         public static STexture GetTexture( Enums.TextureID eTextureID, int iIndex )

@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 
-using MiramagiaLibrary;
+//using MiramagiaLibrary;
 
-using BF_Sound;
+//using BF_Sound;
 
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;

@@ -1,7 +1,7 @@
 using System;
 using System.Timers;
 using System.Threading;
-using MiramagiaLibrary;
+//using MiramagiaLibrary;
 using GameStates;
 
 namespace VellaVo

@@ -7,8 +7,8 @@ using Microsoft.Xna.Framework.Input;
 using System.Timers;
 using BF_GUI;
 using BF_Graphic;
-using BF_Sound;
-using MiramagiaLibrary;
+//using BF_Sound;
+//using MiramagiaLibrary;
 
 namespace VellaVo
 {

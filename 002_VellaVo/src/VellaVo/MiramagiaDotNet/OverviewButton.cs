@@ -5,7 +5,7 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input.Touch;
 using BF_GUI;
 using BF_Graphic;
-using Enums;
+using static VellaVo.Enums;
 
 namespace VellaVo
 {

@@ -6,7 +6,7 @@ using BF_GUI;
 
 using BF_Graphic;
 
-using Enums;
+using static VellaVo.Enums;
 
 namespace VellaVo
 {

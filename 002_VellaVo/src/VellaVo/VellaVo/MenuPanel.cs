@@ -24,6 +24,16 @@ class MainMenuPanel :
 
 	private const float ANIM_DURATION = 0.5f;
 
+	protected const int SPACE_TINY = 5;
+
+	protected const int SPACE_SMALL = 10;
+
+	protected const int SIZE_SMALL = 24;
+
+	protected static FontID g_FontSmall = new FontID( Font.GAME_10, 1 );
+
+	protected static FontID g_FontDefaultLarge = new FontID( Font.GAME_14, 1 );
+
     protected bool m_bAnimOpenScreenFinished;
 
     public string Caption

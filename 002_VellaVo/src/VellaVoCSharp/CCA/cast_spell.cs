@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using VellaVo;
-using VellaVo.Enums;
+using static VellaVo.Enums;
 using GameStates;
 
 namespace ServerCall.AcademyInterface

@@ -74,7 +74,7 @@ namespace BF_GUI
             return clTextBox;
         }
 
-        public Image AddSegment(TileTexture clTexture, float? fScale, int? iSpacing)
+        public Image AddSegment(TileTexture clTexture, float? fScale, int? iSpacing = null)
         {
             Image clImage = new Image();
             clImage.SetTexture(clTexture);

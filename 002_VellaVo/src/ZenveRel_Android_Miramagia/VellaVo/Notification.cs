@@ -1,6 +1,6 @@
 using System;
 using Microsoft.Xna.Framework;
-using Enums = BF_Library.Constants.Enums;
+//using Enums = BF_Library.Constants.Enums;
 
 namespace VellaVo
 {

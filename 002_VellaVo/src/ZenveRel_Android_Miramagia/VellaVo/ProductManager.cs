@@ -1,8 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using BF_Library.Constants;
-using Enums = BF_Library.Constants.Enums;
+using Enums = VellaVo.Enums;
 using System.Xml.Linq;
 
 namespace VellaVo

@@ -6,7 +6,6 @@ using Android.Util;
 using System.Xml.Linq;
 using System.Xml.XPath;
 using BF_GUI;
-using BF_Framework;
 using Newtonsoft.Json;
 using Roc.XmlRpc;
 

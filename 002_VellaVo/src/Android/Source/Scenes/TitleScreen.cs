@@ -5,19 +5,19 @@ using Android.Views;
 using Android.Util;
 using Android.Views.InputMethods;
 using BF_Graphic;
-using BF_Input;
+//using BF_Input;
 using BF_GUI;
-using BF_Framework;
-using BF_GameObjects;
-using BF_AI;
+//using BF_Framework;
+//using BF_GameObjects;
+//using BF_AI;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input.Touch;
 using Microsoft.Xna.Framework.Input;
-using Microsoft.Devices.Sensors;
+//using Microsoft.Devices.Sensors;
 
-using RPC = VellaVo.ServerCall.RPC;
-using RealmInterface = VellaVo.ServerCall.RealmInterface;
-using UserInterface = VellaVo.ServerCall.UserInterface;
+using RPC = global::ServerCall.RPC;
+using RealmInterface = global::ServerCall.RealmInterface;
+using UserInterface = global::ServerCall.UserInterface;
 
 namespace VellaVo
 {

@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using GameLib.State;
-using ServerCall.PlayerInterface;
 
 namespace ServerCall.BuildingInterface
 {

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using System.Globalization;
-using GameLib.State;
 using VellaVo;
 using ServerCall.GameGlobalInterface;
-using ServerCall.PlayerInterface;
 
 namespace ServerCall.GameGlobalInterface
 {

@@ -48,7 +48,7 @@ namespace BF_GUI
 			m_fScaleY = 1.0f;
 		}
 
-		public LinearLayout(EType eType, int iWidth, int iHeight)
+		public LinearLayout(EType eType, int iWidth = 0, int iHeight = 0)
 		{
             Color = Color.Transparent;
 			m_fScaleX = 1.0f;

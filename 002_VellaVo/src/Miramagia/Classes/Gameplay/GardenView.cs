@@ -5,7 +5,7 @@ using System.Text;
 
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using BF_Library;
+using AcademyInterface = ServerCall.AcademyInterface;
 
 using BF_GUI;
 using BF_Graphic;
@@ -13,7 +13,7 @@ using Newtonsoft.Json.Linq;
 using Microsoft.Xna.Framework.Input;
 
 using GameStates;
-using Enums = BF_Library.Enums;
+using Enums = VellaVo.Enums;
 
 using ServerCall;
 
@@ -84,9 +84,9 @@ namespace VellaVo
         private MiramagiaGame m_clMiramagiaGame         = null;
         private Garden m_clGarden                       = null;
 
-        private STexture m_sTexFieldBackground          = null;
-        private STexture m_sTexHighlightTile            = null;
-        private STexture m_sTexAura                     = null;
+        private STexture m_sTexFieldBackground          = default;
+        private STexture m_sTexHighlightTile            = default;
+        private STexture m_sTexAura                     = default;
         private Microsoft.Xna.Framework.Point m_sAuraOffset;
 
         private TextureAnimation m_clAnimation;
@@ -1071,7 +1071,7 @@ namespace VellaVo
             {
                 if (clCastSpell.zone_data != null)
                 {
-                    m_clGarden.UpdateZone((BF_Library.Enums.ZoneTypes)clCastSpell.zone_data.zone_type_id, (int)clCastSpell.zone_data.level, (long)clCastSpell.zone_data.remaining_time);
+                    m_clGarden.UpdateZone((Enums.ZoneTypes)clCastSpell.zone_data.zone_type_id, (int)clCastSpell.zone_data.level, (int)clCastSpell.zone_data.remaining_time);
                 }
                 m_clGarden.GetTileContainer(m_iSelectedTileX, m_iSelectedTileY).StartSpellCooldown();
             }

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using BF_GUI;
 using BF_Graphic;
-using Enums;
+using static VellaVo.Enums;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;

@@ -349,7 +349,7 @@ namespace VellaVo
 
         private bool UpdateDataFromServer()
         {
-            WheelOfFortuneInterface.must_pay clEvent = new WheelOfFortuneInterface.must_pay();
+            ServerCall.WheelOfFortuneInterface.must_pay clEvent = new ServerCall.WheelOfFortuneInterface.must_pay();
             if (clEvent.ConnectionTimeOut)
             {
                 m_bConnectionTimeout = true;

@@ -1,10 +1,10 @@
 using GameStates;
 using Xna = Microsoft.Xna.Framework;
-using MonoDroid.MonoGame;
+//using MonoDroid.MonoGame;
 using Microsoft.Xna.Framework.Input;
-using Enums = BF_Library.Constants.Enums;
+//using Enums = BF_Library.Constants.Enums;
 using BF_Graphic;
-using BF_SoundEngine;
+//using BF_SoundEngine;
 using BF_GUI;
 using Microsoft.Xna.Framework.Content;
 

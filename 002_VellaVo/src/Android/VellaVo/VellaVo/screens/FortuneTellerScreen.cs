@@ -1,6 +1,6 @@
 using BF_Graphic;
 using BF_GUI;
-using Enums;
+using static VellaVo.Enums;
 using GameStates;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
@@ -213,7 +213,7 @@ namespace VellaVo
 			}
 			if (cPrice.CallFailed)
 			{
-				if (cPrice.ErrorCode == (int)EErrorCodes.ERR_NO_DEPOT_CAPACITY)
+				if (cPrice.ErrorCode == (int)ErrorCodes.ERROR_CODE_RESOURCE_CAPACITY_LIMIT_REACHED)
 				{
 					m_bDisplayDepotFullMsgBox = true;
 					return;

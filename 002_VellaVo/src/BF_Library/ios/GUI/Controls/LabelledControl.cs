@@ -136,7 +136,7 @@ namespace BF_GUI
             this.FitSizeToContents();
         }
 
-        public void SetImage(TileTexture clTileTexture, Rectangle? sImageDestRect)
+        public void SetImage(TileTexture clTileTexture, Rectangle? sImageDestRect = null)
         {
             Image clImage = m_clLabel as Image;
 

@@ -18,7 +18,7 @@ namespace BF_GUI
             m_clTextRect = new TextRect();
         }
 
-        public void Init(string strText, FontID sFontID, Color textColor, Color rectColor, int iBorderLeft, int iBorderTop, int iBorderRight, int iBorderBottom, ETextAlignmentV eVAlignment, ETextAlignmentH eHAlignment, bool bMultiLine)
+        public void Init(string strText, FontID sFontID, Color textColor, Color rectColor, int iBorderLeft, int iBorderTop, int iBorderRight, int iBorderBottom, ETextAlignmentV eVAlignment, ETextAlignmentH eHAlignment, bool bMultiLine = false)
         {
             m_clTextRect.Init(strText, sFontID, textColor, iBorderLeft, iBorderTop, iBorderRight, iBorderBottom, eVAlignment, eHAlignment, bMultiLine);
             Color = rectColor;

@@ -3,8 +3,6 @@ using System.IO;
 using System.Security.Cryptography;
 using System.Xml.Linq;
 using VellaVo;
-using GameLib.State;
-using GameLib.Diagnostics;
 using Android.Content.Res;
 using System.Text;
 
