@@ -166,8 +166,9 @@ namespace GameServer
                 object value = handler(p.ToArray());
                 return "{\"result\":{\"result_code\":0,\"error_code\":0" + (value == null ? "" : ",\"value\":" + JsonSerializer.Serialize(value, value.GetType())) + "}}";
             }
-            catch (Fail f)
+            catch (Exception e)
             {
+                Fail f = e as Fail ?? new Fail(7, "invalid call: " + e.Message);
                 return f.Body ?? $"<result><error_code>{f.Code}</error_code><error_description>{SecurityElement.Escape(f.Message)}</error_description></result>";
             }
         }

@@ -7,7 +7,7 @@ using BF_GUI;
 namespace VellaVo
 {
 	/// <summary>
-	/// VellaVo spell help screen: the garden spells to slide through, with the help text of the one in the middle
+	/// VellaVo spell help screen: one page per garden spell to slide through
 	/// </summary>
 	internal class SpellHelpScreen : MainMenuPanel
 	{
@@ -22,9 +22,7 @@ namespace VellaVo
 			Enums.SpellTypes.SPELL_REVIVE, Enums.SpellTypes.SPELL_MANA_INCREASE_PRODUCTION, Enums.SpellTypes.SPELL_MOVE_FIELD };
 
 		const int ICON_SIZE = 64;
-
-		SlideSelection m_clSrSpells;
-		TextBox m_clTbHelp;
+		const int PAGE_WIDTH = 300;
 
 		/// <summary>
 		/// Constructor
@@ -42,48 +40,50 @@ namespace VellaVo
 			// Init first
 			base.InitPanel();
 
-			// Spell icons, starting at the selected spell
-			m_clSrSpells = new SlideSelection();
-			m_clSrSpells.Init(new Rectangle(0, 0, (int)(0.9f * m_clMasterTransform.Width), ICON_SIZE), 128.0f, 0.6f, 128.0f, 0.6f, 5);
+			// Pages, starting at the selected spell
+			SlideSelection clSrPages = new SlideSelection();
+			clSrPages.Init(new Rectangle(0, 0, (int)(0.9f * m_clMasterTransform.Rect.Width), m_clMasterTransform.Rect.Height), 128.0f, 0.6f, 128.0f, 0.6f, 5);
 			foreach (Enums.SpellTypes eSpell in HELP_SPELLS)
 			{
-				m_clSrSpells.AddChild(new Image(TextureManager.GetSpellButtonIconTexture(eSpell, Button.EVisualStates.VsInactive), new Rectangle(0, 0, ICON_SIZE, ICON_SIZE)));
+				clSrPages.AddChild(CreatePage(eSpell));
 			}
-			m_clSrSpells.Entry = Math.Max(0, Array.IndexOf(HELP_SPELLS, CUser.Instance.SelectedSpell));
-			m_clSrSpells.OnSelect += OnSelectSpell;
-			m_clLytMain.AddCell(LinearLayout.CreateDefaultCell(m_clSrSpells));
+			clSrPages.Entry = Math.Max(0, Array.IndexOf(HELP_SPELLS, CUser.Instance.SelectedSpell));
 
-			// Help text
-			m_clTbHelp = new TextBox();
-			m_clTbHelp.Init("", m_sTextFont, Color.Black, Color.Transparent, 13, 4, 13, 4, ETextAlignmentV.ALIGN_TOP, ETextAlignmentH.ALIGN_LEFT, true);
-			m_clTbHelp.Rect = new Rectangle(0, 0, m_clMasterTransform.Width, m_clMasterTransform.Height - m_clLytCaption.Height - ICON_SIZE);
-			LinearLayout.SCell sCellHelp = LinearLayout.CreateDefaultCell(m_clTbHelp);
-			sCellHelp.m_fWeight = 1.0f;
-			m_clLytMain.AddCell(sCellHelp);
+			LinearLayout.SCell clCell = LinearLayout.CreateDefaultCell(clSrPages);
+			clCell.m_iBorderBottom = m_clLytCaption.Height / 2;
+			clCell.m_fWeight = 1.0f;
+			clCell.m_bControlFillCell = false;
+			m_clLytMain.AddCell(clCell);
 
-			UpdateHelpText();
+			m_clLytMain.RecalcLayout();
 		}
 
 		/// <summary>
-		/// Callback when another spell slid into the middle.
+		/// Icon, name and help of a spell; the help gets {0} the spell's bonus, {1} its duration, {2} the withering aura's harvest bonus.
 		/// </summary>
-		private void OnSelectSpell(SlideSelection clSender)
+		private LinearLayout CreatePage(Enums.SpellTypes eSpell)
 		{
-			UpdateHelpText();
-		}
-
-		/// <summary>
-		/// Shows name and help of the spell in the middle: {0} its bonus, {1} its duration, {2} the withering aura's harvest bonus.
-		/// </summary>
-		private void UpdateHelpText()
-		{
-			Enums.SpellTypes eSpell = HELP_SPELLS[m_clSrSpells.Entry];
 			CUser clUser = CUser.Instance;
 			int iAuraBonus = (eSpell == Enums.SpellTypes.SPELL_AURA && clUser[eSpell] != null) ? clUser.GetPlantWitheringAuraBonus() : 0;
+			string strHelp = string.Format(Translations.Culture, Translations.GetString("IDS_SPELL_HELP_" + (int)eSpell),
+				clUser.GetSpellBonus(eSpell), Utilities.ConvertSecondsToHoursString((long)clUser.GetSpellDuration(eSpell)), iAuraBonus);
 
-			m_clTbHelp.Text = Translations.GetString("IDS_SPELL_" + (int)eSpell) + "\n" +
-				string.Format(Translations.Culture, Translations.GetString("IDS_SPELL_HELP_" + (int)eSpell),
-					clUser.GetSpellBonus(eSpell), Utilities.ConvertSecondsToHoursString((long)clUser.GetSpellDuration(eSpell)), iAuraBonus);
+			LinearLayout clLytPage = new LinearLayout(LinearLayout.EType.TYPE_VERTICAL, PAGE_WIDTH, 0);
+			clLytPage.SetTexture(TextureManager.GetLoginDayFrame());
+			clLytPage.Color = Color.White;
+
+			LinearLayout.SCell sCellIcon = LinearLayout.CreateDefaultCell(new Image(TextureManager.GetSpellButtonIconTexture(eSpell, Button.EVisualStates.VsInactive), new Rectangle(0, 0, ICON_SIZE, ICON_SIZE)));
+			sCellIcon.m_iBorderTop = 10;
+			clLytPage.AddCell(sCellIcon);
+
+			TextBox clTbHelp = new TextBox();
+			clTbHelp.Init(Translations.GetString("IDS_SPELL_" + (int)eSpell) + "\n" + strHelp, m_sTextFont, Color.Black, Color.Transparent, 10, 4, 10, 10, ETextAlignmentV.ALIGN_TOP, ETextAlignmentH.ALIGN_CENTERED, true);
+			clTbHelp.FitHeightToContents(PAGE_WIDTH);
+			clLytPage.AddCell(LinearLayout.CreateDefaultCell(clTbHelp));
+
+			clLytPage.FitHeightToContents();
+
+			return clLytPage;
 		}
 	}
 }

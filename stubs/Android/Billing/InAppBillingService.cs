@@ -38,7 +38,8 @@ namespace GooglePlay.Billing
 		}
 
 		// For tests only: the user has paid for the product; the purchase is owned until the app consumes it.
-		public static void MarkPurchasePaid(string sku, string developerPayload)
+		// Gives the purchase token.
+		public static string MarkPurchasePaid(string sku, string developerPayload)
 		{
 			string token = Guid.NewGuid().ToString("N");
 			string data = JsonSerializer.Serialize(new Dictionary<string, object>
@@ -52,6 +53,7 @@ namespace GooglePlay.Billing
 			});
 			lock (s_purchases)
 				s_purchases[token] = data;
+			return token;
 		}
 
 		sealed class BillingBinder : Binder

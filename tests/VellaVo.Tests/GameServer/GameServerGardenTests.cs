@@ -59,6 +59,7 @@ namespace VellaVo.Tests
 			Assert.Equal(2, new cast_spell("21", "[[0,0]]", "-1").zone_data.level);
 
 			clPlayer.Resources[(int)Enums.ResourceTypes.PAYMENT] = 10;
+			clPlayer.Resources[(int)Enums.ResourceTypes.LUMERIUM] = 20;
 			new cast_spell("25", "[[0,0]]", "-1");
 			Assert.Equal(1, new confirm_fairy_count(-1).current_fairies);
 
@@ -89,10 +90,6 @@ namespace VellaVo.Tests
 			new cast_spell("65", "[[0,0]]", "-1");
 			Assert.InRange(new get_garden().withering_until, clProperties.plant_withering_aura_duration - 5, clProperties.plant_withering_aura_duration);
 			Assert.Equal(10, clProperties.plant_withering_aura_bonus.Split(',').Length);
-
-			ServerCall.GameGlobalInterface.get_const_data.BonusData clDepot = clConst.m_arBonusData[3];
-			int iCapacity = (int)Math.Round((clDepot.m_iBonus * 2 + 1) * clDepot.m_fBonusFactor) + 1;
-			Assert.Equal(iCapacity, new ServerCall.BuildingInterface.get_building(new get_garden().yard_id, 4).current_bonus);
 		}
 
 		[Fact]

@@ -165,15 +165,20 @@ namespace VellaVo.Tests
 		}
 
 		[Fact]
-		public void ResourcesInterface_CUserReadsTheServersStock()
+		public void ResourcesInterface_LoadingTheWorldFillsCUser()
 		{
 			GameServer.Player clPlayer = GameServerSetup.Fresh();
 			clPlayer.Resources[1] = 1234;
 			clPlayer.Resources[120] = 7;
+			Garden.Instance.YardID = clPlayer.YardId;
 
-			Assert.True(CUser.Instance.UpdateResourcesFromServerLight(true));
-			Assert.Equal(1234, CUser.Instance.Gold);
-			Assert.Equal(7, CUser.Instance[Enums.ResourceTypes.BOX_HALM]);
+			CUser clUser = CUser.Instance;
+			Assert.True(clUser.UpdateResourcesFromServer(false) && clUser.UpdateConstValuesFromServer(false) && clUser.UpdateSpellsFromServer(false) &&
+				clUser.UpdateClientPropertiesFromServer(false) && clUser.UpdateBuildingFromServer(Enums.BuildingTypes.DEPOT, false));
+			Assert.Equal(1234, clUser.Gold);
+			Assert.Equal(7, clUser[Enums.ResourceTypes.BOX_HALM]);
+			Assert.Equal(new ServerCall.BuildingInterface.get_building(clPlayer.YardId, 4).current_bonus, clUser.GetDepotCapacity());
+			Assert.True(clUser.SpellAllowed(Enums.SpellTypes.SPELL_DUNG_FIELD));
 			Assert.Equal(new[] { 2 }, new ServerCall.ResourcesInterface.get_resources(2).resource_groups.Keys);
 		}
 	}

@@ -42,10 +42,10 @@ namespace VellaVo.Tests.Screens
 			typeof(CUser).GetField("m_clAllRealms", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(CUser.Instance, clRealms);
 		}
 
-		// a screen is ready for touches once its opening animation has run
+		// lets the opening (or closing) animation of a screen and its sub panels run to the end
 		public static void Open(ControlPanel clPanel)
 		{
-			for (int i = 0; i < 4; i++)
+			for (int i = 0; i < 8; i++)
 			{
 				clPanel.Update(0.25f);
 			}

@@ -48,13 +48,13 @@ namespace VellaVo.Tests.Screens
 				Assert.Equal("", GameSettings.GetServerAddress());
 				clWrongPasswordBox.Close(ControlPanel.ECloseCode.CLOSE_CODE_OK);
 				ScreensSetup.Open(clScreen);
+				Assert.Null(clScreen.GetTopMostSubPanel());
 
 				ScreensSetup.Tap(clScreen, clPassword);
 				ScreensSetup.Type("secret");
 				ScreensSetup.Tap(clScreen, Assert.Single(ScreensSetup.Find<CheckBox>(clScreen)));
 				ScreensSetup.Tap(clScreen, clLogin);
 
-				Console.WriteLine("DBG pw=" + clPassword.Text + " top=" + clScreen.GetTopMostSubPanel() + " closing=" + clScreen.IsClosing);
 				Assert.True(clPlayer.LoggedIn);
 				Assert.True(CUser.Instance.IsLoggedIn && CUser.Instance.IsFirstMobileLogin());
 				Assert.Equal(GameStates.States.LOADING_WORLD, (GameStates.States)typeof(GameStates.StateManager)

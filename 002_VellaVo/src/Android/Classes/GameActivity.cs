@@ -111,11 +111,11 @@ namespace VellaVo
       Game.Activity = this;
 
       SetContentView( MiramagiaGame.Instance.Window );
-      MiramagiaGame.Instance.Run();
 
       MiramagiaGame.Instance.Window.KeyPress += StateManager.OnKeyPress;
       MiramagiaGame.Instance.Window.DeviceReset += StateManager.OnDeviceReset;
       MiramagiaGame.Instance.Window.DecorViewSizeChanged += StateManager.OnDecorViewSizeChanged;
+      MiramagiaGame.Instance.Run();
     }
 
     /// <summary>

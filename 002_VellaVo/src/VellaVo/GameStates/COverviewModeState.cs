@@ -101,8 +101,10 @@ namespace GameStates
 
             if (VellaVo.CUser.Instance.UpdateCommonDataFromServer())
             {
-                m_clOverlay = new VellaVo.OverlayOverviewMode(StateManager.m_clContent, null);
-                m_clOverlay.Create(new Rectangle(0, 0, 480, 320));
+                // the game thread sees the overlay (key presses, GetDesktopPanel) only once it is built
+                VellaVo.OverlayOverviewMode clOverlay = new VellaVo.OverlayOverviewMode(StateManager.m_clContent, null);
+                clOverlay.Create(new Rectangle(0, 0, 480, 320));
+                m_clOverlay = clOverlay;
 
                 m_bLoadingData = false;
 

@@ -164,6 +164,7 @@ namespace VellaVo
             m_clLytMain.MakeCellVisible(m_clSrRealms, false);
             m_clLytMain.MakeCellVisible(m_clLytLogin, true);
             m_clLytMain.RecalcLayout();
+            m_clLytLogin.RecalcLayout();
         }
 
         private void OnLoginButtonClick(Button clSender)

@@ -1,13 +1,16 @@
 using System;
+using System.Threading;
 using Microsoft.Xna.Framework;
 using ServerCall.AcademyInterface;
+using VellaVo.Tests.Support;
 using Xunit;
 
 namespace VellaVo.Tests
 {
-	// PlantTile's rules on the tiles Garden syncs from get_garden (stand-in game server), counted on by Garden.Update as in work mode.
+	// The tiles' rules on the tiles Garden syncs from get_garden (stand-in game server): growth counted on by Garden.Update
+	// as in work mode, and the spells GardenView casts on a single tile.
 	[Collection("RPC")]
-	public class GardenPlantTileTests
+	public class GardenTileTests
 	{
 		static PlantTile Plant(int iX, int iY)
 		{
@@ -54,6 +57,40 @@ namespace VellaVo.Tests
 			Assert.True(Plant(0, 0).IsWithered());
 			Assert.Equal(1, Garden.Instance.GetNumberOfWitheredPlants());
 			Assert.False(Plant(1, 0).IsWithered());
+		}
+
+		// casts a spell on one tile as GardenView does, and waits for the server's answer to replace the tile
+		static GardenTile Cast(int iX, int iY, Enums.SpellTypes eSpell)
+		{
+			GardenTileContainer clContainer = Garden.Instance.GetTileContainer(iX, iY);
+			Gfx.Run(() => clContainer.ApplyMagic(eSpell));
+			for (int i = 0; i < 500 && clContainer.SpellInProgress; i++)
+			{
+				Thread.Sleep(10);
+			}
+			Assert.False(clContainer.SpellInProgress);
+			return clContainer.GardenTile;
+		}
+
+		[Fact]
+		public void EmptyTileIsSownWithTheSelectedSeed_WitheredPlantCanOnlyBeRemoved()
+		{
+			GameServer.Player clPlayer = GameServerSetup.Fresh();
+			Gfx.Run(() => TextureManager.Init(Gfx.Content));
+			Garden.Instance.Initialize();
+			Assert.True(CUser.Instance.UpdateResourcesFromServer());
+
+			CUser.Instance.SelectedSeed = Enums.ResourceTypes.CARROT;
+			PlantTile clPlant = Assert.IsType<PlantTile>(Cast(2, 2, Enums.SpellTypes.SPELL_SEED));
+			Assert.True(clPlant.Type == Enums.ResourceTypes.CARROT && clPlant.IsGrowing() && !clPlant.IsWatered());
+			Assert.True(Assert.IsType<PlantTile>(Cast(2, 2, Enums.SpellTypes.SPELL_WATER)).IsWatered());
+
+			new cast_spell("65", "[[0,0]]", "-1");
+			clPlayer.TileAt(2, 2).RipeAt = DateTime.UtcNow.AddSeconds(-1 - Garden.Instance.TimeToWither);
+			Garden.Instance.UpdateFieldFromServer(false);
+			Assert.True(Plant(2, 2).IsWithered());
+			Assert.Same(Plant(2, 2), Cast(2, 2, Enums.SpellTypes.SPELL_HARVEST));
+			Assert.IsType<EmptyTile>(Cast(2, 2, Enums.SpellTypes.SPELL_CANCEL));
 		}
 	}
 }

@@ -1,0 +1,83 @@
+using System;
+using System.Reflection;
+using System.Threading;
+using Android.App;
+using BF_GUI;
+using GameStates;
+using Microsoft.Xna.Framework;
+using VellaVo.Tests.Screens;
+using VellaVo.Tests.Support;
+using Xunit;
+
+namespace VellaVo.Tests
+{
+	// The game's start as far as the states need it, and the game loop's frames, for tests running inside Gfx.Run
+	// in the "RPC" collection. The states load in the background, as in the game; each frame serves the UI-thread work
+	// those threads queue.
+	static class StatesSetup
+	{
+		static readonly MethodInfo s_clRunQueuedUiThreadActions = typeof(Game).Assembly
+			.GetType("Microsoft.Xna.Framework.Threading").GetMethod("Run", BindingFlags.NonPublic | BindingFlags.Static);
+		static bool s_bStarted;
+		static TimeSpan s_sTotalTime;
+
+		// MiramagiaGame.Initialize: settings, GUI, fonts, textures, the state manager (once), Facebook; then the first state
+		public static GameServer.Player Init()
+		{
+			GameServer.Player clPlayer = ScreensSetup.Init();
+			GameSettings.SetLanguage(Translations.ELanguage.ENGLISH);
+			Translations.ActiveLanguage = Translations.ELanguage.ENGLISH;
+			FacebookManager.Instance.Init((GameActivity)Game.Activity);
+
+			if (!s_bStarted)
+			{
+				StateManager.Init(Gfx.Device, Gfx.Content);
+				s_bStarted = true;
+			}
+			StateManager.GoToState(States.SPLASH_SCREEN);
+			return clPlayer;
+		}
+
+		// one frame: Android's UI-thread queue (RunOnUiThread, service connections, activity results), MonoGame's queued
+		// UI-thread work (textures made by loading threads), then MiramagiaGame.Update/Draw's StateManager calls
+		public static void Frame()
+		{
+			Activity.RunPendingUiActions();
+			s_clRunQueuedUiThreadActions.Invoke(null, null);
+
+			TimeSpan sElapsed = TimeSpan.FromSeconds(0.25);
+			s_sTotalTime += sElapsed;
+			GameTime clGameTime = new GameTime(s_sTotalTime, sElapsed);
+			StateManager.Update(clGameTime);
+			StateManager.Draw(clGameTime);
+		}
+
+		public static void WaitUntil(Func<bool> delDone)
+		{
+			DateTime sUntil = DateTime.UtcNow.AddSeconds(30);
+			while (!delDone())
+			{
+				if (DateTime.UtcNow >= sUntil) System.IO.File.AppendAllText("/tmp/states-dbg.txt", "\nDBG timeout state " + StateManager.CurrentState + " desk " + StateManager.GetDesktopPanel() + " top " + StateManager.GetTopMostPanel());
+				Assert.True(DateTime.UtcNow < sUntil, "timed out");
+				Frame();
+				Thread.Sleep(10);
+			}
+		}
+
+		public static T WaitFor<T>(Func<T> delFind) where T : class
+		{
+			T result = null;
+			WaitUntil(() => (result = delFind()) != null);
+			return result;
+		}
+
+		// a box closes with an animation, the frames run it
+		public static void Close(ControlPanel clPanel, ControlPanel.ECloseCode eCloseCode)
+		{
+			bool bClosed = false;
+			clPanel.OnClose += (s, e) => bClosed = true;
+			clPanel.Close(eCloseCode);
+			WaitUntil(() => bClosed);
+		}
+	}
+}
