@@ -19,7 +19,6 @@ namespace VellaVo
         private FontID m_sButtonFont;
         private ProductManager.SProductInfo[] m_arProducts;
         private ImageTextButton[] m_arBtProducts;
-        private SlideSelection m_clSrProducts;
 
         #endregion
 
@@ -40,8 +39,7 @@ namespace VellaVo
             m_arProducts = ProductManager.GetProducts();
             if (m_arProducts != null)
             {
-                m_clSrProducts = CreateProductSelection();
-                LinearLayout.SCell sCell = LinearLayout.CreateDefaultCell(m_clSrProducts);
+                LinearLayout.SCell sCell = LinearLayout.CreateDefaultCell(CreateProductSelection());
                 sCell.m_iBorderBottom = m_clLytCaption.Height / 2;
                 sCell.m_fWeight = 1;
                 sCell.m_bControlFillCell = false;

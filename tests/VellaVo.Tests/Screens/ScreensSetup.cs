@@ -23,6 +23,7 @@ namespace VellaVo.Tests.Screens
 			TextureManager.Init(Gfx.Content);
 			GameStates.StateManager.m_clContent = Gfx.Content;
 			Game.Activity = new GameActivity();
+			RenvarioManager.Init((GameActivity)Game.Activity, false);
 			GameSettings.Init(Game.Activity);
 			GameSettings.Clear();
 			return GameServerSetup.Fresh();

@@ -18,6 +18,7 @@ namespace VellaVo.Tests
 			Gfx.Run(() =>
 			{
 				GameServer.Player clPlayer = StatesSetup.Init();
+				clPlayer.LoggedIn = false;
 				GameSettings.SetServerAddress(ServerCall.RPC.ServerAddress);
 				GameSettings.SetServerID("local");
 				GameSettings.SetFacebookQuickstart(true);
@@ -28,10 +29,13 @@ namespace VellaVo.Tests
 				StatesSetup.Frame();
 				Assert.Equal(States.TITLE_SCREEN, StateManager.CurrentState);
 
-				// the title screen is built in the background; its version check finds no update server here: a box on top
-				MessageBox clNoConnection = StatesSetup.WaitFor(() => StateManager.GetTopMostPanel() as MessageBox);
+				// the title screen is built in the background; the version check's answer depends on the machine's update server
+				StatesSetup.WaitUntilLoaded();
 				TitleScreen clTitle = Assert.IsType<TitleScreen>(StateManager.GetDesktopPanel());
-				StatesSetup.Close(clNoConnection, ControlPanel.ECloseCode.CLOSE_CODE_OK);
+				if (StateManager.GetTopMostPanel() is MessageBox clVersionCheck)
+				{
+					StatesSetup.Close(clVersionCheck, ControlPanel.ECloseCode.CLOSE_CODE_NO);
+				}
 				Assert.Same(clTitle, StateManager.GetTopMostPanel());
 
 				// quick start with Facebook: the login dialog is cancelled
@@ -39,9 +43,7 @@ namespace VellaVo.Tests
 				SessionEvents.AuthFailEvent delAuthFail = s => strLoginError = s;
 				SessionEvents.AuthFail += delAuthFail;
 				TextButton clStart = ScreensSetup.Find<TextButton>(clTitle).Find(b => b.Text == Translations.GetString("IDS_START_GAME"));
-				System.IO.File.AppendAllText("/tmp/states-dbg.txt", "\n" + "DBG start " + clStart + " enabled " + clStart?.Enabled + " top " + StateManager.GetTopMostPanel());
 				ScreensSetup.Tap(clTitle, clStart);
-				System.IO.File.AppendAllText("/tmp/states-dbg.txt", "\n" + "DBG after tap top " + StateManager.GetTopMostPanel());
 				StatesSetup.Frame();
 				SessionEvents.AuthFail -= delAuthFail;
 				Assert.Equal("Action Canceled", strLoginError);
@@ -66,8 +68,9 @@ namespace VellaVo.Tests
 				GameServer.Player clPlayer = StatesSetup.Init();
 				Assert.True(new ServerCall.UserInterface.login(clPlayer.Email, clPlayer.PasswordHash).result.IsValidDBCall());
 				CUser.Instance.IsLoggedIn = true;
+				CUser.Instance.DisplayWelcomeScreen = true;
 
-				// entering: the village overview, with a screen opened over it (welcome / first-login bonus)
+				// entering: the village overview, with the session's welcome (or first-login bonus) screen over it
 				StateManager.GoToState(States.OVERVIEW_MODE);
 				Assert.Equal(States.OVERVIEW_MODE, StateManager.CurrentState);
 				OverlayOverviewMode clOverview = StatesSetup.WaitFor(() => StateManager.GetDesktopPanel() as OverlayOverviewMode);
@@ -85,11 +88,10 @@ namespace VellaVo.Tests
 				StateManager.GoToState(States.OVERVIEW_MODE);
 				MessageBox clFailed = StatesSetup.WaitFor(() => LoadingScreen.Instance.GetTopMostSubPanel() as MessageBox);
 				Assert.Null(StateManager.GetDesktopPanel());
-				System.IO.File.AppendAllText("/tmp/states-dbg.txt", "\n" + "DBG box " + clFailed.GetType() + " state " + StateManager.CurrentState);
 				StatesSetup.Close(clFailed, ControlPanel.ECloseCode.CLOSE_CODE_OK);
 				StatesSetup.Frame();
 				Assert.Equal(States.TITLE_SCREEN, StateManager.CurrentState);
-				StatesSetup.WaitFor(() => StateManager.GetTopMostPanel() as MessageBox);
+				StatesSetup.WaitUntilLoaded();
 			});
 		}
 	}

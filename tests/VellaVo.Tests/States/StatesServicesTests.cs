@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Text.Json;
-using System.Threading;
 using Android.App;
 using GameBilling3;
 using GooglePlay.Billing;
@@ -15,17 +14,6 @@ namespace VellaVo.Tests
 	[Collection("RPC")]
 	public class StatesServicesTests
 	{
-		static void WaitUntil(Func<bool> delDone, Action delStep)
-		{
-			DateTime sUntil = DateTime.UtcNow.AddSeconds(20);
-			while (!delDone())
-			{
-				Assert.True(DateTime.UtcNow < sUntil, "timed out");
-				delStep();
-				Thread.Sleep(20);
-			}
-		}
-
 		[Fact]
 		public void GardenAndTreeChangesReachTheServerAndWaitWhileItIsOutOfReach()
 		{
@@ -39,14 +27,14 @@ namespace VellaVo.Tests
 			RPC.ServerAddress = "http://127.0.0.1:1";
 			CommServerBridge.RequestGardenUpdate(7, true);
 			CommServerBridge.RequestGardenUpdate(7, true);
-			WaitUntil(() => bCallFailed, () => CommServerBridge.Update(1.0f));
+			StatesSetup.WaitUntil(() => bCallFailed, () => CommServerBridge.Update(1.0f));
 			RPC.OnCallInterfaceFailed -= delFailed;
 
 			// back: the kept change (once) and the next one arrive, in their order
 			RPC.ServerAddress = strServer;
 			CommServerBridge.RequestTreeUpdate(new[] { new ServerCall.VillageTreeInterface.water_tree.SInhabitant { id = 3, xp = 20, lumerium = 1 } }, 4);
 			List<JsonElement> lstEvents = new List<JsonElement>();
-			WaitUntil(() => clPlayer.Events.Count >= 2, () => CommServerBridge.Update(1.0f));
+			StatesSetup.WaitUntil(() => clPlayer.Events.Count >= 2, () => CommServerBridge.Update(1.0f));
 			clPlayer.Events.ForEach(e => lstEvents.Add(JsonDocument.Parse(e).RootElement));
 			List<JsonElement> lstGarden = lstEvents.FindAll(e => e.GetProperty("type").GetString() == "garden_update" && e.GetProperty("yard_id").GetInt32() == 7);
 			int iTree = lstEvents.FindIndex(e => e.GetProperty("type").GetString() == "tree_update");

@@ -18,6 +18,8 @@ namespace VellaVo.Tests
 	{
 		static readonly MethodInfo s_clRunQueuedUiThreadActions = typeof(Game).Assembly
 			.GetType("Microsoft.Xna.Framework.Threading").GetMethod("Run", BindingFlags.NonPublic | BindingFlags.Static);
+		static readonly FieldInfo s_clStates = typeof(StateManager).GetField("m_arrStates", BindingFlags.NonPublic | BindingFlags.Static);
+		static readonly FieldInfo s_clLoadingData = typeof(CBaseState).GetField("m_bLoadingData", BindingFlags.NonPublic | BindingFlags.Instance);
 		static bool s_bStarted;
 		static TimeSpan s_sTotalTime;
 
@@ -52,14 +54,14 @@ namespace VellaVo.Tests
 			StateManager.Draw(clGameTime);
 		}
 
-		public static void WaitUntil(Func<bool> delDone)
+		// runs frames (or the given step) until done
+		public static void WaitUntil(Func<bool> delDone, Action delStep = null)
 		{
 			DateTime sUntil = DateTime.UtcNow.AddSeconds(30);
 			while (!delDone())
 			{
-				if (DateTime.UtcNow >= sUntil) System.IO.File.AppendAllText("/tmp/states-dbg.txt", "\nDBG timeout state " + StateManager.CurrentState + " desk " + StateManager.GetDesktopPanel() + " top " + StateManager.GetTopMostPanel());
 				Assert.True(DateTime.UtcNow < sUntil, "timed out");
-				Frame();
+				(delStep ?? Frame)();
 				Thread.Sleep(10);
 			}
 		}
@@ -69,6 +71,12 @@ namespace VellaVo.Tests
 			T result = null;
 			WaitUntil(() => (result = delFind()) != null);
 			return result;
+		}
+
+		// the current state has loaded its data (m_bLoadingData, which its Draw goes by)
+		public static void WaitUntilLoaded()
+		{
+			WaitUntil(() => !(bool)s_clLoadingData.GetValue(((CBaseState[])s_clStates.GetValue(null))[(int)StateManager.CurrentState]));
 		}
 
 		// a box closes with an animation, the frames run it

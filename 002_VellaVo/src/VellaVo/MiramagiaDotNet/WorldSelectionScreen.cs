@@ -118,14 +118,14 @@ namespace VellaVo
             m_clCbRememberPassword.IsChecked = GameSettings.GetRememberPasswordEnabled();
             clLyt.AddCell(LinearLayout.CreateDefaultCell(m_clCbRememberPassword));
 
-            m_clBtLogin = new TextButton();
-            m_clBtLogin.Init(Translations.GetString("IDS_LOGIN"), m_sButtonFont, Color.White, m_clButtonColor, 20, BUTTONS_BOTTOM_OFFSET, 20, BUTTONS_BOTTOM_OFFSET, ETextAlignmentV.ALIGN_CENTERED, ETextAlignmentH.ALIGN_CENTERED, false);
-            m_clBtLogin.SetTexture(Button.EVisualStates.VsInactive, m_clButtonTextureInactive);
-            m_clBtLogin.SetTexture(Button.EVisualStates.VsActive, m_clButtonTextureActive);
-            m_clBtLogin.SetTexture(Button.EVisualStates.VsDisabled, m_clButtonTextureDisabled);
-            m_clBtLogin.FitSizeToContents();
-            m_clBtLogin.OnClick += OnLoginButtonClick;
-            LinearLayout.SCell clCell = LinearLayout.CreateDefaultCell(m_clBtLogin);
+            TextButton clBtLogin = new TextButton();
+            clBtLogin.Init(Translations.GetString("IDS_LOGIN"), m_sButtonFont, Color.White, m_clButtonColor, 20, BUTTONS_BOTTOM_OFFSET, 20, BUTTONS_BOTTOM_OFFSET, ETextAlignmentV.ALIGN_CENTERED, ETextAlignmentH.ALIGN_CENTERED, false);
+            clBtLogin.SetTexture(Button.EVisualStates.VsInactive, m_clButtonTextureInactive);
+            clBtLogin.SetTexture(Button.EVisualStates.VsActive, m_clButtonTextureActive);
+            clBtLogin.SetTexture(Button.EVisualStates.VsDisabled, m_clButtonTextureDisabled);
+            clBtLogin.FitSizeToContents();
+            clBtLogin.OnClick += OnLoginButtonClick;
+            LinearLayout.SCell clCell = LinearLayout.CreateDefaultCell(clBtLogin);
             clCell.m_iBorderTop = BUTTON_SPACING;
             clCell.m_iBorderBottom = BUTTONS_BOTTOM_OFFSET;
             clLyt.AddCell(clCell);
@@ -226,7 +226,6 @@ namespace VellaVo
         private EditBox m_clEbEMail;
         private EditBox m_clEbPassword;
         private CheckBox m_clCbRememberPassword;
-        private TextButton m_clBtLogin;
 
         private RealmButton m_clSelectedRealm;
         private int m_iSelectedRealmNumber;

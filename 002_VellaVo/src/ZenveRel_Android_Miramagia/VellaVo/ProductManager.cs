@@ -164,7 +164,7 @@ namespace VellaVo
 
         public static void TranslateProductNames()
         {
-            foreach (int iKey in s_dicProducts.Keys)
+            foreach (int iKey in s_dicProducts.Keys.ToList())
             {
                 SProductInfo sInfo = s_dicProducts[iKey];
                 sInfo.m_strName = Translations.GetString("IDS_PRODUCT_NAME_" + sInfo.m_iID.ToString());

@@ -1,0 +1,46 @@
+using System.Threading;
+using Android.Views;
+using BF_GUI;
+using GameStates;
+using Xunit;
+
+namespace VellaVo.GameTests
+{
+    // The jobs of the game, played from the program's start in one game: they run in the order of their names.
+    [TestCaseOrderer("VellaVo.GameTests.ByName", "VellaVo.GameTests")]
+    public partial class GameJobs
+    {
+        [Fact]
+        public void J01_StartShowsTheTitleWithTheLanguageChoice_TheChosenLanguageIsStoredAndTheVersionChecked()
+        {
+            GameRun.WaitForState(States.TITLE_SCREEN);
+            SelectLanguageScreen clScreen = null;
+            GameRun.WaitFor(() => (clScreen = StateManager.GetTopMostPanel() as SelectLanguageScreen) != null
+                && GameRun.Field<SlideSelection>(clScreen, "m_clSrLanguages") != null, "the language choice");
+            Assert.Equal(Translations.ELanguage.NUM_LANGUAGES, GameRun.OnGame(() => GameSettings.GetLanguage()));
+
+            // slide German into the middle and tap it
+            GameRun.OnGame(() => GameRun.Field<SlideSelection>(clScreen, "m_clSrLanguages").Entry = (int)Translations.ELanguage.GERMAN);
+            GameRun.Settle();
+            GameRun.Tap(GameRun.Field<LanguageButton[]>(clScreen, "m_arBtLanguages")[(int)Translations.ELanguage.GERMAN]);
+
+            GameRun.WaitFor(() => GameSettings.GetLanguage() == Translations.ELanguage.GERMAN, "German stored");
+            // the version check answered: no box over the title screen
+            Assert.IsType<TitleScreen>(GameRun.OnGame(() => StateManager.GetTopMostPanel()));
+        }
+
+        [Fact]
+        public void J99_BackOnTheTitleAsksToExit_YesClosesTheGame()
+        {
+            GameRun.WaitForState(States.TITLE_SCREEN);
+            GameRun.Key(Keycode.Back);
+            MessageBox clExit = GameRun.OnGame(() => StateManager.GetTopMostPanel() as MessageBox);
+            Assert.NotNull(clExit);
+            GameRun.Settle();
+
+            GameRun.Tap(GameRun.Field<Button>(clExit, "m_clBtYes"));
+            Assert.True(SpinWait.SpinUntil(() => GameRun.Exited, 30000), "the game did not end");
+            Assert.Null(GameRun.GameError);
+        }
+    }
+}
