@@ -39,7 +39,7 @@ namespace GameServer
         public const int TIME_TO_WITHER = 4 * 3600, AD_INTERVAL = 3600, ASSISTANT_MIN = 3600, ASSISTANT_MAX = 8 * 3600;
         public const float GROW_BONUS = 0.1f, GROW_BONUS_REDUCED = 0.05f, WATER_FACTOR = 0.8f, FAIRY_BONUS = 5f;
 
-        public string Email = "player@vellavo.example", PasswordHash = Md5Hex("vellavo"), FacebookId = "", Name = "Player";
+        public string Email = "player@vellavo.example", PasswordHash = Sha1Hex("vellavo"), FacebookId = "", Name = "Player";
         public int UserId = 1, Gender, YardId = 1;
         public bool LoggedIn, EverLoggedIn;
         public string Version = "1.0", MinVersion = "1.0";
@@ -116,7 +116,8 @@ namespace GameServer
             }
         }
 
-        public static string Md5Hex(string s) => Convert.ToHexStringLower(MD5.HashData(Encoding.UTF8.GetBytes(s)));
+        // the game sends Utilities.HashSHA1 of the typed password: lower-case SHA-1 hex
+        public static string Sha1Hex(string s) => Convert.ToHexStringLower(SHA1.HashData(Encoding.UTF8.GetBytes(s)));
 
         public static Plant PlantOf(int id)
         {

@@ -19,7 +19,7 @@ namespace VellaVo.GameTests
     // The whole game as a player has it: the game server stand-in on port 80 under the game's fixed host names (the
     // hosts file points them at this machine, see .ci/run), and the game started by the Android host on its own thread.
     // Everything that touches the game runs on the game thread between frames, through OnGame.
-    static class GameRun
+    static partial class GameRun
     {
         static readonly ConcurrentQueue<Action> s_clQueue = new ConcurrentQueue<Action>();
         static readonly Lazy<GameServer.Server> s_clServer = new Lazy<GameServer.Server>(Start);
@@ -121,7 +121,7 @@ namespace VellaVo.GameTests
             OnGame(() =>
             {
                 Control clHit = null;
-                StateManager.GetTopMostPanel().UpdateInput(new TouchCollection(new[] { new TouchLocation(1, eState, new Vector2(iX, iY)) }), ref clHit);
+                TopPanel().UpdateInput(new TouchCollection(new[] { new TouchLocation(1, eState, new Vector2(iX, iY)) }), ref clHit);
             });
         }
 

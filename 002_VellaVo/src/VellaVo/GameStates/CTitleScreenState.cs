@@ -20,6 +20,7 @@ namespace GameStates
         {
             m_clLoadingScreen = VellaVo.LoadingScreen.Instance;
             
+            m_bLoadingData = true;
             ThreadPool.QueueUserWorkItem((o) =>
             {
                 LoadData();
