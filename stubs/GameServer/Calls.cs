@@ -67,7 +67,7 @@ namespace GameServer
                 {
                     list = new[] { "resource_type_id,harvest_resource_type_id,zone_type_id,seed_costs,character_level,amount,harvest_amount,harvest_seeds,harvest_xp,season_flag,source_flag,growth_duration" }
                         .Concat(Player.PlantIds.Select(Player.PlantOf).Select(c => string.Join(",", c.Id, c.HarvestType, c.Zone, c.SeedCosts, c.Level, 1, c.HarvestAmount, c.HarvestSeeds, c.HarvestXp, 0, 0, c.GrowthSeconds))),
-                    fairy_bonus = Player.FAIRY_BONUS,
+                    fairy_bonus = 1f,
                     growth_duration_factors = new { global = 1f, water = Player.WATER_FACTOR, water_mana = Player.WATER_FACTOR, transformation = 1f }
                 }
             });

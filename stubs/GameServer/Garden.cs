@@ -26,7 +26,7 @@ namespace GameServer
             });
             On("GardenInterface", "confirm_fairy_count", p => new
             {
-                fairy_info = Player.Fairies.Select(Secs).ToArray(), current_fairies = Player.Fairies.Count, fairy_bonus = Player.Fairies.Count * Player.FAIRY_BONUS
+                fairy_info = Player.Fairies.Select(Secs).ToArray(), current_fairies = Player.Fairies.Count, fairy_bonus = 1 - Player.Fairies.Count * Player.FAIRY_BONUS / 100
             });
             On("ProfileInterface", "get_time_to_next_ad_playback", p => new
             {

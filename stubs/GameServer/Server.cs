@@ -51,6 +51,8 @@ namespace GameServer
 
         public Player Player = new Player();
         public TextWriter Log;
+        public HashSet<string> Unanswered = new HashSet<string>();          // "Interface/function": the connection is dropped, no answer
+        public Dictionary<string, int> Errors = new Dictionary<string, int>(); // "Interface/function" -> the error code answered
         public int Port { get; }
         public string BaseAddress => "http://127.0.0.1:" + Port;
 
@@ -119,7 +121,13 @@ namespace GameServer
                     else if (path == "/rpc/interface_mobile.php")
                     {
                         m_host = ctx.Request.Headers["Host"];
-                        answer = Rpc(HttpUtility.ParseQueryString(request));
+                        System.Collections.Specialized.NameValueCollection form = HttpUtility.ParseQueryString(request);
+                        if (Unanswered.Contains(form["interface"] + "/" + form["function"]))
+                        {
+                            ctx.Response.Abort();
+                            continue;
+                        }
+                        answer = Rpc(form);
                     }
                     else if (path == "/xmlrpcapi/v1")
                     {
@@ -157,6 +165,10 @@ namespace GameServer
                 if (!m_calls.TryGetValue(call, out Func<string[], object> handler))
                 {
                     throw new Fail(7, "unknown call " + call);
+                }
+                if (Errors.TryGetValue(call, out int code))
+                {
+                    throw new Fail(code, "error set for " + call);
                 }
                 if (!Player.LoggedIn && !call.StartsWith("RealmInterface/") && !PublicCalls.Contains(call))
                 {

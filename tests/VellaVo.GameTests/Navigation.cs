@@ -5,6 +5,7 @@ using Android.App;
 using Android.Views;
 using Android.Widget;
 using BF_GUI;
+using BF_Graphic;
 using GameStates;
 using Xunit.Sdk;
 
@@ -80,8 +81,8 @@ namespace VellaVo.GameTests
         }
 
         // "World selection" on the title: the server region shown first (the stored or the OS one), its first realm, then the
-        // e-mail and password typed and "Login" tapped. Leaves the game where the login took it.
-        public static void LogIn(string strEMail, string strPassword)
+        // e-mail and password typed, "Remember password" set and "Login" tapped. Leaves the game where the login took it.
+        public static void LogIn(string strEMail, string strPassword, bool bRememberPassword = true)
         {
             TitleScreen clTitle = (TitleScreen)OnGame(() => StateManager.GetDesktopPanel());
             Tap(Field<TextButton>(clTitle, "m_clWorldSelection"));
@@ -94,6 +95,9 @@ namespace VellaVo.GameTests
             Settle();
             TypeText(Field<EditBox>(clWorlds, "m_clEbEMail"), strEMail);
             TypeText(Field<EditBox>(clWorlds, "m_clEbPassword"), strPassword);
+            CheckBox clCbRemember = Field<CheckBox>(clWorlds, "m_clCbRememberPassword");
+            if (OnGame(() => clCbRemember.IsChecked) != bRememberPassword)
+                Tap(clCbRemember);
             string strLogin = OnGame(() => Translations.GetString("IDS_LOGIN"));
             Tap(Controls(Field<Control>(clWorlds, "m_clLytLogin")).OfType<TextButton>().First(b => b.Text == strLogin));
         }
@@ -129,7 +133,7 @@ namespace VellaVo.GameTests
         // The panel that takes the touches: the state's top-most one, or a box over the loading screen.
         public static Panel TopPanel()
         {
-            return StateManager.GetTopMostPanel() ?? LoadingScreen.Instance.GetTopMostSubPanel();
+            return StateManager.GetTopMostPanel() ?? LoadingScreen.Instance.GetTopMostSubPanel() as MessageBox;
         }
 
         // Waits until the current state has loaded (or shows a box over its loading screen) and no state switch is pending.
@@ -137,7 +141,7 @@ namespace VellaVo.GameTests
         {
             WaitFor(() => (int)typeof(StateManager).GetField("m_iRequestedState", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null) == -1
                 && StateManager.CurrentState != States.SPLASH_SCREEN
-                && ((!Field<bool>(CurrentState(), "m_bLoadingData") && StateManager.GetDesktopPanel() != null) || LoadingScreen.Instance.GetTopMostSubPanel() != null),
+                && ((!Field<bool>(CurrentState(), "m_bLoadingData") && StateManager.GetDesktopPanel() != null) || LoadingScreen.Instance.GetTopMostSubPanel() is MessageBox),
                 "the state " + StateManager.CurrentState + " to load", 60);
         }
 
@@ -165,7 +169,7 @@ namespace VellaVo.GameTests
                 Tap(Field<TextButton>(clTop, "m_clBtOk"));
             else
                 Key(Keycode.Back);
-            WaitFor(() => TopPanel() != clTop, "the dialog " + clTop.GetType().Name + " to close");
+            WaitFor(() => TopPanel() != clTop && !clTop.IsClosing, "the dialog " + clTop.GetType().Name + " to close");
             return true;
         }
     }

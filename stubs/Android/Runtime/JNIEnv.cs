@@ -1,8 +1,11 @@
 // Stands in for Xamarin.Android's Android.Runtime JNI plumbing (JNIEnv, JValue, JNINativeWrapper...).
 // There is no Java VM here: class, method and object look-ups give zero handles and calls into Java do nothing,
-// so the Java SDKs behind the binding code (Renvario, GAN) stay idle.
+// so the Renvario SDK behind the binding code stays idle. A Java class that has a plain stand-in here (a static class
+// marked [Register("java/class/Name")], e.g. the GAN video SDK's GANSdk) is found, and its static void methods run.
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 
 namespace Android.Runtime
 {
@@ -43,11 +46,13 @@ namespace Android.Runtime
 	{
 		// the handle or primitive value handed to Java
 		public readonly long Value;
+		// the object handed to Java, for the stand-in Java classes (no VM holds it behind its handle)
+		public readonly IJavaObject Object;
 
-		public JValue(IntPtr handle) { Value = (long)handle; }
-		public JValue(IJavaObject obj) { Value = obj == null ? 0 : (long)obj.Handle; }
-		public JValue(bool value) { Value = value ? 1 : 0; }
-		public JValue(int value) { Value = value; }
+		public JValue(IntPtr handle) { Value = (long)handle; Object = null; }
+		public JValue(IJavaObject obj) { Value = obj == null ? 0 : (long)obj.Handle; Object = obj; }
+		public JValue(bool value) { Value = value ? 1 : 0; Object = null; }
+		public JValue(int value) { Value = value; Object = null; }
 	}
 
 	public static class JNINativeWrapper
@@ -61,7 +66,23 @@ namespace Android.Runtime
 
 	public static class JNIEnv
 	{
-		public static IntPtr FindClass(string classname) => IntPtr.Zero;
+		// the stand-in Java classes found so far and their static methods looked up: handle = index + 1
+		static readonly List<Type> s_classes = new List<Type>();
+		static readonly List<MethodInfo> s_staticMethods = new List<MethodInfo>();
+
+		public static IntPtr FindClass(string classname)
+		{
+			Type type = typeof(JNIEnv).Assembly.GetTypes().FirstOrDefault(t => t.IsAbstract && t.IsSealed
+				&& t.GetCustomAttribute<RegisterAttribute>()?.Name == classname);
+			if (type == null)
+				return IntPtr.Zero;
+			lock (s_classes)
+			{
+				if (!s_classes.Contains(type))
+					s_classes.Add(type);
+				return (IntPtr)(s_classes.IndexOf(type) + 1);
+			}
+		}
 
 		public static IntPtr FindClass(string classname, ref IntPtr cachedJniClassHandle)
 		{
@@ -71,7 +92,20 @@ namespace Android.Runtime
 		}
 
 		public static IntPtr GetMethodID(IntPtr kls, string name, string signature) => IntPtr.Zero;
-		public static IntPtr GetStaticMethodID(IntPtr kls, string name, string signature) => IntPtr.Zero;
+		public static IntPtr GetStaticMethodID(IntPtr kls, string name, string signature)
+		{
+			if (kls == IntPtr.Zero)
+				return IntPtr.Zero;
+			lock (s_classes)
+			{
+				MethodInfo method = s_classes[(int)kls - 1].GetMethod(name, BindingFlags.Public | BindingFlags.Static);
+				if (method == null)
+					return IntPtr.Zero;
+				s_staticMethods.Add(method);
+				return (IntPtr)s_staticMethods.Count;
+			}
+		}
+
 		public static IntPtr GetStaticFieldID(IntPtr kls, string name, string signature) => IntPtr.Zero;
 		public static IntPtr GetObjectClass(IntPtr jobject) => IntPtr.Zero;
 		public static string GetClassNameFromInstance(IntPtr jobject) => null;
@@ -103,7 +137,24 @@ namespace Android.Runtime
 
 		public static void CallVoidMethod(IntPtr jobject, IntPtr jmethod, params JValue[] parms) { }
 		public static void CallNonvirtualVoidMethod(IntPtr jobject, IntPtr jclass, IntPtr jmethod, params JValue[] parms) { }
-		public static void CallStaticVoidMethod(IntPtr jclass, IntPtr jmethod, params JValue[] parms) { }
+		public static void CallStaticVoidMethod(IntPtr jclass, IntPtr jmethod, params JValue[] parms)
+		{
+			if (jmethod == IntPtr.Zero)
+				return;
+			MethodInfo method;
+			lock (s_classes)
+				method = s_staticMethods[(int)jmethod - 1];
+			method.Invoke(null, BindingFlags.DoNotWrapExceptions, null, new object[] { parms }, null);
+		}
+
+		// For the stand-in Java classes: Java calls the method registered under this name on an object handed to it,
+		// which for a managed object is its implementation of the Java interface method.
+		public static void CallJavaMethod(IJavaObject obj, string name)
+		{
+			MethodInfo method = obj.GetType().GetInterfaces().SelectMany(i => i.GetMethods())
+				.First(m => m.GetCustomAttribute<RegisterAttribute>()?.Name == name && m.GetParameters().Length == 0);
+			method.Invoke(obj, BindingFlags.DoNotWrapExceptions, null, null, null);
+		}
 		public static IntPtr CallObjectMethod(IntPtr jobject, IntPtr jmethod, params JValue[] parms) => IntPtr.Zero;
 		public static IntPtr CallNonvirtualObjectMethod(IntPtr jobject, IntPtr jclass, IntPtr jmethod, params JValue[] parms) => IntPtr.Zero;
 		public static IntPtr CallStaticObjectMethod(IntPtr jclass, IntPtr jmethod, params JValue[] parms) => IntPtr.Zero;

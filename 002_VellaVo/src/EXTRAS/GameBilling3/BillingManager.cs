@@ -188,6 +188,12 @@ namespace GameBilling3
                     return true;
                 }
             }
+            else
+            {
+                // the purchase was not made (cancelled in the store's dialog)
+                VellaVo.NotificationManager.AddNotification(new PurchaseCancelledNotification());
+                return true;
+            }
 
             return false;
         }

@@ -29,6 +29,8 @@ namespace GameStates
 
         public override void End()
         {
+            // a later Start builds a new overlay: the old one must not be taken for it meanwhile
+            m_clOverlay = null;
         }
 
         public override void Update(GameTime clGameTime)
@@ -101,10 +103,10 @@ namespace GameStates
 
             if (VellaVo.CUser.Instance.UpdateCommonDataFromServer())
             {
-                // the game thread sees the overlay (key presses, GetDesktopPanel) only once it is built
-                VellaVo.OverlayOverviewMode clOverlay = new VellaVo.OverlayOverviewMode(StateManager.m_clContent, null);
-                clOverlay.Create(new Rectangle(0, 0, 480, 320));
-                m_clOverlay = clOverlay;
+                // the overlay is the desktop panel while it is built: the boxes of its first server calls
+                // (StateManager.Display...MsgBox) open over it; Update draws and moves it only once it is built
+                m_clOverlay = new VellaVo.OverlayOverviewMode(StateManager.m_clContent, null);
+                m_clOverlay.Create(new Rectangle(0, 0, 480, 320));
 
                 m_bLoadingData = false;
 

@@ -1330,7 +1330,8 @@ namespace VellaVo
 			m_clVideoStopWatch.Stop();
 
 			float fVideoWatchTime = ((float)m_clVideoStopWatch.ElapsedMilliseconds) / 1000.0f;
-			if (fVideoWatchTime >= MIN_VIDEO_WATCH_TIME)
+			// the overlays of earlier garden visits still listen: only the garden on screen reports the video
+			if (fVideoWatchTime >= MIN_VIDEO_WATCH_TIME && StateManager.GetDesktopPanel() == this)
 			{
 				// Keeps the field from being updated on resume until the data is sent
 				m_bUpdateFieldOnActivityResume = false;
