@@ -56,6 +56,7 @@ namespace GameServer
             [2] = new Spell(1, 0, 0, 0, 20),            // water (effect: % of the growing time saved)
             [4] = new Spell(1, MANA, 10, 0, 20),        // water all
             [6] = new Spell(1, 0, 0, 0, 0),             // sow
+            [8] = new Spell(1, 0, 0, 0, 0),             // sow all (the client casts it as 6)
             [9] = new Spell(1, 0, 0, 0, 0),             // harvest
             [11] = new Spell(1, MANA, 10, 0, 0),        // harvest all
             [18] = new Spell(1, GOLD, 50, 3600, 0),     // clean a blocked tile (duration: cleaning time)

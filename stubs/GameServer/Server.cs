@@ -51,7 +51,7 @@ namespace GameServer
 
         public Player Player = new Player();
         public TextWriter Log;
-        public HashSet<string> Unanswered = new HashSet<string>();          // "Interface/function": the connection is dropped, no answer
+        public HashSet<string> Unanswered = new HashSet<string>();          // "Interface/function": no answer (HTTP 503, as from a proxy)
         public Dictionary<string, int> Errors = new Dictionary<string, int>(); // "Interface/function" -> the error code answered
         public int Port { get; }
         public string BaseAddress => "http://127.0.0.1:" + Port;
@@ -124,10 +124,12 @@ namespace GameServer
                         System.Collections.Specialized.NameValueCollection form = HttpUtility.ParseQueryString(request);
                         if (Unanswered.Contains(form["interface"] + "/" + form["function"]))
                         {
-                            ctx.Response.Abort();
-                            continue;
+                            ctx.Response.StatusCode = 503;      // the server cannot be reached: no answer of the game's server
                         }
-                        answer = Rpc(form);
+                        else
+                        {
+                            answer = Rpc(form);
+                        }
                     }
                     else if (path == "/xmlrpcapi/v1")
                     {

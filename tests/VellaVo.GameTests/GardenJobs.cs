@@ -30,7 +30,11 @@ namespace VellaVo.GameTests
             {
                 Tap(Field<Button>(WaitForPanel<VideoAdInfoScreen>(), "m_clBtOK"));
             }
-            WaitFor(() => StateManager.GetTopMostPanel() == clGarden, "no box over the garden");
+            for (int i = 0; i < 4 && CloseDialog(); i++)
+            {
+            }
+            WaitFor(() => Field<System.Collections.Generic.List<ControlPanel>>(clGarden, "m_lSubPanels").Count == 0, "no box over the garden");
+            Settle();
             return clGarden;
         }
     }
@@ -103,9 +107,8 @@ namespace VellaVo.GameTests
         // A gesture as TouchPanel hands it to the state (CWorkModeState.Update -> OverlayWorkMode.CheckGestures).
         static void Gesture(GestureSample sGesture)
         {
-            System.Collections.Generic.Queue<GestureSample> clGestures = (System.Collections.Generic.Queue<GestureSample>)typeof(TouchPanel).Assembly
-                .GetType("Microsoft.Xna.Framework.Input.Touch.TouchPanelState").GetField("GestureList", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            GameRun.OnGame(() => clGestures.Enqueue(sGesture));
+            object clTouchState = typeof(GameWindow).GetField("TouchPanelState", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(MiramagiaGame.Instance.Window);
+            GameRun.OnGame(() => GameRun.Field<System.Collections.Generic.Queue<GestureSample>>(clTouchState, "GestureList").Enqueue(sGesture));
             GameRun.WaitFor(() => !TouchPanel.IsGestureAvailable, "the gesture to be read");
         }
 
@@ -132,12 +135,13 @@ namespace VellaVo.GameTests
                 GameRun.TapEntry(clSlide, GameRun.OnGame(() => Enumerable.Range(0, clSlide.GetEntryCount()).Select(clSlide.GetEntryCtrl)
                     .First(b => GameRun.Field<ResourceTypes>(b, "m_eSeedType") == eSeed)));
             }
-            GameRun.WaitFor(() => StateManager.GetTopMostPanel() == clGarden && CUser.Instance.SelectedSpell == eSpell, "the spell " + eSpell);
+            GameRun.WaitFor(() => Closed(clGarden) && CUser.Instance.SelectedSpell == eSpell, "the spell " + eSpell);
         }
 
-        static T ClientTile<T>(int x, int y) where T : GardenTile
+        // the client's tile (on the game thread)
+        static T Tile<T>(int x, int y) where T : GardenTile
         {
-            return GameRun.OnGame(() => VellaVo.Garden.Instance.GetTileContainer(x, y).GardenTile as T);
+            return VellaVo.Garden.Instance.GetTileContainer(x, y).GardenTile as T;
         }
 
         // The box shown over the garden: its text; OK closes it.
@@ -146,8 +150,14 @@ namespace VellaVo.GameTests
             MessageBox clBox = GameRun.WaitForPanel<MessageBox>();
             string strText = GameRun.OnGame(() => string.Join("\n", GameRun.Controls(GameRun.Field<Control>(clBox, "m_clMasterTransform")).OfType<TextBox>().Select(t => t.Text)));
             GameRun.Tap(GameRun.Field<Button>(clBox, "m_clBtOk"));
-            GameRun.WaitFor(() => StateManager.GetTopMostPanel() != clBox, "the box to close");
+            GameRun.WaitFor(() => Closed(GameRun.Field<Panel>(clBox, "m_clParent")), "the box to close");
             return strText;
+        }
+
+        // no dialog left over the panel (closing ones are gone)
+        static bool Closed(Panel clPanel)
+        {
+            return GameRun.Field<System.Collections.Generic.List<ControlPanel>>(clPanel, "m_lSubPanels").Count == 0;
         }
 
         static string S(string strId) => GameRun.OnGame(() => Translations.GetString(strId));
@@ -157,10 +167,10 @@ namespace VellaVo.GameTests
         {
             OverlayWorkMode clGarden = GardenWith(p => { Empty(p); Sow(p, 4, 4, 600); });
 
-            Assert.Equal((ResourceTypes)101, ClientTile<PlantTile>(4, 4).Type);
-            Assert.True(GameRun.OnGame(() => ClientTile<PlantTile>(4, 4).IsGrowing()));
-            Assert.IsType<BlockedTile>(ClientTile<GardenTile>(8, 0));
-            Assert.IsType<EmptyTile>(ClientTile<GardenTile>(3, 3));
+            Assert.Equal((ResourceTypes)101, GameRun.OnGame(() => Tile<PlantTile>(4, 4)).Type);
+            Assert.True(GameRun.OnGame(() => Tile<PlantTile>(4, 4).IsGrowing()));
+            Assert.IsType<BlockedTile>(GameRun.OnGame(() => Tile<GardenTile>(8, 0)));
+            Assert.IsType<EmptyTile>(GameRun.OnGame(() => Tile<GardenTile>(3, 3)));
             GameRun.Tap(GameRun.Field<Button>(clGarden, "m_clBtGoToOverviewMode"));
             GameRun.WaitForState(States.OVERVIEW_MODE);
 
@@ -177,10 +187,11 @@ namespace VellaVo.GameTests
             Assert.False(GameRun.OnGame(() => SpellButton(clScreen, SpellTypes.SPELL_WATER_ALL).Enabled));
 
             GameRun.Tap(SpellButton(clScreen, SpellTypes.SPELL_WATER));
-            GameRun.WaitFor(() => StateManager.GetTopMostPanel() == clGarden, "the spells to close");
+            GameRun.WaitFor(() => Closed(clGarden), "the spells to close");
             Assert.Equal(SpellTypes.SPELL_WATER, GameRun.OnGame(() => CUser.Instance.SelectedSpell));
-            Assert.Same(GameRun.OnGame(() => TextureManager.GetSpellButtonIconTexture(SpellTypes.SPELL_WATER, Button.EVisualStates.VsInactive)),
-                GameRun.Field<BF_Graphic.TileTexture[]>(GameRun.Field<Button>(clGarden, "m_clBtOpenSpellMenu"), "m_clTextures")[(int)Button.EVisualStates.VsInactive]);
+            BF_Graphic.TileTexture clWater = GameRun.OnGame(() => TextureManager.GetSpellButtonIconTexture(SpellTypes.SPELL_WATER, Button.EVisualStates.VsInactive));
+            BF_Graphic.TileTexture clShown = GameRun.Field<BF_Graphic.TileTexture[]>(GameRun.Field<Button>(clGarden, "m_clBtOpenSpellMenu"), "m_clTextures")[(int)Button.EVisualStates.VsInactive];
+            Assert.Equal((clWater.m_clTextures[0], clWater.m_sRects[0]), (clShown.m_clTextures[0], clShown.m_sRects[0]));
         }
 
         [Fact]
@@ -215,7 +226,7 @@ namespace VellaVo.GameTests
             Choose(clGarden, SpellTypes.SPELL_SEED, (ResourceTypes)101);
             TapTile(4, 4);
 
-            GameRun.WaitFor(() => ClientTile<PlantTile>(4, 4) != null, "the sown tile");
+            GameRun.WaitFor(() => Tile<PlantTile>(4, 4) != null, "the sown tile");
             Assert.Equal(101, Srv.TileAt(4, 4).Type);
             Assert.Equal(9, Srv.Res(101));
             Assert.Equal(9, GameRun.OnGame(() => CUser.Instance[(ResourceTypes)101]));
@@ -228,7 +239,7 @@ namespace VellaVo.GameTests
             Choose(clGarden, SpellTypes.SPELL_SEED, (ResourceTypes)101);
             DragOver(new Point(3, 4), new Point(4, 4), new Point(5, 4));
 
-            GameRun.WaitFor(() => ClientTile<PlantTile>(3, 4) != null && ClientTile<PlantTile>(4, 4) != null && ClientTile<PlantTile>(5, 4) != null, "three sown tiles");
+            GameRun.WaitFor(() => Tile<PlantTile>(3, 4) != null && Tile<PlantTile>(4, 4) != null && Tile<PlantTile>(5, 4) != null, "three sown tiles");
             Assert.Equal(3, Srv.Garden.Count(t => t.Type == 101));
             Assert.Equal(7, Srv.Res(101));
         }
@@ -252,9 +263,9 @@ namespace VellaVo.GameTests
             Choose(clGarden, SpellTypes.SPELL_WATER);
             TapTile(4, 4);
 
-            GameRun.WaitFor(() => ClientTile<PlantTile>(4, 4).IsWatered(), "the watered plant");
+            GameRun.WaitFor(() => Tile<PlantTile>(4, 4).IsWatered(), "the watered plant");
             Assert.True(Srv.TileAt(4, 4).Watered);
-            Assert.InRange(GameRun.OnGame(() => ClientTile<PlantTile>(4, 4).m_iGrowthUntil), 1, 600 * 800);
+            Assert.InRange(GameRun.OnGame(() => Tile<PlantTile>(4, 4).m_iGrowthUntil), 1, 600 * 800);
         }
 
         [Fact]
@@ -264,7 +275,7 @@ namespace VellaVo.GameTests
             Choose(clGarden, SpellTypes.SPELL_WATER_ALL);
             TapTile(4, 4);
 
-            GameRun.WaitFor(() => ClientTile<PlantTile>(3, 4).IsWatered() && ClientTile<PlantTile>(5, 4).IsWatered(), "two watered plants");
+            GameRun.WaitFor(() => Tile<PlantTile>(3, 4).IsWatered() && Tile<PlantTile>(5, 4).IsWatered(), "two watered plants");
             Assert.Equal(90, Srv.Res(GameServer.Player.MANA));
             Assert.Equal(90, GameRun.OnGame(() => CUser.Instance[ResourceTypes.LUMERIUM]));
         }
@@ -279,7 +290,7 @@ namespace VellaVo.GameTests
 
             Assert.Contains(S("IDS_NOT_ENOUGH_RESOURCES_MSG_BOX_TEXT"), CloseBox());
             Assert.False(Srv.TileAt(4, 4).Watered);
-            Assert.False(GameRun.OnGame(() => ClientTile<PlantTile>(4, 4).IsWatered()));
+            Assert.False(GameRun.OnGame(() => Tile<PlantTile>(4, 4).IsWatered()));
             Assert.Equal(100, GameRun.OnGame(() => CUser.Instance[ResourceTypes.LUMERIUM]));
         }
 
@@ -290,11 +301,12 @@ namespace VellaVo.GameTests
             Assert.Equal(SpellTypes.SPELL_HARVEST, GameRun.OnGame(() => CUser.Instance.SelectedSpell));
             TapTile(4, 4);
 
-            GameRun.WaitFor(() => ClientTile<EmptyTile>(4, 4) != null, "the harvested tile");
+            GameRun.WaitFor(() => Tile<EmptyTile>(4, 4) != null, "the harvested tile");
             Assert.Equal(GameServer.Player.EMPTY, Srv.TileAt(4, 4).Type);
             Assert.Equal(12, Srv.Res(101));
             Assert.Equal(12, GameRun.OnGame(() => CUser.Instance[(ResourceTypes)101]));
-            Assert.NotNull(GameRun.OnGame(() => GameRun.Field<AnimHarvestResult[]>(VellaVo.Garden.Instance.GetTileContainer(4, 4), "m_clAnimationHarvesResult")[1]));
+            // seeds, XP and mana float up from the tile
+            GameRun.WaitFor(() => GameRun.Field<AnimHarvestResult[]>(VellaVo.Garden.Instance.GetTileContainer(4, 4), "m_clAnimationHarvesResult").All(a => a != null), "the floating results");
             string strStock = GameRun.OnGame(() => string.Format(Translations.GetString("IDS_STOCK_FORMAT"),
                 ResourceDisplay.FormatNumber(CUser.Instance.GetDepotCapacity() - 12), 100 - CUser.Instance.GetUsedDepotCapacityPercentage()));
             GameRun.WaitFor(() => GameRun.Field<ResourceDisplay[]>(clGarden, "m_clResourceInfo")[0].TextBox.Text == strStock, "the depot stock " + strStock);
@@ -308,7 +320,7 @@ namespace VellaVo.GameTests
             Assert.Equal(2, GameRun.OnGame(() => GardenView.Instance.GetNumHighlightedTiles()));
             TapTile(4, 4);
 
-            GameRun.WaitFor(() => ClientTile<EmptyTile>(3, 4) != null && ClientTile<EmptyTile>(5, 4) != null, "the harvested tiles");
+            GameRun.WaitFor(() => Tile<EmptyTile>(3, 4) != null && Tile<EmptyTile>(5, 4) != null, "the harvested tiles");
             Assert.Equal(1, Srv.Garden.Count(t => t.Type == 101));
             Assert.Equal(14, Srv.Res(101));
             Assert.Equal(92, Srv.Res(GameServer.Player.MANA));
@@ -322,7 +334,7 @@ namespace VellaVo.GameTests
 
             Assert.Contains(S("IDS_RESOURCE_CAPACITY_LIMIT_REACHED_MSG_BOX_TEXT"), CloseBox());
             Assert.Equal(101, Srv.TileAt(4, 4).Type);
-            Assert.NotNull(ClientTile<PlantTile>(4, 4));
+            Assert.NotNull(GameRun.OnGame(() => Tile<PlantTile>(4, 4)));
         }
 
         [Fact]
@@ -335,7 +347,7 @@ namespace VellaVo.GameTests
             GameRun.Settle();
             Assert.Equal(100, Srv.Res(GameServer.Player.MANA));
             Assert.Same(clGarden, GameRun.OnGame(() => StateManager.GetTopMostPanel()));
-            Assert.NotNull(ClientTile<PlantTile>(4, 4));
+            Assert.NotNull(GameRun.OnGame(() => Tile<PlantTile>(4, 4)));
         }
 
         [Fact]
@@ -345,7 +357,7 @@ namespace VellaVo.GameTests
             Choose(clGarden, SpellTypes.SPELL_CANCEL);
             TapTile(4, 4);
 
-            GameRun.WaitFor(() => ClientTile<EmptyTile>(4, 4) != null, "the emptied tile");
+            GameRun.WaitFor(() => Tile<EmptyTile>(4, 4) != null, "the emptied tile");
             Assert.Equal(GameServer.Player.EMPTY, Srv.TileAt(4, 4).Type);
         }
 
@@ -357,7 +369,7 @@ namespace VellaVo.GameTests
             TapTile(4, 4);
 
             GameRun.WaitFor(() => Srv.Res((int)ResourceTypes.DUNG_SACK) == 1, "the sack used");
-            GameRun.WaitFor(() => ClientTile<PlantTile>(4, 4).m_iGrowthUntil < 600 * 800, "the shorter growth");
+            GameRun.WaitFor(() => Tile<PlantTile>(4, 4).m_iGrowthUntil < 600 * 800, "the shorter growth");
         }
 
         [Fact]
@@ -398,12 +410,12 @@ namespace VellaVo.GameTests
             OverlayWorkMode clGarden = GardenWith(p => { Empty(p); p.TileAt(4, 4).Type = (int)ResourceTypes.BLOCKED_TILE_B2; });
             Choose(clGarden, SpellTypes.SPELL_CLEAN_FIELD);
             TapTile(4, 4);
-            GameRun.WaitFor(() => ClientTile<BlockedTile>(4, 4).CleanFieldUntil > 0, "the cleaning");
+            GameRun.WaitFor(() => Tile<BlockedTile>(4, 4).CleanFieldUntil > 0, "the cleaning");
             Assert.NotEqual(default, Srv.TileAt(4, 4).CleanUntil);
 
             Choose(clGarden, SpellTypes.SPELL_CLEAN_FIELD_MANA);
             TapTile(4, 4);
-            GameRun.WaitFor(() => ClientTile<EmptyTile>(4, 4) != null, "the cleaned tile");
+            GameRun.WaitFor(() => Tile<EmptyTile>(4, 4) != null, "the cleaned tile");
             Assert.Equal(18, Srv.Res(GameServer.Player.RUBIES));
             Assert.Equal(18, GameRun.OnGame(() => CUser.Instance.Rubies));
         }
@@ -427,14 +439,14 @@ namespace VellaVo.GameTests
             TapTile(4, 4);
             GameRun.WaitFor(() => GameRun.Field<Image>(clGarden, "m_clImgHarvestSeal").Visible, "the aura seal");
             Assert.True(Srv.AuraUntil > DateTime.UtcNow);
-            Assert.True(GameRun.OnGame(() => ClientTile<PlantTile>(4, 4).CanWither()));
+            Assert.True(GameRun.OnGame(() => Tile<PlantTile>(4, 4).CanWither()));
 
             GameRun.WaitFor(() => !VellaVo.Garden.Instance.GetTileContainer(4, 4).IsSpellCooldownActive, "the cooldown");
             Choose(clGarden, SpellTypes.SPELL_AURA_DELETE);
             TapTile(4, 4);
             GameRun.WaitFor(() => !GameRun.Field<Image>(clGarden, "m_clImgHarvestSeal").Visible, "no aura seal");
             Assert.False(Srv.AuraUntil > DateTime.UtcNow);
-            Assert.False(GameRun.OnGame(() => ClientTile<PlantTile>(4, 4).CanWither()));
+            Assert.False(GameRun.OnGame(() => Tile<PlantTile>(4, 4).CanWither()));
         }
 
         [Fact]
@@ -453,7 +465,7 @@ namespace VellaVo.GameTests
         public void J45_RevivingWitheredPlantsCostsRubies()
         {
             OverlayWorkMode clGarden = GardenWith(p => { Empty(p); Sow(p, 4, 4, -5 * 3600); p.TileAt(4, 4).CanWither = true; });
-            Assert.True(GameRun.OnGame(() => ClientTile<PlantTile>(4, 4).IsWithered()));
+            Assert.True(GameRun.OnGame(() => Tile<PlantTile>(4, 4).IsWithered()));
             Choose(clGarden, SpellTypes.SPELL_REVIVE);
             TapTile(4, 4);
             RevivePlantsScreen clRevive = GameRun.WaitForPanel<RevivePlantsScreen>();
@@ -461,7 +473,7 @@ namespace VellaVo.GameTests
             Assert.Contains("( 1 )", GameRun.OnGame(() => ((ImageTextButton)clRescue).Text));
             GameRun.Tap(clRescue);
 
-            GameRun.WaitFor(() => StateManager.GetTopMostPanel() == clGarden && !ClientTile<PlantTile>(4, 4).IsWithered(), "the revived plant");
+            GameRun.WaitFor(() => StateManager.GetTopMostPanel() == clGarden && !Tile<PlantTile>(4, 4).IsWithered(), "the revived plant");
             Assert.Equal(19, Srv.Res(GameServer.Player.RUBIES));
             Assert.Equal(19, GameRun.OnGame(() => CUser.Instance.Rubies));
         }
@@ -512,12 +524,12 @@ namespace VellaVo.GameTests
 
             NotPossibleWhileWorkingMsgBox clBox = GameRun.WaitForPanel<NotPossibleWhileWorkingMsgBox>();
             GameRun.Tap(GameRun.Field<Button>(clBox, "m_clBtNo"));
-            GameRun.WaitFor(() => StateManager.GetTopMostPanel() == clGarden, "the box to close");
+            GameRun.WaitFor(() => Closed(clGarden), "the box to close");
             Assert.Equal(0, Srv.AssistantDuration);
             Assert.Equal(101, Srv.TileAt(4, 4).Type);
 
             TapTile(4, 4);
-            GameRun.WaitFor(() => ClientTile<EmptyTile>(4, 4) != null, "the harvest after the work");
+            GameRun.WaitFor(() => Tile<EmptyTile>(4, 4) != null, "the harvest after the work");
         }
 
         [Fact]

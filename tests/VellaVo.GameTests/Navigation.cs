@@ -63,6 +63,8 @@ namespace VellaVo.GameTests
                         else
                             LogIn(EMAIL, PASSWORD);
                         WaitFor(() => StateManager.CurrentState != States.TITLE_SCREEN || StateManager.GetTopMostPanel() is MessageBox, "the login");
+                        if (OnGame(() => StateManager.GetTopMostPanel()) is MessageBox clBox && StateManager.CurrentState == States.TITLE_SCREEN)
+                            throw new XunitException("the login failed: " + Field<string>(clBox, "m_strText"));
                         break;
                 }
             }
@@ -141,8 +143,15 @@ namespace VellaVo.GameTests
         {
             WaitFor(() => (int)typeof(StateManager).GetField("m_iRequestedState", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null) == -1
                 && StateManager.CurrentState != States.SPLASH_SCREEN
-                && ((!Field<bool>(CurrentState(), "m_bLoadingData") && StateManager.GetDesktopPanel() != null) || LoadingScreen.Instance.GetTopMostSubPanel() is MessageBox),
+                && ((!Field<bool>(CurrentState(), "m_bLoadingData") && StateManager.GetDesktopPanel() != null && !Closing(StateManager.GetDesktopPanel()))
+                    || LoadingScreen.Instance.GetTopMostSubPanel() is MessageBox),
                 "the state " + StateManager.CurrentState + " to load", 60);
+        }
+
+        // A panel below is still closing (it takes the touches until it is gone).
+        static bool Closing(Panel clPanel)
+        {
+            return Field<System.Collections.Generic.List<ControlPanel>>(clPanel, "m_lSubPanels").Any(p => p.IsClosing || Closing((Panel)p));
         }
 
         static object CurrentState()

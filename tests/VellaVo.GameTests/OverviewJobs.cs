@@ -190,7 +190,7 @@ namespace VellaVo.GameTests
             TapField(clTree, "m_clBtUseRubies");
             GameRun.WaitFor(() => P.PowerUpUntil > DateTime.UtcNow, "the power-up");
             Assert.Equal(iRubies - 10, P.Res(GameServer.Player.RUBIES));
-            Assert.StartsWith("23:", Text(clTree, "m_clTbWaterPowerUpRemaining").Replace("24:00:00", "23:"));
+            GameRun.WaitFor(() => GameRun.Field<TextBox>(clTree, "m_clTbWaterPowerUpRemaining").Text.StartsWith("23:59:"), "the power-up's remaining time");
             CloseScreen(clTree);
             FooterShowsServer();
             OverviewInfoButton clInfo = GameRun.Field<OverviewInfoButton>(Top<OverlayOverviewMode>(), "m_clBtOverviewInfo");
@@ -240,12 +240,11 @@ namespace VellaVo.GameTests
 
             P.AssistantStart = DateTime.UtcNow.AddHours(-3);
             P.AssistantDuration = 2 * 3600;
-            clWork = Open<AssistantWorkScreen>("m_clBtOpenAssistantWork");
-            MessageBox clGold = WaitTop<MessageBox>();
+            MessageBox clGold = Open<MessageBox>("m_clBtOpenAssistantWork");
             Assert.Contains(N0(2 * iGoldPerHour), GameRun.OnGame(() => string.Join("|", GameRun.Controls(clGold.MasterTransform).OfType<TextBox>().Select(t => t.Text))));
             Assert.Equal(iGold + 3 * iGoldPerHour, P.Res(GameServer.Player.GOLD));
             Ok(clGold);
-            CloseScreen(clWork);
+            CloseScreen(WaitTop<AssistantWorkScreen>());
             FooterShowsServer();
         }
 

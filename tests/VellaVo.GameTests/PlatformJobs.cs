@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Threading;
-using Android.Views;
 using BF_GUI;
 using GameStates;
 using GooglePlay.Billing;

@@ -224,6 +224,7 @@ namespace VellaVo.GameTests
             MessageBox clAsk = GameRun.WaitForPanel<MessageBox>();
             GameRun.Server.Unanswered.Add("UserInterface/logout");
             GameRun.Tap(GameRun.Field<TextButton>(clAsk, "m_clBtYes"));
+            GameRun.WaitFor(() => GameRun.TopPanel() != clAsk && !clAsk.IsClosing, "the question to close");
             GameRun.Server.Unanswered.Clear();
 
             Assert.Equal(Text("IDS_NO_CONNECTION_MSG_BOX_CAPTION"), BoxCaption());

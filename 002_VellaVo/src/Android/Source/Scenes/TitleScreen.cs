@@ -269,6 +269,7 @@ namespace VellaVo
         // ***********************************************
         private void LoginThread()
         {
+            m_bInvalidVersion = false;
             RPC.ServerAddress = GameSettings.GetServerAddress();
             RPC.ServerID = GameSettings.GetServerID();
 

@@ -216,6 +216,7 @@ namespace VellaVo
 				if (cPrice.ErrorCode == (int)ErrorCodes.ERROR_CODE_RESOURCE_CAPACITY_LIMIT_REACHED)
 				{
 					m_bDisplayDepotFullMsgBox = true;
+					m_bReceivedPrice = true;
 					return;
 				}
 				StateManager.DisplayServerCallErrorMsgBox(false);
