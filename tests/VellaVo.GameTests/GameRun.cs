@@ -39,6 +39,8 @@ namespace VellaVo.GameTests
 
         static GameServer.Server Start()
         {
+            // the game's server calls, the in-process server and the loading threads all block pool threads
+            ThreadPool.SetMinThreads(64, 64);
             GameServer.Server clServer = new GameServer.Server(80, GameServer.Server.HostNames);
             clServer.Start();
             using ManualResetEventSlim clStarted = new ManualResetEventSlim();

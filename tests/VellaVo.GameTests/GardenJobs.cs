@@ -24,7 +24,7 @@ namespace VellaVo.GameTests
                 TapEntry(Field<SlideSelection>(clOverview, "m_clSlideSelection"), Field<Control>(clOverview, "m_clBtOpenField"));
             }
             WaitForState(States.WORK_MODE);
-            Settled();
+            WaitFor(() => StateManager.CurrentState == States.WORK_MODE && !Field<bool>(CurrentState(), "m_bLoadingData"), "the garden to load", 60);
             OverlayWorkMode clGarden = (OverlayWorkMode)OnGame(() => StateManager.GetDesktopPanel());
             if (OnGame(() => StateManager.GetTopMostPanel()) is VideoAdInfoScreen)
             {
@@ -152,6 +152,13 @@ namespace VellaVo.GameTests
             GameRun.Tap(GameRun.Field<Button>(clBox, "m_clBtOk"));
             GameRun.WaitFor(() => Closed(GameRun.Field<Panel>(clBox, "m_clParent")), "the box to close");
             return strText;
+        }
+
+        // the answer's handling finished (it starts the tile's spell cooldown last), then the cooldown over
+        static void SpellCooldown(int x, int y)
+        {
+            GameRun.Settle();
+            GameRun.WaitFor(() => !VellaVo.Garden.Instance.GetTileContainer(x, y).IsSpellCooldownActive, "the spell cooldown");
         }
 
         // no dialog left over the panel (closing ones are gone)
@@ -395,7 +402,7 @@ namespace VellaVo.GameTests
             GameRun.WaitFor(() => VellaVo.Garden.Instance.GardenZone.m_eZoneTypeID == ZoneTypes.TEMPUS_AESTATIS, "the summer zone");
             Assert.Equal((int)ZoneTypes.TEMPUS_AESTATIS, Srv.ZoneType);
 
-            GameRun.WaitFor(() => !VellaVo.Garden.Instance.GetTileContainer(4, 4).IsSpellCooldownActive, "the cooldown");
+            SpellCooldown(4, 4);
             TapTile(4, 4);
             MessageBox clRenew = GameRun.WaitForPanel<MessageBox>();
             Assert.Same(clRenew, GameRun.Field<MessageBox>(GardenView.Instance, "m_clRenewZoneMsgBox"));
@@ -441,7 +448,7 @@ namespace VellaVo.GameTests
             Assert.True(Srv.AuraUntil > DateTime.UtcNow);
             Assert.True(GameRun.OnGame(() => Tile<PlantTile>(4, 4).CanWither()));
 
-            GameRun.WaitFor(() => !VellaVo.Garden.Instance.GetTileContainer(4, 4).IsSpellCooldownActive, "the cooldown");
+            SpellCooldown(4, 4);
             Choose(clGarden, SpellTypes.SPELL_AURA_DELETE);
             TapTile(4, 4);
             GameRun.WaitFor(() => !GameRun.Field<Image>(clGarden, "m_clImgHarvestSeal").Visible, "no aura seal");
@@ -545,7 +552,12 @@ namespace VellaVo.GameTests
             Assert.Contains(S("IDS_NO_CONNECTION_MSG_BOX_TEXT"), CloseBox());
             Assert.Same(clGarden, GameRun.OnGame(() => StateManager.GetTopMostPanel()));
             Assert.Contains(S("IDS_SERVER_CALL_ERROR_MSG_BOX_TEXT"), CloseBox());
-            Assert.Equal(0, ((System.Collections.Generic.Queue<INotification>)typeof(NotificationManager).GetField("s_clNotificationsQueue", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Count);
+            Assert.Empty(NotificationQueue());
+        }
+
+        static System.Collections.Generic.Queue<INotification> NotificationQueue()
+        {
+            return (System.Collections.Generic.Queue<INotification>)typeof(NotificationManager).GetField("s_clNotificationsQueue", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
         }
     }
 }

@@ -75,8 +75,21 @@ namespace VellaVo.GameTests
         public static void LogOut()
         {
             OverlayOverviewMode clOverview = (OverlayOverviewMode)OnGame(() => StateManager.GetDesktopPanel());
-            TapEntry(Field<SlideSelection>(clOverview, "m_clSlideSelection"), Field<Control>(clOverview, "m_clBtOptions"));
-            Tap(Field<TextButton>(WaitForPanel<OptionsScreen>(), "m_clBtLogout"));
+            OptionsScreen clOptions = null;
+            for (int i = 0; clOptions == null; i++)
+            {
+                // a box that opened late (a notification) takes the tap: close it and tap again
+                CloseDialog(true);
+                TapEntry(Field<SlideSelection>(clOverview, "m_clSlideSelection"), Field<Control>(clOverview, "m_clBtOptions"));
+                try
+                {
+                    clOptions = WaitForPanel<OptionsScreen>(i < 2 ? 5 : 30);
+                }
+                catch (XunitException) when (i < 2)
+                {
+                }
+            }
+            Tap(Field<TextButton>(clOptions, "m_clBtLogout"));
             Tap(Field<TextButton>(WaitForPanel<MessageBox>(), "m_clBtYes"));
             WaitForState(States.TITLE_SCREEN);
             Settled();
@@ -125,10 +138,10 @@ namespace VellaVo.GameTests
         }
 
         // Waits until a panel of type T is top-most and has finished opening (it takes touches only then).
-        public static T WaitForPanel<T>() where T : Panel
+        public static T WaitForPanel<T>(int iSeconds = 30) where T : Panel
         {
             T clPanel = null;
-            WaitFor(() => (clPanel = TopPanel() as T) != null && (!(clPanel is MainMenuPanel) || Field<bool>(clPanel, "m_bAnimOpenScreenFinished")), typeof(T).Name);
+            WaitFor(() => (clPanel = TopPanel() as T) != null && (!(clPanel is MainMenuPanel) || Field<bool>(clPanel, "m_bAnimOpenScreenFinished")), typeof(T).Name, iSeconds);
             return clPanel;
         }
 
