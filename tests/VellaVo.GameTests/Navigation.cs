@@ -134,6 +134,7 @@ namespace VellaVo.GameTests
         public static void TapEntry(SlideSelection clSlide, Control clEntry)
         {
             OnGame(() => clSlide.Entry = Enumerable.Range(0, clSlide.GetEntryCount()).First(i => clSlide.GetEntryCtrl(i) == clEntry));
+            Settle();
             Tap(clEntry);
         }
 

@@ -14,10 +14,6 @@ namespace VellaVo.GameTests
     {
         static GameServer.Player P => GameRun.Player;
 
-        // Known blockers in other areas (see /work/notes/jobs11.md); the tests are ready for when they are mended.
-        const string BOX_OVER_SCREEN = "a message box over a MainMenuPanel screen never finishes closing (its close track keeps running), so the screen below takes no more touches";
-        const string CAROUSEL_OVER_CLOSE = "the payment screen's carousel clip rectangle covers the close button and takes its taps";
-
         static T Top<T>() where T : class => GameRun.OnGame(() => StateManager.GetTopMostPanel() as T);
 
         static T WaitTop<T>() where T : Panel => GameRun.WaitForPanel<T>();
@@ -52,17 +48,22 @@ namespace VellaVo.GameTests
             return WaitTop<T>();
         }
 
+        // closed: its close animation (game time, slower than real time on a busy machine) has ended and it left its parent;
+        // until then it is still the modal panel that takes the touches
+        static bool Gone(ControlPanel clPanel) => clPanel.Parent == null || !GameRun.Field<System.Collections.Generic.List<ControlPanel>>(clPanel.Parent, "m_lSubPanels").Contains(clPanel);
+
         static void CloseScreen(object clScreen)
         {
             TapField(clScreen, "m_clBtClose");
-            GameRun.WaitFor(() => StateManager.GetTopMostPanel() != clScreen, "the screen closed");
+            GameRun.WaitFor(() => Gone((ControlPanel)clScreen), "the screen closed");
             GameRun.Settle();
         }
 
-        static void Ok(MessageBox clBox, string strButton = "m_clBtOk")
+        // (not named Ok: TitleJobs' Ok(MessageBox), which only taps, would be chosen for a call without the button)
+        static void Answer(MessageBox clBox, string strButton = "m_clBtOk")
         {
             TapField(clBox, strButton);
-            GameRun.WaitFor(() => StateManager.GetTopMostPanel() != clBox, "the box closed");
+            GameRun.WaitFor(() => Gone(clBox), "the box closed");
             GameRun.Settle();
         }
 
@@ -116,11 +117,10 @@ namespace VellaVo.GameTests
             OverviewInfoButton clInfo = GameRun.Field<OverviewInfoButton>(clOverview, "m_clBtOverviewInfo");
             GameRun.WaitFor(() => GameRun.Field<TextBox>(clInfo, "m_clTbDescription").Text == string.Format(Translations.GetString("IDS_LEVEL_X_REQUIRED"), 50), "the level requirement");
             Assert.Equal(Ids("IDS_OVERVIEW_BUTTON_TITLE_LOTTERY"), Text(clInfo, "m_clTbTitle"));
-            // (the info box itself takes no tap: the carousel's clip rectangle over it wins the hit test)
-            GameRun.Tap(GameRun.Field<Control>(clOverview, "m_clBtLottery"));
+            GameRun.Tap(clInfo);
             MessageBox clDenied = WaitTop<MessageBox>();
             Assert.Equal(Ids("IDS_LOTTERY_NOT_AVAILABLE"), GameRun.OnGame(() => GameRun.Controls(clDenied.MasterTransform).OfType<TextBox>().Select(t => t.Text).First(t => t == Translations.GetString("IDS_LOTTERY_NOT_AVAILABLE"))));
-            Ok(clDenied);
+            Answer(clDenied);
         }
 
         [Fact]
@@ -152,7 +152,7 @@ namespace VellaVo.GameTests
             FirstLoginBonusScreen clBonus = WaitTop<FirstLoginBonusScreen>();
             Assert.Equal(iRubies + 5, P.Res(GameServer.Player.RUBIES));
             Assert.Contains(Ids("IDS_FIRST_LOGIN_BONUS_TEXT", N0(5)), GameRun.OnGame(() => GameRun.Controls(clBonus.MasterTransform).OfType<TextBox>().Select(t => t.Text).ToList()));
-            Ok(clBonus);
+            Answer(clBonus);
             WaitTop<WelcomeScreen>();
             Assert.False(GameRun.OnGame(() => CUser.Instance.IsFirstMobileLogin()));
             ToOverview();
@@ -227,7 +227,7 @@ namespace VellaVo.GameTests
             Assert.Equal(0, P.AssistantDuration);
         }
 
-        [Fact(Skip = BOX_OVER_SCREEN)]
+        [Fact]
         public void J19b_AssistantWork_FinishEarlyForRubiesPaysTheHoursWorked_DoneWorkPaysOnOpening()
         {
             ToOverview();
@@ -249,7 +249,7 @@ namespace VellaVo.GameTests
             MessageBox clGold = Open<MessageBox>("m_clBtOpenAssistantWork");
             Assert.Contains(N0(2 * iGoldPerHour), GameRun.OnGame(() => string.Join("|", GameRun.Controls(clGold.MasterTransform).OfType<TextBox>().Select(t => t.Text))));
             Assert.Equal(iGold + 3 * iGoldPerHour, P.Res(GameServer.Player.GOLD));
-            Ok(clGold);
+            Answer(clGold);
             CloseScreen(WaitTop<AssistantWorkScreen>());
             FooterShowsServer();
         }
@@ -308,7 +308,7 @@ namespace VellaVo.GameTests
             CloseScreen(clTeller);
         }
 
-        [Fact(Skip = BOX_OVER_SCREEN)]
+        [Fact]
         public void J21b_FortuneTeller_DepotFull_ShowsTheCapacityBox()
         {
             AtLevel(25);
@@ -320,7 +320,7 @@ namespace VellaVo.GameTests
             MessageBox clFull = WaitTop<MessageBox>();
             Assert.Contains(Ids("IDS_RESOURCE_CAPACITY_LIMIT_REACHED_WIN_MSG_BOX_TEXT"), GameRun.OnGame(() => GameRun.Controls(clFull.MasterTransform).OfType<TextBox>().Select(t => t.Text).ToList()));
             Assert.Equal(0, P.Teller.Attempts);
-            Ok(clFull);
+            Answer(clFull);
             P.Resources[101] = 20;
             CloseScreen(clTeller);
         }
@@ -360,7 +360,7 @@ namespace VellaVo.GameTests
             CloseScreen(clLottery);
         }
 
-        [Fact(Skip = BOX_OVER_SCREEN)]
+        [Fact]
         public void J23_BuyScratchCardsWithRubies_TheCountGrows_TooFewRubiesOnTheServerGivesTheBox()
         {
             AtLevel(50);
@@ -374,7 +374,7 @@ namespace VellaVo.GameTests
             // the centred packet: 3 cards for 12 rubies
             ScratchCardButton[] arPackets = GameRun.Field<ScratchCardButton[]>(clBuy, "m_arScratchCardButtons");
             GameRun.Tap(GameRun.OnGame(() => arPackets[1].BtTradeIn));
-            GameRun.WaitFor(() => StateManager.GetTopMostPanel() == clLottery, "the buy screen closed");
+            GameRun.WaitFor(() => Gone(clBuy), "the buy screen closed");
             Assert.Equal(28, P.Res(GameServer.Player.RUBIES));
             Assert.Equal(Ids("IDS_YOUR_SCRATCH_CARD_COUNT", iCards + 3), Text(clLottery, "m_clTbScratchCardCount"));
 
@@ -385,7 +385,7 @@ namespace VellaVo.GameTests
             GameRun.Tap(GameRun.OnGame(() => arPackets[1].BtTradeIn));
             MessageBox clShort = WaitTop<MessageBox>();
             Assert.Contains(Ids("IDS_BUY_SCRATCH_CARD_INSUFFICIENT_RUBIES_COUNT_MSG_BOX_TEXT"), GameRun.OnGame(() => GameRun.Controls(clShort.MasterTransform).OfType<TextBox>().Select(t => t.Text).ToList()));
-            Ok(clShort);
+            Answer(clShort);
             CloseScreen(clBuy);
             CloseScreen(clLottery);
             P.Resources[GameServer.Player.RUBIES] = 40;
@@ -411,7 +411,7 @@ namespace VellaVo.GameTests
             CloseScreen(clMushrooms);
         }
 
-        [Fact(Skip = BOX_OVER_SCREEN)]
+        [Fact]
         public void J24b_CollectMushrooms_DepotFullGivesTheBox()
         {
             ToOverview();
@@ -422,7 +422,7 @@ namespace VellaVo.GameTests
             MessageBox clFull = WaitTop<MessageBox>();
             Assert.Contains(Ids("IDS_RESOURCE_CAPACITY_LIMIT_REACHED_MSG_BOX_TEXT"), GameRun.OnGame(() => GameRun.Controls(clFull.MasterTransform).OfType<TextBox>().Select(t => t.Text).ToList()));
             Assert.Equal(1, P.HarvestToday);
-            Ok(clFull);
+            Answer(clFull);
             P.Resources[51] = 0;
             CloseScreen(clMushrooms);
         }
@@ -451,13 +451,13 @@ namespace VellaVo.GameTests
             GameRun.Touch(TouchLocationState.Moved, (sFrom.X + sTo.X) / 2, (sFrom.Y + sTo.Y) / 2);
             GameRun.Touch(TouchLocationState.Moved, sTo.X, sTo.Y);
             GameRun.Touch(TouchLocationState.Released, sTo.X, sTo.Y);
-            Ok(WaitTop<MessageBox>(), "m_clBtYes");
+            Answer(WaitTop<MessageBox>(), "m_clBtYes");
             Assert.Equal(2, P.Buildings[2].Position);
             Assert.Equal(1, P.Buildings[3].Position);
             CloseScreen(clScreen);
         }
 
-        [Fact(Skip = BOX_OVER_SCREEN)]
+        [Fact]
         public void J26_BuildingDetails_ExtendThenCancel_ThenInstantExtension()
         {
             ToOverview();
@@ -476,7 +476,7 @@ namespace VellaVo.GameTests
 
             GameRun.WaitFor(() => GameRun.Field<Control>(clDetails, "m_clBtCancelExtension").Visible, "the cancel button");
             TapField(clDetails, "m_clBtCancelExtension");
-            Ok(WaitTop<MessageBox>());
+            Answer(WaitTop<MessageBox>());
             Assert.Equal(default, P.Buildings[2].ReadyAt);
             Assert.Equal(iGold, P.Res(GameServer.Player.GOLD));
 
@@ -490,26 +490,29 @@ namespace VellaVo.GameTests
             CloseScreen(clScreen);
         }
 
-        [Fact(Skip = "the building lands on another slot than the free one shown (not yet looked into)")]
+        [Fact]
         public void J27_BuildOnAFreeSlot_TheChosenBuildingFillsIt()
         {
             ToOverview();
             Build(5, -1, 0);
-            int iFree = Enumerable.Range(0, 4).First(i => P.Buildings.Values.All(b => b.Position != i));
             BuildingsScreen clScreen = Open<BuildingsScreen>("m_clBtBuildings");
-            GameRun.Tap(GameRun.Field<Control>(Slot(clScreen, (int)Enums.BuildingTypes.FREE), "m_clBtDetailsOrBuild"));
+            // the first free slot in the screen's order (top left, top right, bottom left, bottom right)
+            object clFree = Slot(clScreen, (int)Enums.BuildingTypes.FREE);
+            int iFree = (int)GameRun.Field<Enums.BuildingPositions>(clFree, "m_eBuildingPosition");
+            Assert.True(P.Buildings.Values.All(b => b.Position != iFree));
+            GameRun.Tap(GameRun.Field<Control>(clFree, "m_clBtDetailsOrBuild"));
             BuildingSelectionScreen clSelect = WaitTop<BuildingSelectionScreen>();
             RadioButton clLibrary = GameRun.OnGame(() => GameRun.Controls(clSelect.MasterTransform).OfType<RadioButton>().First(r => (int)r.UserData == 5));
             GameRun.Tap(clLibrary);
             TapField(clSelect, "m_clBtBuild");
-            GameRun.WaitFor(() => StateManager.GetTopMostPanel() == clScreen, "the selection closed");
+            GameRun.WaitFor(() => Gone(clSelect), "the selection closed");
             Assert.Equal(iFree, P.Buildings[5].Position);
             Assert.NotEqual(default, P.Buildings[5].ReadyAt);
             Assert.Equal(Ids("IDS_DETAILS"), Text(Slot(clScreen, 5), "m_clBtDetailsOrBuild"));
             CloseScreen(clScreen);
         }
 
-        [Fact(Skip = CAROUSEL_OVER_CLOSE)]
+        [Fact]
         public void J28p_PaymentScreenListsTheRubyPacketsWithTheirPrices()
         {
             ToOverview();
@@ -558,13 +561,13 @@ namespace VellaVo.GameTests
             GameRun.Settle();
         }
 
-        [Fact(Skip = BOX_OVER_SCREEN)]
+        [Fact]
         public void J30_OptionsCreditsOpenAndClose()
         {
             ToOverview();
             OptionsScreen clOptions = Open<OptionsScreen>("m_clBtOptions");
             TapField(clOptions, "m_clBtCredits");
-            Ok(WaitTop<CreditsScreen>());
+            Answer(WaitTop<CreditsScreen>());
             Assert.Same(clOptions, Top<OptionsScreen>());
             CloseScreen(clOptions);
         }
@@ -576,10 +579,10 @@ namespace VellaVo.GameTests
             OptionsScreen clOptions = Open<OptionsScreen>("m_clBtOptions");
             TapField(clOptions, "m_clBtLogout");
             MessageBox clAsk = WaitTop<MessageBox>();
-            Ok(clAsk, "m_clBtNo");
+            Answer(clAsk, "m_clBtNo");
             Assert.True(P.LoggedIn);
             TapField(clOptions, "m_clBtLogout");
-            Ok(WaitTop<MessageBox>(), "m_clBtYes");
+            Answer(WaitTop<MessageBox>(), "m_clBtYes");
             GameRun.WaitForState(States.TITLE_SCREEN);
             Assert.False(P.LoggedIn);
             Assert.False(GameRun.OnGame(() => CUser.Instance.IsLoggedIn));

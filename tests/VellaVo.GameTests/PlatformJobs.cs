@@ -65,10 +65,10 @@ namespace VellaVo.GameTests
             GameRun.ToOverview();
             int iRubies = GameRun.Player.Resources[2];
             OverlayOverviewMode clOverview = (OverlayOverviewMode)GameRun.OnGame(() => StateManager.GetDesktopPanel());
-            TapEntry(GameRun.Field<SlideSelection>(clOverview, "m_clSlideSelection"), GameRun.Field<Control>(clOverview, "m_clBtPayment"));
+            GameRun.TapEntry(GameRun.Field<SlideSelection>(clOverview, "m_clSlideSelection"), GameRun.Field<Control>(clOverview, "m_clBtPayment"));
             PaymentScreen clPayment = GameRun.WaitForPanel<PaymentScreen>();
             ImageTextButton clBtPack = GameRun.Field<ImageTextButton[]>(clPayment, "m_arBtProducts")[1];
-            TapEntry(GameRun.OnGame(() => GameRun.Controls(clPayment.MasterTransform).OfType<SlideSelection>().First()), clBtPack);
+            GameRun.TapEntry(GameRun.OnGame(() => GameRun.Controls(clPayment.MasterTransform).OfType<SlideSelection>().First()), clBtPack);
 
             MessageBox clBox = WaitForBox("IDS_PURCHASE_FAILED", "IDS_PURCHASE_CANCELLED");
             Assert.Equal(iRubies, GameRun.Player.Resources[2]);
@@ -177,18 +177,10 @@ namespace VellaVo.GameTests
         static T EnterGarden<T>() where T : Panel
         {
             OverlayOverviewMode clOverview = (OverlayOverviewMode)GameRun.OnGame(() => StateManager.GetDesktopPanel());
-            TapEntry(GameRun.Field<SlideSelection>(clOverview, "m_clSlideSelection"), GameRun.Field<Control>(clOverview, "m_clBtOpenField"));
+            GameRun.TapEntry(GameRun.Field<SlideSelection>(clOverview, "m_clSlideSelection"), GameRun.Field<Control>(clOverview, "m_clBtOpenField"));
             GameRun.WaitForState(States.WORK_MODE);
             GameRun.Settled();
             return GameRun.WaitForPanel<T>();
-        }
-
-        // Slides the entry into the middle of the carousel, lets it settle, and taps it.
-        static void TapEntry(SlideSelection clSlide, Control clEntry)
-        {
-            GameRun.OnGame(() => clSlide.Entry = Enumerable.Range(0, clSlide.GetEntryCount()).First(i => clSlide.GetEntryCtrl(i) == clEntry));
-            GameRun.Settle();
-            GameRun.Tap(clEntry);
         }
 
         // Waits for a message box with this caption (and text) on top.

@@ -20,9 +20,7 @@ namespace VellaVo.GameTests
             Assert.Equal(Translations.ELanguage.NUM_LANGUAGES, GameRun.OnGame(() => GameSettings.GetLanguage()));
 
             // slide German into the middle and tap it
-            GameRun.OnGame(() => GameRun.Field<SlideSelection>(clScreen, "m_clSrLanguages").Entry = (int)Translations.ELanguage.GERMAN);
-            GameRun.Settle();
-            GameRun.Tap(GameRun.Field<LanguageButton[]>(clScreen, "m_arBtLanguages")[(int)Translations.ELanguage.GERMAN]);
+            GameRun.TapEntry(GameRun.Field<SlideSelection>(clScreen, "m_clSrLanguages"), GameRun.Field<LanguageButton[]>(clScreen, "m_arBtLanguages")[(int)Translations.ELanguage.GERMAN]);
 
             GameRun.WaitFor(() => GameSettings.GetLanguage() == Translations.ELanguage.GERMAN, "German stored");
             // the version check answered: no box over the title screen
@@ -32,11 +30,9 @@ namespace VellaVo.GameTests
         [Fact]
         public void J99_BackOnTheTitleAsksToExit_YesClosesTheGame()
         {
-            GameRun.WaitForState(States.TITLE_SCREEN);
+            GameRun.ToTitle();
             GameRun.Key(Keycode.Back);
-            MessageBox clExit = GameRun.OnGame(() => StateManager.GetTopMostPanel() as MessageBox);
-            Assert.NotNull(clExit);
-            GameRun.Settle();
+            MessageBox clExit = GameRun.WaitForPanel<MessageBox>();
 
             GameRun.Tap(GameRun.Field<Button>(clExit, "m_clBtYes"));
             Assert.True(SpinWait.SpinUntil(() => GameRun.Exited, 30000), "the game did not end");

@@ -10,6 +10,8 @@ namespace BF_GUI
 
         public ClipRect() : base()
         {
+            // only clips its children: they can be hit, the rectangle itself takes no touches
+            Hitable = false;
         }
 
         public override void BeginRender(SpriteBatch clSpriteBatch)

@@ -233,8 +233,12 @@ namespace BF_GUI
                 return;
             }
 
-            // children are drawn over their parent, so a hit child wins
-            HitTest(ref clHit, sPos);
+            // children are drawn over their parent, so a hit child wins; a slide selection hit-tests itself for its
+            // gestures and passes taps on to its centred entry only, so only its entries are hit targets
+            if ((this is SlideSelection) == false)
+            {
+                HitTest(ref clHit, sPos);
+            }
             for (int i = 0; i < m_children.Count; i++)
             {
                 m_children[i].FindHitControl(ref clHit, sPos);

@@ -74,7 +74,7 @@ namespace VellaVo.Tests
 				StateManager.GoToState(States.OVERVIEW_MODE);
 				Assert.Equal(States.OVERVIEW_MODE, StateManager.CurrentState);
 				OverlayOverviewMode clOverview = StatesSetup.WaitFor(() => StateManager.GetDesktopPanel() as OverlayOverviewMode);
-				Assert.NotSame(clOverview, StateManager.GetTopMostPanel());
+				StatesSetup.WaitFor(() => StateManager.GetTopMostPanel() != clOverview ? StateManager.GetTopMostPanel() : null);
 
 				// leaving: the login state has no panel; coming back builds a new overview
 				StateManager.GoToState(States.LOGIN);
