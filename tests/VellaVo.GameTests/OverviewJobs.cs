@@ -67,12 +67,15 @@ namespace VellaVo.GameTests
             GameRun.Settle();
         }
 
+        // the number a text shows, whatever the culture's group separator
+        static int Digits(string strText) => int.Parse(new string(strText.Where(char.IsDigit).ToArray()));
+
         // the footer shows the server's resources
         static void FooterShowsServer()
         {
             OverlayOverviewMode clOverview = Top<OverlayOverviewMode>();
-            GameRun.WaitFor(() => Str(clOverview, "m_clTbGold") == P.Res(1).ToString("n0") && Str(clOverview, "m_clTbRubies") == P.Res(2).ToString("n0")
-                && Str(clOverview, "m_clTbMana") == P.Res(3).ToString("n0"), "the footer showing the server's resources");
+            GameRun.WaitFor(() => Digits(Str(clOverview, "m_clTbGold")) == P.Res(1) && Digits(Str(clOverview, "m_clTbRubies")) == P.Res(2)
+                && Digits(Str(clOverview, "m_clTbMana")) == P.Res(3), "the footer showing the server's resources");
         }
 
         static void ToOverview()

@@ -73,14 +73,16 @@ namespace VellaVo.Tests
 				// entering: the village overview, with the session's welcome (or first-login bonus) screen over it
 				StateManager.GoToState(States.OVERVIEW_MODE);
 				Assert.Equal(States.OVERVIEW_MODE, StateManager.CurrentState);
-				OverlayOverviewMode clOverview = StatesSetup.WaitFor(() => StateManager.GetDesktopPanel() as OverlayOverviewMode);
-				StatesSetup.WaitFor(() => StateManager.GetTopMostPanel() != clOverview ? StateManager.GetTopMostPanel() : null);
+				StatesSetup.WaitUntilLoaded();
+				OverlayOverviewMode clOverview = Assert.IsType<OverlayOverviewMode>(StateManager.GetDesktopPanel());
+				Assert.NotSame(clOverview, StateManager.GetTopMostPanel());
 
 				// leaving: the login state has no panel; coming back builds a new overview
 				StateManager.GoToState(States.LOGIN);
 				Assert.Null(StateManager.GetDesktopPanel());
 				StateManager.GoToState(States.OVERVIEW_MODE);
-				Assert.NotSame(clOverview, StatesSetup.WaitFor(() => StateManager.GetDesktopPanel() as OverlayOverviewMode));
+				StatesSetup.WaitUntilLoaded();
+				Assert.NotSame(clOverview, Assert.IsType<OverlayOverviewMode>(StateManager.GetDesktopPanel()));
 
 				// the server out of reach: a box on the loading screen, and closing it goes back to the title screen
 				StateManager.GoToState(States.LOGIN);
