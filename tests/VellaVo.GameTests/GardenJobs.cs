@@ -167,8 +167,6 @@ namespace VellaVo.GameTests
             return GameRun.Field<System.Collections.Generic.List<ControlPanel>>(clPanel, "m_lSubPanels").Count == 0;
         }
 
-        static string S(string strId) => GameRun.OnGame(() => Translations.GetString(strId));
-
         [Fact]
         public void J32_TheFieldButtonOpensTheGardenAsTheServerHasIt_TheVillageButtonAndBackReturn()
         {
@@ -208,7 +206,7 @@ namespace VellaVo.GameTests
             GameRun.Tap(SpellButton(clScreen, SpellTypes.SPELL_INFO));
             SpellHelpScreen clHelp = GameRun.WaitForPanel<SpellHelpScreen>();
             string strTexts = GameRun.OnGame(() => string.Join("\n", GameRun.Controls(GameRun.Field<Control>(clHelp, "m_clMasterTransform")).OfType<TextBox>().Select(t => t.Text)));
-            Assert.Contains(S("IDS_SPELL_" + (int)SpellTypes.SPELL_WATER), strTexts);
+            Assert.Contains(Text("IDS_SPELL_" + (int)SpellTypes.SPELL_WATER), strTexts);
 
             GameRun.Key(Keycode.Back);
             GameRun.WaitFor(() => StateManager.GetTopMostPanel() == clScreen, "the help to close");
@@ -295,7 +293,7 @@ namespace VellaVo.GameTests
             Srv.Resources[GameServer.Player.MANA] = 5;        // spent elsewhere since the world was loaded
             TapTile(4, 4);
 
-            Assert.Contains(S("IDS_NOT_ENOUGH_RESOURCES_MSG_BOX_TEXT"), CloseBox());
+            Assert.Contains(Text("IDS_NOT_ENOUGH_RESOURCES_MSG_BOX_TEXT"), CloseBox());
             Assert.False(Srv.TileAt(4, 4).Watered);
             Assert.False(GameRun.OnGame(() => Tile<PlantTile>(4, 4).IsWatered()));
             Assert.Equal(100, GameRun.OnGame(() => CUser.Instance[ResourceTypes.LUMERIUM]));
@@ -339,7 +337,7 @@ namespace VellaVo.GameTests
             OverlayWorkMode clGarden = GardenWith(p => { Empty(p); Sow(p, 4, 4, -1); p.Resources[101] = p.FreeDepot() + p.Res(101) - 1; });
             TapTile(4, 4);
 
-            Assert.Contains(S("IDS_RESOURCE_CAPACITY_LIMIT_REACHED_MSG_BOX_TEXT"), CloseBox());
+            Assert.Contains(Text("IDS_RESOURCE_CAPACITY_LIMIT_REACHED_MSG_BOX_TEXT"), CloseBox());
             Assert.Equal(101, Srv.TileAt(4, 4).Type);
             Assert.NotNull(GameRun.OnGame(() => Tile<PlantTile>(4, 4)));
         }
@@ -386,7 +384,7 @@ namespace VellaVo.GameTests
             Choose(clGarden, SpellTypes.SPELL_DUNG_FIELD_XXL);
             TapTile(4, 4);
 
-            Assert.Contains(S("IDS_SPELL_NOT_POSSIBLE_NO_GROWING_PLANTS_MSG_BOX_TEXT"), CloseBox());
+            Assert.Contains(Text("IDS_SPELL_NOT_POSSIBLE_NO_GROWING_PLANTS_MSG_BOX_TEXT"), CloseBox());
             Assert.Equal(1, Srv.Res((int)ResourceTypes.DUNG_SACK_XXL));
         }
 
@@ -434,7 +432,7 @@ namespace VellaVo.GameTests
             Choose(clGarden, SpellTypes.SPELL_CLEAN_FIELD);
             TapTile(4, 4);
 
-            Assert.Contains(S("IDS_CLEAN_FIELD_NOT_POSSIBLE_MSG_BOX_TEXT"), CloseBox());
+            Assert.Contains(Text("IDS_CLEAN_FIELD_NOT_POSSIBLE_MSG_BOX_TEXT"), CloseBox());
             Assert.Equal(default, Srv.TileAt(4, 4).CleanUntil);
         }
 
@@ -492,7 +490,7 @@ namespace VellaVo.GameTests
             Choose(clGarden, SpellTypes.SPELL_MOVE_FIELD);
             TapTile(4, 4);
             Assert.True(GameRun.OnGame(() => GameRun.Field<LinearLayout>(clGarden, "m_clLytTooltip").Visible));
-            Assert.Equal(S("IDS_SEED_101"), GameRun.OnGame(() => GameRun.Field<TextBox>(clGarden, "m_clTooltipCaption").Text));
+            Assert.Equal(Text("IDS_SEED_101"), GameRun.OnGame(() => GameRun.Field<TextBox>(clGarden, "m_clTooltipCaption").Text));
 
             Rectangle sView = GameRun.OnGame(() => GardenView.Instance.ViewRect);
             Gesture(new GestureSample(GestureType.FreeDrag, TimeSpan.Zero, new Vector2(400, 240), Vector2.Zero, new Vector2(-40, -30), Vector2.Zero));
@@ -501,7 +499,7 @@ namespace VellaVo.GameTests
             Gesture(new GestureSample(GestureType.Pinch, TimeSpan.Zero, new Vector2(300, 240), new Vector2(500, 240), new Vector2(-50, 0), new Vector2(50, 0)));
             Assert.Equal(1.5f, GameRun.OnGame(() => GardenView.Instance.Zoom), 3);
             TapTile(3, 3);
-            Assert.Equal(S("IDS_TOOLTIP_CAPTION_EMPTY_TILE_1"), GameRun.OnGame(() => GameRun.Field<TextBox>(clGarden, "m_clTooltipCaption").Text));
+            Assert.Equal(Text("IDS_TOOLTIP_CAPTION_EMPTY_TILE_1"), GameRun.OnGame(() => GameRun.Field<TextBox>(clGarden, "m_clTooltipCaption").Text));
         }
 
         [Fact]
@@ -516,7 +514,7 @@ namespace VellaVo.GameTests
             Assert.False(GameRun.OnGame(() => GameRun.Field<LinearLayout>(clGarden, "m_clLytRemainingAuraTime").Visible));
             Assert.True(GameRun.OnGame(() => GameRun.Field<LinearLayout>(clGarden, "m_clLytRemainingFairyTimes").Visible));
             Assert.Equal(2, GameRun.OnGame(() => GameRun.Field<TextBox>(clGarden, "m_clTbRemainingFairyTimes").Text).Split('\n').Length);
-            Assert.Equal(string.Format(S("IDS_FAIRY_GROWTH_BONUS"), 10), GameRun.OnGame(() => GameRun.Field<TextBox>(clGarden, "m_clTbFairyBonus").Text));
+            Assert.Equal(string.Format(Text("IDS_FAIRY_GROWTH_BONUS"), 10), GameRun.OnGame(() => GameRun.Field<TextBox>(clGarden, "m_clTbFairyBonus").Text));
         }
 
         [Fact]
@@ -549,9 +547,9 @@ namespace VellaVo.GameTests
                 NotificationManager.AddNotification(new ServerCallFailedNotification());
             });
 
-            Assert.Contains(S("IDS_NO_CONNECTION_MSG_BOX_TEXT"), CloseBox());
+            Assert.Contains(Text("IDS_NO_CONNECTION_MSG_BOX_TEXT"), CloseBox());
             Assert.Same(clGarden, GameRun.OnGame(() => StateManager.GetTopMostPanel()));
-            Assert.Contains(S("IDS_SERVER_CALL_ERROR_MSG_BOX_TEXT"), CloseBox());
+            Assert.Contains(Text("IDS_SERVER_CALL_ERROR_MSG_BOX_TEXT"), CloseBox());
             Assert.Empty(NotificationQueue());
         }
 

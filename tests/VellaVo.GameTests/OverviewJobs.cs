@@ -78,15 +78,10 @@ namespace VellaVo.GameTests
                 && Digits(Str(clOverview, "m_clTbMana")) == P.Res(3), "the footer showing the server's resources");
         }
 
-        static void ToOverview()
-        {
-            GameRun.ToOverview();
-        }
-
         // Options -> Logout -> Yes, then "Start game" on the title: the program's own way to log in again
         static void Relogin()
         {
-            ToOverview();
+            GameRun.ToOverview();
             GameRun.Settle();
             GameRun.LogOut();
             TapField(WaitTop<TitleScreen>(), "m_clBtContinue");
@@ -96,19 +91,19 @@ namespace VellaVo.GameTests
 
         static void AtLevel(int iLevel)
         {
-            ToOverview();
+            GameRun.ToOverview();
             if (GameRun.OnGame(() => CUser.Instance.Level) < iLevel)
             {
                 P.Resources[GameServer.Player.XP] = GameServer.Player.Threshold(iLevel);
                 Relogin();
-                ToOverview();
+                GameRun.ToOverview();
             }
         }
 
         [Fact]
         public void J13_OverviewShowsProfileAndResources_TheInfoBoxDescribesTheCentredButton_LotteryLevelGate()
         {
-            ToOverview();
+            GameRun.ToOverview();
             OverlayOverviewMode clOverview = Top<OverlayOverviewMode>();
             Assert.Equal(P.Name, Text(clOverview, "m_clTbProfileName"));
             Assert.Equal(P.Level.ToString(), Text(clOverview, "m_clTbLevel"));
@@ -129,7 +124,7 @@ namespace VellaVo.GameTests
         [Fact]
         public void J14_HolidayBoxAfterLogin_LogoutLeavesToTheTitle_FinishEndsTheHoliday()
         {
-            ToOverview();
+            GameRun.ToOverview();
             P.HolidayUntil = DateTime.UtcNow.AddDays(2);
             Relogin();
             TapField(WaitTop<HolidayActiveMsgBox>(), "m_clBtNo");
@@ -142,13 +137,13 @@ namespace VellaVo.GameTests
             TapField(WaitTop<HolidayActiveMsgBox>(), "m_clBtYes");
             WaitTop<WelcomeScreen>();
             Assert.Equal(default, P.HolidayUntil);
-            ToOverview();
+            GameRun.ToOverview();
         }
 
         [Fact]
         public void J16_FirstMobileLoginShowsTheRubiesGift_ThenTheWelcomeScreen()
         {
-            ToOverview();
+            GameRun.ToOverview();
             P.EverLoggedIn = false;
             int iRubies = P.Res(GameServer.Player.RUBIES);
             Relogin();
@@ -158,14 +153,14 @@ namespace VellaVo.GameTests
             Answer(clBonus);
             WaitTop<WelcomeScreen>();
             Assert.False(GameRun.OnGame(() => CUser.Instance.IsFirstMobileLogin()));
-            ToOverview();
+            GameRun.ToOverview();
             FooterShowsServer();
         }
 
         [Fact]
         public void J17_LoginOnTheNextDayShowsTheWelcomeScreenWithTheDaysBonus_OncePerSession()
         {
-            ToOverview();
+            GameRun.ToOverview();
             P.LastLoginDay = DateTime.UtcNow.Date.AddDays(-1);
             int iGold = P.Res(GameServer.Player.GOLD), iDay = P.LoginCount + 1;
             Relogin();
@@ -184,7 +179,7 @@ namespace VellaVo.GameTests
         {
             P.WateredInPhase = false;
             P.PowerUpUntil = default;
-            ToOverview();
+            GameRun.ToOverview();
             VillageTreeScreen clTree = Open<VillageTreeScreen>("m_clBtOpenTree");
             Assert.True(GameRun.OnGame(() => GameRun.Field<Button>(clTree, "m_clBtWaterTree").Enabled));
             int iWaterings = P.Waterings;
@@ -209,7 +204,7 @@ namespace VellaVo.GameTests
         public void J19_AssistantWork_ChooseHoursAndAccept_TheTimerRuns_AbortStopsIt()
         {
             P.AssistantDuration = 0;
-            ToOverview();
+            GameRun.ToOverview();
             AssistantWorkScreen clWork = Open<AssistantWorkScreen>("m_clBtOpenAssistantWork");
             ValueControl clHours = GameRun.Field<ValueControl>(clWork, "m_clVcWorkDuration");
             GameRun.Tap(GameRun.Field<Button>(clHours, "m_clBtInc"));
@@ -233,7 +228,7 @@ namespace VellaVo.GameTests
         [Fact]
         public void J19b_AssistantWork_FinishEarlyForRubiesPaysTheHoursWorked_DoneWorkPaysOnOpening()
         {
-            ToOverview();
+            GameRun.ToOverview();
             P.AssistantStart = DateTime.UtcNow.AddMinutes(-90);
             P.AssistantDuration = 4 * 3600;
             P.AssistantPaidHours = 0;
@@ -270,7 +265,7 @@ namespace VellaVo.GameTests
         {
             P.Wheel.Attempts = P.Wheel.Spins = 0;
             P.Resources[GameServer.Player.RUBIES] = Math.Max(P.Res(GameServer.Player.RUBIES), 10);
-            ToOverview();
+            GameRun.ToOverview();
             WheelOfFortuneScreen clWheel = Open<WheelOfFortuneScreen>("m_clBtOpenWheelOfFortune");
             string strSpin = GameRun.OnGame(() => Translations.GetString("IDS_SPIN"));
             Assert.Equal("( 0 ) " + strSpin + "!", Text(clWheel, "m_clBtSpinWheel"));
@@ -369,7 +364,7 @@ namespace VellaVo.GameTests
             AtLevel(50);
             P.Resources[GameServer.Player.RUBIES] = 40;
             Relogin();
-            ToOverview();
+            GameRun.ToOverview();
             int iCards = P.FreeCards + P.PaidCards;
             LotteryScreen clLottery = Open<LotteryScreen>("m_clBtLottery");
             TapField(clLottery, "m_clBtBuyScratchCards");
@@ -402,7 +397,7 @@ namespace VellaVo.GameTests
         {
             P.MushroomsSince = DateTime.UtcNow.AddMinutes(-121);
             P.HarvestToday = 0;
-            ToOverview();
+            GameRun.ToOverview();
             int iStock = new[] { 51, 52, 53, 54 }.Sum(P.Res);
             CollectMushroomsScreen clMushrooms = Open<CollectMushroomsScreen>("m_clButtonCollectMushrooms");
             Assert.Equal(4, s_arVillage.Sum(f => int.Parse(Text(clMushrooms, f))));
@@ -417,7 +412,7 @@ namespace VellaVo.GameTests
         [Fact]
         public void J24b_CollectMushrooms_DepotFullGivesTheBox()
         {
-            ToOverview();
+            GameRun.ToOverview();
             P.MushroomsSince = DateTime.UtcNow.AddMinutes(-61);
             P.Resources[51] += GameServer.Player.BuildingBonus(GameServer.Player.DEPOT, P.Buildings[GameServer.Player.DEPOT].Level);
             CollectMushroomsScreen clMushrooms = Open<CollectMushroomsScreen>("m_clButtonCollectMushrooms");
@@ -444,7 +439,7 @@ namespace VellaVo.GameTests
         [Fact]
         public void J25_BuildingsOverview_DraggingOneBuildingOntoAnotherSwapsThemAfterYes()
         {
-            ToOverview();
+            GameRun.ToOverview();
             Build(2, 1, 1);
             Build(3, 2, 1);
             BuildingsScreen clScreen = Open<BuildingsScreen>("m_clBtBuildings");
@@ -463,12 +458,12 @@ namespace VellaVo.GameTests
         [Fact]
         public void J26_BuildingDetails_ExtendThenCancel_ThenInstantExtension()
         {
-            ToOverview();
+            GameRun.ToOverview();
             Build(2, 1, 1);
             P.Resources[GameServer.Player.GOLD] = Math.Max(P.Res(GameServer.Player.GOLD), 1000);
             P.Resources[GameServer.Player.RUBIES] = Math.Max(P.Res(GameServer.Player.RUBIES), 10);
             Relogin();
-            ToOverview();
+            GameRun.ToOverview();
             int iGold = P.Res(GameServer.Player.GOLD), iRubies = P.Res(GameServer.Player.RUBIES);
             BuildingsScreen clScreen = Open<BuildingsScreen>("m_clBtBuildings");
             GameRun.Tap(GameRun.Field<Control>(Slot(clScreen, 2), "m_clBtDetailsOrBuild"));
@@ -496,7 +491,7 @@ namespace VellaVo.GameTests
         [Fact]
         public void J27_BuildOnAFreeSlot_TheChosenBuildingFillsIt()
         {
-            ToOverview();
+            GameRun.ToOverview();
             Build(5, -1, 0);
             BuildingsScreen clScreen = Open<BuildingsScreen>("m_clBtBuildings");
             // the first free slot in the screen's order (top left, top right, bottom left, bottom right)
@@ -518,7 +513,7 @@ namespace VellaVo.GameTests
         [Fact]
         public void J28p_PaymentScreenListsTheRubyPacketsWithTheirPrices()
         {
-            ToOverview();
+            GameRun.ToOverview();
             PaymentScreen clPayment = Open<PaymentScreen>("m_clBtPayment");
             ProductManager.SProductInfo[] arProducts = GameRun.OnGame(() => ProductManager.GetProducts());
             Assert.NotEmpty(arProducts);
@@ -531,7 +526,7 @@ namespace VellaVo.GameTests
         [Fact]
         public void J29_Options_SoundEffectsAndBuildNumberToggle_ChangingTheLanguageRetranslates()
         {
-            ToOverview();
+            GameRun.ToOverview();
             OptionsScreen clOptions = Open<OptionsScreen>("m_clBtOptions");
             bool bSound = GameRun.OnGame(() => GameSettings.GetSoundEffectsEnabled());
             TapField(clOptions, "m_clCbSoundEffects");
@@ -567,7 +562,7 @@ namespace VellaVo.GameTests
         [Fact]
         public void J30_OptionsCreditsOpenAndClose()
         {
-            ToOverview();
+            GameRun.ToOverview();
             OptionsScreen clOptions = Open<OptionsScreen>("m_clBtOptions");
             TapField(clOptions, "m_clBtCredits");
             Answer(WaitTop<CreditsScreen>());
@@ -578,7 +573,7 @@ namespace VellaVo.GameTests
         [Fact]
         public void J31_LogoutFromTheOptions_BackToTheTitle()
         {
-            ToOverview();
+            GameRun.ToOverview();
             OptionsScreen clOptions = Open<OptionsScreen>("m_clBtOptions");
             TapField(clOptions, "m_clBtLogout");
             MessageBox clAsk = WaitTop<MessageBox>();
