@@ -1,13 +1,16 @@
 // Stands in for the Android host, the part Android and the MonoGame-for-Android view play for the game: creates the
 // launcher activity and drives its lifecycle in Android's order (OnCreate, OnStart, OnResume before the game
-// initializes; OnPause, OnStop, OnDestroy when its window closes), runs the UI thread's work on the game thread between
-// frames, and turns the keyboard into Android key events and the mouse into touch.
+// initializes; OnPause, OnStop, OnDestroy when its window closes), runs the UI thread's work on the game thread once a
+// frame, and turns the keyboard into Android key events and the mouse into the touch screen (the left button is one
+// finger, the wheel a pinch). While Android's input dialog is open, the typed keys go into its field.
 using System;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
 using Android.App;
+using Android.Content;
 using Android.Views;
+using Android.Widget;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Input.Touch;
@@ -17,9 +20,18 @@ namespace AndroidHost
 {
 	public static class Host
 	{
-		// MonoGame's own queue of work for the game thread, run between frames.
-		static readonly MethodInfo s_clOnGameThread = typeof(Game).Assembly.GetType("Microsoft.Xna.Framework.Threading")
-			.GetMethod("OnUIThread", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public, new[] { typeof(Action) });
+		// MonoGame's own queue of work for the game thread, which the game loop runs once a frame; the caller waits for it.
+		static readonly MethodInfo s_clBlockOnGameThread = typeof(Game).Assembly.GetType("Microsoft.Xna.Framework.Threading")
+			.GetMethod("BlockOnUIThread", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public, new[] { typeof(Action) });
+		// The window's touch panel, where the fork's view delivered the touches and MonoGame recognises the gestures.
+		static readonly FieldInfo s_clTouchPanelState = typeof(GameWindow).GetField("TouchPanelState", BindingFlags.Instance | BindingFlags.NonPublic);
+		static readonly MethodInfo s_clAddTouch = typeof(TouchPanelState).GetMethod("AddEvent", BindingFlags.Instance | BindingFlags.NonPublic, new[] { typeof(int), typeof(TouchLocationState), typeof(Vector2) });
+		static readonly FieldInfo s_clGestures = typeof(TouchPanelState).GetField("GestureList", BindingFlags.Instance | BindingFlags.NonPublic);
+
+		static MouseState s_sMouse;
+		static bool s_bFingerDown;
+		static Vector2 s_sFinger;
+		static AlertDialog s_clAnnouncedDialog;
 
 		// Raised on the game thread between frames, after the UI thread's work.
 		public static event Action<Activity> Frame;
@@ -41,11 +53,12 @@ namespace AndroidHost
 				SynchronizationContext.SetSynchronizationContext(new UiThreadContext(clActivity));
 				clActivity.PerformStart();
 				clActivity.PerformResume();
-				TouchPanel.EnableMouseTouchPoint = true;
-				TouchPanel.EnableMouseGestures = true;
 				clGame.Window.KeyDown += (clWindow, clKey) => OnKeyDown(clGame.Window, clKey.Key);
 				clGame.Window.TextInput += (clWindow, clText) => OnTextInput(clGame.Window, clText.Character);
-				Pump(clActivity);
+				// one frame's work queued at a time: the next is queued once the game loop has run this one; an exception
+				// in it leaves the game loop and ends the program with its message, as on Android
+				Action fnFrame = () => OnFrame(clActivity, clGame.Window);
+				new Thread(() => { while (true) s_clBlockOnGameThread.Invoke(null, new object[] { fnFrame }); }) { IsBackground = true, Name = "Frames" }.Start();
 			};
 			clActivity.PerformCreate(null);
 			clActivity.PerformPause();
@@ -54,15 +67,87 @@ namespace AndroidHost
 			return clActivity;
 		}
 
-		static void Pump(Activity clActivity)
+		static void OnFrame(Activity clActivity, GameWindow clWindow)
 		{
+			OnMouse(clWindow, Mouse.GetState());
 			Activity.RunPendingUiActions();
 			Frame?.Invoke(clActivity);
-			ThreadPool.QueueUserWorkItem(_ => s_clOnGameThread.Invoke(null, new object[] { (Action)(() => Pump(clActivity)) }));
+			AlertDialog clDialog = OpenDialog();
+			if (clDialog != null && clDialog != s_clAnnouncedDialog)
+				Console.WriteLine("Input dialog \"{0}\": type the text, Enter = {1}, Escape = {2}", clDialog.Title, clDialog.PositiveButtonText, clDialog.NegativeButtonText);
+			s_clAnnouncedDialog = clDialog;
 		}
 
-		static void OnKeyDown(GameWindow clWindow, Keys eKey)
+		// The mouse as the touch screen: the left button is the finger, a turn of the wheel a pinch around the pointer.
+		static void OnMouse(GameWindow clWindow, MouseState sMouse)
 		{
+			if (sMouse == s_sMouse)
+				return;
+			Vector2 sPos = new Vector2(sMouse.X, sMouse.Y);
+			Finger(clWindow, sMouse.LeftButton == ButtonState.Pressed, sPos);
+			Pinch(clWindow, sPos, (sMouse.ScrollWheelValue - s_sMouse.ScrollWheelValue) / 120);
+			s_sMouse = sMouse;
+		}
+
+		// One finger on the screen, as the fork's view delivered it (pressed, moved, released) for TouchPanel.GetState and
+		// MonoGame's gestures; the view also gave the horizontal part of a move as a HorizontalDrag (the carousels read it).
+		public static void Finger(GameWindow clWindow, bool bDown, Vector2 sPos)
+		{
+			TouchPanelState clTouchPanel = (TouchPanelState)s_clTouchPanelState.GetValue(clWindow);
+			if (bDown && !s_bFingerDown)
+				s_clAddTouch.Invoke(clTouchPanel, new object[] { 1, TouchLocationState.Pressed, sPos });
+			else if (bDown && sPos != s_sFinger)
+			{
+				s_clAddTouch.Invoke(clTouchPanel, new object[] { 1, TouchLocationState.Moved, sPos });
+				if (sPos.X != s_sFinger.X)
+					AddGesture(clWindow, new GestureSample(GestureType.HorizontalDrag, TimeSpan.Zero, sPos, Vector2.Zero, new Vector2(sPos.X - s_sFinger.X, 0), Vector2.Zero));
+			}
+			else if (!bDown && s_bFingerDown)
+				s_clAddTouch.Invoke(clTouchPanel, new object[] { 1, TouchLocationState.Released, sPos });
+			s_bFingerDown = bDown;
+			s_sFinger = sPos;
+		}
+
+		// Two fingers 100 pixels either side of the point, each moving 10 pixels apart a notch up (zoom in), together a notch down.
+		public static void Pinch(GameWindow clWindow, Vector2 sPos, int iNotches)
+		{
+			if (iNotches == 0)
+				return;
+			Vector2 sSide = new Vector2(100, 0), sApart = new Vector2(10 * iNotches, 0);
+			AddGesture(clWindow, new GestureSample(GestureType.Pinch, TimeSpan.Zero, sPos - sSide, sPos + sSide, -sApart, sApart));
+		}
+
+		static void AddGesture(GameWindow clWindow, GestureSample sGesture)
+		{
+			((System.Collections.Generic.Queue<GestureSample>)s_clGestures.GetValue(s_clTouchPanelState.GetValue(clWindow))).Enqueue(sGesture);
+		}
+
+		// Android's input dialog (an AlertDialog around an EditText) while it is open.
+		static AlertDialog OpenDialog()
+		{
+			AlertDialog clDialog = AlertDialog.LastShown;
+			return clDialog != null && clDialog.IsShowing && InputField(clDialog) != null ? clDialog : null;
+		}
+
+		static EditText InputField(AlertDialog clDialog)
+		{
+			return (clDialog.View as ViewGroup)?.Children.OfType<EditText>().FirstOrDefault();
+		}
+
+		public static void OnKeyDown(GameWindow clWindow, Keys eKey)
+		{
+			AlertDialog clDialog = OpenDialog();
+			if (clDialog != null)
+			{
+				EditText clField = InputField(clDialog);
+				if (eKey == Keys.Enter)
+					clDialog.Click(DialogButtonType.Positive);
+				else if (eKey == Keys.Escape)
+					clDialog.Click(DialogButtonType.Negative);
+				else if (eKey == Keys.Back && clField.Text.Length > 0)
+					clField.Text = clField.Text.Substring(0, clField.Text.Length - 1);
+				return;
+			}
 			switch (eKey)
 			{
 				case Keys.Escape: RaiseKey(clWindow, Keycode.Back, 0); break;
@@ -72,9 +157,14 @@ namespace AndroidHost
 			}
 		}
 
-		static void OnTextInput(GameWindow clWindow, char cChar)
+		public static void OnTextInput(GameWindow clWindow, char cChar)
 		{
-			if (!char.IsControl(cChar))
+			if (char.IsControl(cChar))
+				return;
+			AlertDialog clDialog = OpenDialog();
+			if (clDialog != null)
+				InputField(clDialog).Text += cChar;
+			else
 				RaiseKey(clWindow, Keycode.Unknown, cChar);
 		}
 

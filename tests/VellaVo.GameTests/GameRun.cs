@@ -48,7 +48,8 @@ namespace VellaVo.GameTests
             {
                 Activity = clActivity;
                 clStarted.Set();
-                while (s_clQueue.TryDequeue(out Action clAction))
+                // the work queued before this frame: what it queues waits for the next one (touches are read in between)
+                for (int i = s_clQueue.Count; i > 0 && s_clQueue.TryDequeue(out Action clAction); i--)
                     clAction();
             };
             s_clGameThread = new Thread(() =>
@@ -111,20 +112,18 @@ namespace VellaVo.GameTests
             WaitFor(() => StateManager.CurrentState == eState, "state " + eState, 60);
         }
 
-        // A finger touching the screen at (x, y) and lifting again, delivered as the state delivers TouchPanel's touches.
+        // A finger touching the screen at (x, y) and lifting again, delivered as the host delivers the mouse.
         public static void Tap(int iX, int iY)
         {
             Touch(TouchLocationState.Pressed, iX, iY);
             Touch(TouchLocationState.Released, iX, iY);
         }
 
+        // The finger down, moved or up at (x, y); returns once the game has read it (a frame later).
         public static void Touch(TouchLocationState eState, int iX, int iY)
         {
-            OnGame(() =>
-            {
-                Control clHit = null;
-                TopPanel().UpdateInput(new TouchCollection(new[] { new TouchLocation(1, eState, new Vector2(iX, iY)) }), ref clHit);
-            });
+            OnGame(() => Host.Finger(MiramagiaGame.Instance.Window, eState != TouchLocationState.Released, new Vector2(iX, iY)));
+            OnGame(() => { });
         }
 
         // A tap on the middle of the control, in screen coordinates.
@@ -162,10 +161,10 @@ namespace VellaVo.GameTests
             }
         }
 
-        // A key pressed on the device, as the host delivers it.
-        public static void Key(Android.Views.Keycode eCode, int iUnicodeChar = 0)
+        // A key pressed on the keyboard, as the host delivers it (Escape is the device's Back key).
+        public static void Key(Microsoft.Xna.Framework.Input.Keys eKey)
         {
-            OnGame(() => Host.RaiseKey(MiramagiaGame.Instance.Window, eCode, iUnicodeChar));
+            OnGame(() => Host.OnKeyDown(MiramagiaGame.Instance.Window, eKey));
         }
     }
 

@@ -2,10 +2,10 @@ using System;
 using System.Collections;
 using System.Linq;
 using System.Reflection;
-using Android.Views;
 using BF_GUI;
 using GameStates;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Input.Touch;
 using Xunit;
 using static VellaVo.Enums;
@@ -104,14 +104,6 @@ namespace VellaVo.GameTests
             GameRun.Touch(TouchLocationState.Released, arScreen[^1].X, arScreen[^1].Y);
         }
 
-        // A gesture as TouchPanel hands it to the state (CWorkModeState.Update -> OverlayWorkMode.CheckGestures).
-        static void Gesture(GestureSample sGesture)
-        {
-            object clTouchState = typeof(GameWindow).GetField("TouchPanelState", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(MiramagiaGame.Instance.Window);
-            GameRun.OnGame(() => GameRun.Field<System.Collections.Generic.Queue<GestureSample>>(clTouchState, "GestureList").Enqueue(sGesture));
-            GameRun.WaitFor(() => !TouchPanel.IsGestureAvailable, "the gesture to be read");
-        }
-
         static SpellScreen OpenSpells(OverlayWorkMode clGarden)
         {
             GameRun.Tap(GameRun.Field<Button>(clGarden, "m_clBtOpenSpellMenu"));
@@ -180,7 +172,7 @@ namespace VellaVo.GameTests
             GameRun.WaitForState(States.OVERVIEW_MODE);
 
             GameRun.ToGarden();
-            GameRun.Key(Keycode.Back);
+            GameRun.Key(Keys.Escape);
             GameRun.WaitForState(States.OVERVIEW_MODE);
         }
 
@@ -208,9 +200,9 @@ namespace VellaVo.GameTests
             string strTexts = GameRun.OnGame(() => string.Join("\n", GameRun.Controls(GameRun.Field<Control>(clHelp, "m_clMasterTransform")).OfType<TextBox>().Select(t => t.Text)));
             Assert.Contains(Text("IDS_SPELL_" + (int)SpellTypes.SPELL_WATER), strTexts);
 
-            GameRun.Key(Keycode.Back);
+            GameRun.Key(Keys.Escape);
             GameRun.WaitFor(() => StateManager.GetTopMostPanel() == clScreen, "the help to close");
-            GameRun.Key(Keycode.Back);
+            GameRun.Key(Keys.Escape);
             GameRun.WaitFor(() => StateManager.GetTopMostPanel() is OverlayWorkMode, "the spells to close");
         }
 
@@ -493,10 +485,14 @@ namespace VellaVo.GameTests
             Assert.Equal(Text("IDS_SEED_101"), GameRun.OnGame(() => GameRun.Field<TextBox>(clGarden, "m_clTooltipCaption").Text));
 
             Rectangle sView = GameRun.OnGame(() => GardenView.Instance.ViewRect);
-            Gesture(new GestureSample(GestureType.FreeDrag, TimeSpan.Zero, new Vector2(400, 240), Vector2.Zero, new Vector2(-40, -30), Vector2.Zero));
+            GameRun.Touch(TouchLocationState.Pressed, 400, 240);
+            GameRun.Touch(TouchLocationState.Moved, 360, 210);
+            GameRun.Touch(TouchLocationState.Released, 360, 210);
             Assert.Equal(new Point(sView.X + 40, sView.Y + 30), GameRun.OnGame(() => GardenView.Instance.ViewRect.Location));
 
-            Gesture(new GestureSample(GestureType.Pinch, TimeSpan.Zero, new Vector2(300, 240), new Vector2(500, 240), new Vector2(-50, 0), new Vector2(50, 0)));
+            // five notches of the wheel up: the fingers 200 pixels apart move 100 further apart
+            GameRun.OnGame(() => AndroidHost.Host.Pinch(MiramagiaGame.Instance.Window, new Vector2(400, 240), 5));
+            GameRun.OnGame(() => { });
             Assert.Equal(1.5f, GameRun.OnGame(() => GardenView.Instance.Zoom), 3);
             TapTile(3, 3);
             Assert.Equal(Text("IDS_TOOLTIP_CAPTION_EMPTY_TILE_1"), GameRun.OnGame(() => GameRun.Field<TextBox>(clGarden, "m_clTooltipCaption").Text));

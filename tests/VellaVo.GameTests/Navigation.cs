@@ -2,11 +2,12 @@ using System;
 using System.Linq;
 using System.Reflection;
 using Android.App;
-using Android.Views;
 using Android.Widget;
 using BF_GUI;
 using BF_Graphic;
 using GameStates;
+using AndroidHost;
+using Microsoft.Xna.Framework.Input;
 using Xunit.Sdk;
 
 namespace VellaVo.GameTests
@@ -29,7 +30,7 @@ namespace VellaVo.GameTests
                     case States.TITLE_SCREEN:
                         return;
                     case States.WORK_MODE:
-                        Key(Keycode.Back);
+                        Key(Keys.Escape);
                         break;
                     case States.OVERVIEW_MODE:
                         LogOut();
@@ -53,7 +54,7 @@ namespace VellaVo.GameTests
                     case States.OVERVIEW_MODE:
                         return;
                     case States.WORK_MODE:
-                        Key(Keycode.Back);
+                        Key(Keys.Escape);
                         break;
                     case States.TITLE_SCREEN:
                         TitleScreen clTitle = (TitleScreen)OnGame(() => StateManager.GetDesktopPanel());
@@ -117,7 +118,7 @@ namespace VellaVo.GameTests
             Tap(Controls(Field<Control>(clWorlds, "m_clLytLogin")).OfType<TextButton>().First(b => b.Text == strLogin));
         }
 
-        // A tap on the edit box opens Android's input dialog: the text is typed into its field and OK is tapped.
+        // A tap on the edit box opens Android's input dialog: its text is deleted, the new one typed, and Enter is OK.
         public static void TypeText(EditBox clEditBox, string strText)
         {
             AlertDialog clBefore = AlertDialog.LastShown;
@@ -125,8 +126,11 @@ namespace VellaVo.GameTests
             WaitFor(() => AlertDialog.LastShown != clBefore, "the input dialog");
             OnGame(() =>
             {
-                ((EditText)((Android.Widget.LinearLayout)AlertDialog.LastShown.View).Children[0]).Text = strText;
-                AlertDialog.LastShown.Click(Android.Content.DialogButtonType.Positive);
+                while (((EditText)((Android.Widget.LinearLayout)AlertDialog.LastShown.View).Children[0]).Text.Length > 0)
+                    Host.OnKeyDown(MiramagiaGame.Instance.Window, Keys.Back);
+                foreach (char c in strText)
+                    Host.OnTextInput(MiramagiaGame.Instance.Window, c);
+                Host.OnKeyDown(MiramagiaGame.Instance.Window, Keys.Enter);
             });
         }
 
@@ -191,7 +195,7 @@ namespace VellaVo.GameTests
             else if (OnGame(() => StateManager.GetTopMostPanel()) == null)
                 Tap(Field<TextButton>(clTop, "m_clBtOk"));
             else
-                Key(Keycode.Back);
+                Key(Keys.Escape);
             WaitFor(() => TopPanel() != clTop && !clTop.IsClosing, "the dialog " + clTop.GetType().Name + " to close");
             return true;
         }

@@ -1,7 +1,7 @@
 using System.Threading;
-using Android.Views;
 using BF_GUI;
 using GameStates;
+using Microsoft.Xna.Framework.Input;
 using Xunit;
 
 namespace VellaVo.GameTests
@@ -31,7 +31,7 @@ namespace VellaVo.GameTests
         public void J99_BackOnTheTitleAsksToExit_YesClosesTheGame()
         {
             GameRun.ToTitle();
-            GameRun.Key(Keycode.Back);
+            GameRun.Key(Keys.Escape);
             MessageBox clExit = GameRun.WaitForPanel<MessageBox>();
 
             GameRun.Tap(GameRun.Field<Button>(clExit, "m_clBtYes"));

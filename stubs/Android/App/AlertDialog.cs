@@ -18,9 +18,12 @@ namespace Android.App
 		public View View { get; private set; }
 		public string PositiveButtonText { get; private set; }
 		public string NegativeButtonText { get; private set; }
+		public bool IsShowing { get; private set; }
 
+		// A button click runs its handler and dismisses the dialog.
 		public void Click(DialogButtonType which)
 		{
+			IsShowing = false;
 			EventHandler<DialogClickEventArgs> handler = which == DialogButtonType.Positive ? m_positive : m_negative;
 			handler?.Invoke(this, new DialogClickEventArgs((int)which));
 		}
@@ -68,6 +71,7 @@ namespace Android.App
 			public AlertDialog Show()
 			{
 				LastShown = m_dialog;
+				m_dialog.IsShowing = true;
 				return m_dialog;
 			}
 		}
