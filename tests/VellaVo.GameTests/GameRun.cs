@@ -41,6 +41,8 @@ namespace VellaVo.GameTests
         {
             // the game's server calls, the in-process server and the loading threads all block pool threads
             ThreadPool.SetMinThreads(64, 64);
+            // a new install: Android's preferences start empty, in a data folder of this run's own
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", System.IO.Directory.CreateTempSubdirectory("vellavo-").FullName);
             GameServer.Server clServer = new GameServer.Server(80, GameServer.Server.HostNames);
             clServer.Start();
             using ManualResetEventSlim clStarted = new ManualResetEventSlim();

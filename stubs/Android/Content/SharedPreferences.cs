@@ -1,6 +1,11 @@
-// Stands in for Android's SharedPreferences (ISharedPreferences / ISharedPreferencesEditor). The values of each named
-// preferences file are kept in memory for the life of the process; an editor's changes apply on Commit.
+// Stands in for Android's SharedPreferences (ISharedPreferences / ISharedPreferencesEditor). As on Android, each named
+// preferences file is an XML file of the app's own (here under the user's data folder, $XDG_DATA_HOME/VellaVo/shared_prefs,
+// ~/.local/share by default), read when it is first opened; an editor's changes apply and are written on Commit.
+using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
 
 namespace Android.Content
 {
@@ -33,6 +38,26 @@ namespace Android.Content
 		static readonly Dictionary<string, SharedPreferences> s_files = new Dictionary<string, SharedPreferences>();
 
 		readonly Dictionary<string, object> m_values = new Dictionary<string, object>();
+		readonly string m_path;
+
+		SharedPreferences(string path)
+		{
+			m_path = path;
+			if (File.Exists(path))
+			{
+				foreach (XElement entry in XDocument.Load(path).Root.Elements())
+				{
+					XAttribute value = entry.Attribute("value");
+					m_values[(string)entry.Attribute("name")] = entry.Name.LocalName switch
+					{
+						"int" => (int)value,
+						"boolean" => (bool)value,
+						"float" => (float)value,
+						_ => entry.Value,
+					};
+				}
+			}
+		}
 
 		public static SharedPreferences Get(string name)
 		{
@@ -40,11 +65,21 @@ namespace Android.Content
 			{
 				if (!s_files.TryGetValue(name, out SharedPreferences prefs))
 				{
-					prefs = new SharedPreferences();
+					string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "VellaVo", "shared_prefs");
+					prefs = new SharedPreferences(Path.Combine(folder, name + ".xml"));
 					s_files[name] = prefs;
 				}
 				return prefs;
 			}
+		}
+
+		// Android's file format: <map><string name="k">v</string><int name="k" value="1" />...</map>
+		void Write()
+		{
+			Directory.CreateDirectory(Path.GetDirectoryName(m_path));
+			new XElement("map", m_values.Select(entry => entry.Value is string text
+				? new XElement("string", new XAttribute("name", entry.Key), text)
+				: new XElement(entry.Value is int ? "int" : entry.Value is bool ? "boolean" : "float", new XAttribute("name", entry.Key), new XAttribute("value", entry.Value)))).Save(m_path);
 		}
 
 		public ISharedPreferencesEditor Edit() => new Editor(this);
@@ -87,6 +122,7 @@ namespace Android.Content
 						m_prefs.m_values.Clear();
 					foreach (KeyValuePair<string, object> change in m_changes)
 						m_prefs.m_values[change.Key] = change.Value;
+					m_prefs.Write();
 				}
 				return true;
 			}
