@@ -1,6 +1,7 @@
 // Stands in for the Android host, the part Android and the MonoGame-for-Android view play for the game: creates the
 // launcher activity and drives its lifecycle in Android's order (OnCreate, OnStart, OnResume before the game
-// initializes; OnPause, OnStop, OnDestroy when its window closes), runs the UI thread's work on the game thread once a
+// initializes; OnPause, OnStop when its window loses the focus, OnStart, OnResume when it gets it back; OnPause, OnStop,
+// OnDestroy when it closes), runs the UI thread's work on the game thread once a
 // frame, and turns the keyboard into Android key events and the mouse into the touch screen (the left button is one
 // finger, the wheel a pinch). While Android's input dialog is open, the typed keys go into its field.
 using System;
@@ -32,6 +33,7 @@ namespace AndroidHost
 		static bool s_bFingerDown;
 		static Vector2 s_sFinger;
 		static AlertDialog s_clAnnouncedDialog;
+		static bool s_bPaused;
 
 		// Raised on the game thread between frames, after the UI thread's work.
 		public static event Action<Activity> Frame;
@@ -57,14 +59,36 @@ namespace AndroidHost
 				clGame.Window.TextInput += (clWindow, clText) => OnTextInput(clGame.Window, clText.Character);
 				// one frame's work queued at a time: the next is queued once the game loop has run this one; an exception
 				// in it leaves the game loop and ends the program with its message, as on Android
+				// the window losing the focus is the app leaving the screen, getting it back its return (Android's pause and resume)
+				clGame.Deactivated += (clSender, clArgs) => Pause(clActivity);
+				clGame.Activated += (clSender, clArgs) => Resume(clActivity);
 				Action fnFrame = () => OnFrame(clActivity, clGame.Window);
 				new Thread(() => { while (true) s_clBlockOnGameThread.Invoke(null, new object[] { fnFrame }); }) { IsBackground = true, Name = "Frames" }.Start();
 			};
 			clActivity.PerformCreate(null);
-			clActivity.PerformPause();
-			clActivity.PerformStop();
+			Pause(clActivity);
 			clActivity.PerformDestroy();
 			return clActivity;
+		}
+
+		static void Pause(Activity clActivity)
+		{
+			if (!s_bPaused)
+			{
+				s_bPaused = true;
+				clActivity.PerformPause();
+				clActivity.PerformStop();
+			}
+		}
+
+		static void Resume(Activity clActivity)
+		{
+			if (s_bPaused)
+			{
+				s_bPaused = false;
+				clActivity.PerformStart();
+				clActivity.PerformResume();
+			}
 		}
 
 		static void OnFrame(Activity clActivity, GameWindow clWindow)

@@ -28,9 +28,10 @@ namespace GameServer
             {
                 fairy_info = Player.Fairies.Select(Secs).ToArray(), current_fairies = Player.Fairies.Count, fairy_bonus = 1 - Player.Fairies.Count * Player.FAIRY_BONUS / 100
             });
+            // the game shows the interval in minutes and the bonuses in per cent
             On("ProfileInterface", "get_time_to_next_ad_playback", p => new
             {
-                next_pb = Secs(Player.NextAdAt), grow_bonus = Player.GROW_BONUS, grow_bonus_reduced = Player.GROW_BONUS_REDUCED, interval = Player.AD_INTERVAL
+                next_pb = Secs(Player.NextAdAt), grow_bonus = Player.GROW_BONUS * 100, grow_bonus_reduced = Player.GROW_BONUS_REDUCED * 100, interval = Player.AD_INTERVAL / 60
             });
             // a watched video speeds up the growing plants, less so those sped up before
             On("ProfileInterface", "set_video_playback_complete", p =>

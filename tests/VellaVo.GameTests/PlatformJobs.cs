@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using BF_GUI;
 using GameStates;
@@ -150,27 +151,21 @@ namespace VellaVo.GameTests
         public void J54_Analytics_TheAppGoingToTheBackgroundAndBack_ItsEventsPassThroughTheRenvarioBindings()
         {
             GameRun.ToOverview();
-            // onPause, onStop (StopSession), then onStart (Init, the launch, device, OS and resolution events), onResume (StartSession)
-            GameRun.OnGame(() =>
-            {
-                GameRun.Activity.PerformPause();
-                GameRun.Activity.PerformStop();
-                GameRun.Activity.PerformStart();
-                GameRun.Activity.PerformResume();
-            });
+            // the window loses the focus: onPause, onStop (StopSession); gets it back: onStart (Init, the launch, device, OS and
+            // resolution events), onResume (StartSession)
+            Resume();
             GameRun.Settle();
             Assert.Null(GameRun.GameError);
             Assert.IsType<OverlayOverviewMode>(GameRun.OnGame(() => StateManager.GetTopMostPanel()));
         }
 
-        // The host resumes the activity, as Android does when the player comes back to the app.
+        // The game's window loses the focus and gets it back, as MonoGame's platform reports SDL's focus events: the host
+        // pauses and resumes the activity, as Android does when the player leaves the app and comes back.
         static void Resume()
         {
-            GameRun.OnGame(() =>
-            {
-                GameRun.Activity.PerformPause();
-                GameRun.Activity.PerformResume();
-            });
+            object clPlatform = typeof(Microsoft.Xna.Framework.Game).GetField("Platform", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(MiramagiaGame.Instance);
+            foreach (bool bFocus in new[] { true, false, true })
+                GameRun.OnGame(() => clPlatform.GetType().GetProperty("IsActive").SetValue(clPlatform, bFocus));
         }
 
         // From the overview into the garden by its field button; the panel of type T is then top-most.

@@ -103,7 +103,7 @@ namespace VellaVo.Tests
 			get_garden.GardenTileData clTile = GameServerSetup.Tile(clVideo.garden_map.tiles, 0, 0);
 			Assert.True(clTile.m_iGrowthUntil < lGrowing);
 			Assert.Equal(256, clTile.m_iFlag & (int)Enums.PlantFlags.SPEED_GROWING_USED);
-			Assert.Equal(clVideo.time_to_next_ad_playback, new ServerCall.ProfileInterface.get_time_to_next_ad_playback().interval);
+			Assert.Equal(clVideo.time_to_next_ad_playback, 60 * new ServerCall.ProfileInterface.get_time_to_next_ad_playback().interval);
 			Assert.True(new ServerCall.ProfileInterface.get_time_to_next_ad_playback().next_pb > 0);
 			Assert.True(new ServerCall.ProfileInterface.set_video_playback_complete().CallFailed);
 		}
