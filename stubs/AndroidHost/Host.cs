@@ -35,7 +35,7 @@ namespace AndroidHost
 		static AlertDialog s_clAnnouncedDialog;
 		static bool s_bPaused;
 
-		// Raised on the game thread between frames, after the UI thread's work.
+		// Raised on the game thread once a frame, after the UI thread's work.
 		public static event Action<Activity> Frame;
 
 		public static void Main(string[] args)
@@ -57,11 +57,11 @@ namespace AndroidHost
 				clActivity.PerformResume();
 				clGame.Window.KeyDown += (clWindow, clKey) => OnKeyDown(clGame.Window, clKey.Key);
 				clGame.Window.TextInput += (clWindow, clText) => OnTextInput(clGame.Window, clText.Character);
-				// one frame's work queued at a time: the next is queued once the game loop has run this one; an exception
-				// in it leaves the game loop and ends the program with its message, as on Android
 				// the window losing the focus is the app leaving the screen, getting it back its return (Android's pause and resume)
 				clGame.Deactivated += (clSender, clArgs) => Pause(clActivity);
 				clGame.Activated += (clSender, clArgs) => Resume(clActivity);
+				// one frame's work queued at a time: the next is queued once the game loop has run this one; an exception
+				// in it leaves the game loop and ends the program with its message, as on Android
 				Action fnFrame = () => OnFrame(clActivity, clGame.Window);
 				new Thread(() => { while (true) s_clBlockOnGameThread.Invoke(null, new object[] { fnFrame }); }) { IsBackground = true, Name = "Frames" }.Start();
 			};

@@ -70,6 +70,7 @@ namespace VellaVo.GameTests
         {
             s_clServer.Value.ToString();
             T result = default(T);
+            DateTime clStart = DateTime.UtcNow;
             ExceptionDispatchInfo clError = null;
             using (ManualResetEventSlim clDone = new ManualResetEventSlim())
             {
@@ -79,8 +80,14 @@ namespace VellaVo.GameTests
                     catch (Exception e) { clError = ExceptionDispatchInfo.Capture(e); }
                     finally { clDone.Set(); }
                 });
-                if (!clDone.Wait(TimeSpan.FromSeconds(60)))
-                    throw new TimeoutException("the game thread did not answer");
+                // a game that ended (an exception in its loop or in the UI thread's work) says why
+                while (!clDone.Wait(TimeSpan.FromSeconds(1)))
+                {
+                    if (Exited)
+                        throw new XunitException("the game has ended: " + GameError);
+                    if (DateTime.UtcNow > clStart.AddSeconds(60))
+                        throw new TimeoutException("the game thread did not answer");
+                }
             }
             clError?.Throw();
             return result;
