@@ -61,6 +61,13 @@ namespace VellaVo.Tests
 		}
 
 		[Fact]
+		public void TheOverviewDrawnBeforeItsStart_AsTheLoadingWorldThreadSwitchesToIt_DrawsNothing()
+		{
+			// CLoadingWorldState.LoadData goes to the overview from its thread: a frame may draw it before its Start has run
+			new COverviewModeState().Draw(new Microsoft.Xna.Framework.GameTime());
+		}
+
+		[Fact]
 		public void TheOverviewIsBuiltOnEntryEndsOnLeavingAndSendsBackToTheTitleWhenItCannotLoad()
 		{
 			Gfx.Run(() =>

@@ -92,7 +92,11 @@ namespace GameStates
             }
             else
             {
-                m_clLoadingScreen.Render(StateManager.m_clSpriteBatch);
+                // the loading-world thread makes this the current state before its Start has run (StateManager.GoToState)
+                if (null != m_clLoadingScreen)
+                {
+                    m_clLoadingScreen.Render(StateManager.m_clSpriteBatch);
+                }
             }
         }
 
