@@ -193,7 +193,7 @@ namespace AndroidHost
 		}
 
 		// Android's view reports a key as pressed, then as released.
-		public static void RaiseKey(GameWindow clWindow, Keycode eCode, int iUnicodeChar)
+		static void RaiseKey(GameWindow clWindow, Keycode eCode, int iUnicodeChar)
 		{
 			clWindow.KeyPress?.Invoke(clWindow, new View.KeyEventArgs(false, eCode, new KeyEvent(KeyEventActions.Down, eCode, iUnicodeChar)));
 			clWindow.KeyPress?.Invoke(clWindow, new View.KeyEventArgs(false, eCode, new KeyEvent(KeyEventActions.Up, eCode, iUnicodeChar)));
