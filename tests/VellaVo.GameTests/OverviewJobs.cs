@@ -459,7 +459,9 @@ namespace VellaVo.GameTests
         public void J26_BuildingDetails_ExtendThenCancel_ThenInstantExtension()
         {
             GameRun.ToOverview();
+            // building 2 on position 1, which J25's swap left to building 3: one building a position, as on the server
             Build(2, 1, 1);
+            Build(3, 2, 1);
             P.Resources[GameServer.Player.GOLD] = Math.Max(P.Res(GameServer.Player.GOLD), 1000);
             P.Resources[GameServer.Player.RUBIES] = Math.Max(P.Res(GameServer.Player.RUBIES), 10);
             Relogin();
