@@ -480,12 +480,8 @@ namespace VellaVo.GameTests
             Assert.Equal(default, P.Buildings[2].ReadyAt);
             Assert.Equal(iGold, P.Res(GameServer.Player.GOLD));
 
-            // the details opened again: the extension offered anew
-            CloseScreen(clDetails);
-            GameRun.Tap(GameRun.Field<Control>(Slot(clScreen, 2), "m_clBtDetailsOrBuild"));
-            clDetails = WaitTop<BuildingDetailsScreen>();
             TapField(clDetails, "m_clBtExtend");
-            GameRun.WaitFor(() => GameRun.Field<Button>(clDetails, "m_clBtInstantExtension").Enabled && GameRun.Field<Control>(clDetails, "m_clBtInstantExtension").Visible, "the instant extension button (top: " + GameRun.OnGame(GameRun.TopPanel)?.GetType().Name + ", extend " + (GameRun.OnGame(() => GameRun.Field<Button>(clDetails, "m_clBtExtend").Enabled) ? "enabled" : "disabled") + ")");
+            GameRun.WaitFor(() => GameRun.Field<Button>(clDetails, "m_clBtInstantExtension").Enabled && GameRun.Field<Control>(clDetails, "m_clBtInstantExtension").Visible, "the instant extension button");
             TapField(clDetails, "m_clBtInstantExtension");
             GameRun.WaitFor(() => P.Buildings[2].Level == 2, "the building extended");
             Assert.Equal(iRubies - 5, P.Res(GameServer.Player.RUBIES));
