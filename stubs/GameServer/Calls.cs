@@ -195,7 +195,7 @@ namespace GameServer
                 (int type, Building b) = BuildingOf(p[1]);
                 return new
                 {
-                    empty = b.Position < 0 ? 1 : 0, building_position_id = Math.Max(b.Position, 0), construction_complete = (long)Secs(b.ReadyAt),
+                    empty = b.Position < 0 ? 1 : 0, building_position_id = Math.Max(b.Position, 0), construction_complete = b.ReadyAt == default ? -1L : Secs(b.ReadyAt),
                     current_upgrade_duration = UpgradeSeconds(b.Level), current_upgrade_costs = UpgradeCosts(b.Level), level = b.Level,
                     current_bonus = Player.BuildingBonus(type, b.Level), next_bonus = Player.BuildingBonus(type, b.Level + 1),
                     upgrade_possible = b.Level < Player.BuildingTypes[type - 1].MaxLevel - 1 ? 1 : 0

@@ -479,6 +479,8 @@ namespace VellaVo.GameTests
             Answer(WaitTop<MessageBox>());
             Assert.Equal(default, P.Buildings[2].ReadyAt);
             Assert.Equal(iGold, P.Res(GameServer.Player.GOLD));
+            // no countdown left: the buildings screen would end it every second anew, resetting the details' buttons
+            Assert.Equal(0L, GameRun.Field<long>(Slot(clScreen, 2), "m_lUpgradeTimer"));
 
             TapField(clDetails, "m_clBtExtend");
             GameRun.WaitFor(() => GameRun.Field<Button>(clDetails, "m_clBtInstantExtension").Enabled && GameRun.Field<Control>(clDetails, "m_clBtInstantExtension").Visible, "the instant extension button");
