@@ -65,7 +65,7 @@ namespace Android.Content
 			{
 				if (!s_files.TryGetValue(name, out SharedPreferences prefs))
 				{
-					string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "VellaVo", "shared_prefs");
+					string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "VellaVo", "shared_prefs");
 					prefs = new SharedPreferences(Path.Combine(folder, name + ".xml"));
 					s_files[name] = prefs;
 				}
