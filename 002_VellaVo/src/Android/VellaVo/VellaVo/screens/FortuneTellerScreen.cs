@@ -74,6 +74,7 @@ namespace VellaVo
 		private bool m_bReceivedPrice;
 		private float m_fMinimumAnimTimeTimer;
 		private bool m_bUpdateUserResources = true;
+		private volatile bool m_bUpdateControlsPending;
 		private Random m_clRandom = new Random();
 		private int[] m_arRandomReward = new int[] { 
 			(int)Enums.FortuneTellerRewardIds.GOLD,
@@ -157,6 +158,12 @@ namespace VellaVo
 		public override void Update(float fElapsedTime)
 		{
 			base.Update(fElapsedTime);
+
+			if (m_bUpdateControlsPending)
+			{
+				m_bUpdateControlsPending = false;
+				UpdateControls();
+			}
 
 			if(m_eCurState == EState.STATE_FINISH && m_bUpdateUserResources)
             {
@@ -385,7 +392,7 @@ namespace VellaVo
 			UpdateCrystalBall();
 			Task.Factory.StartNew(delegate {
 				UpdateDataFromServer();
-				UpdateControls();
+				m_bUpdateControlsPending = true;
 			});
 		}
 
@@ -440,7 +447,7 @@ namespace VellaVo
 						m_bAnimate = false;
 						Task.Factory.StartNew(delegate { 
 							UpdateDataFromServer();
-							UpdateControls();
+							m_bUpdateControlsPending = true;
 						});
 					}
 					else
