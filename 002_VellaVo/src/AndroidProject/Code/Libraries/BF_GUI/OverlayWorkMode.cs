@@ -83,6 +83,7 @@ namespace VellaVo
 		private TextBox									m_clTbFairyBonus;
 
 		private System.Timers.Timer						m_clTimerUpdateResourceInfo;
+		private volatile bool							m_bResourceInfoUpdatePending;
 
 		private bool									m_bUpdateFieldOnActivityResume;
 
@@ -109,7 +110,7 @@ namespace VellaVo
 
 		public void OnActivityResume()
 		{
-			if (m_bUpdateFieldOnActivityResume == true)
+			if (m_bUpdateFieldOnActivityResume == true && StateManager.GetDesktopPanel() == this)
 			{
 				Garden.Instance.UpdateFieldFromServer(true);
 			}
@@ -373,6 +374,12 @@ namespace VellaVo
 		public override void Update(float fElapsedTime)
 		{
 			base.Update(fElapsedTime);
+
+			if (m_bResourceInfoUpdatePending)
+			{
+				m_bResourceInfoUpdatePending = false;
+				UpdateResourceInfo();
+			}
 
 			m_fNextHarvestTimeUpdateTimer += fElapsedTime;
 			if(m_fNextHarvestTimeUpdateTimer >= 1.0f)	// more performance this way
@@ -1062,7 +1069,7 @@ namespace VellaVo
 		
 		private void TimerUpdateResourceInfoCB(System.Object sender, System.Timers.ElapsedEventArgs e)
 		{
-			UpdateResourceInfo();
+			m_bResourceInfoUpdatePending = true;
 		}
 
 		private void UpdateResourceInfo()
@@ -1298,7 +1305,8 @@ namespace VellaVo
 				m_clOverlayPleaseWait.Close(ControlPanel.ECloseCode.CLOSE_CODE_OK);
 				m_clOverlayPleaseWait = null;
 			}
-			MessageBox.ShowMsgBox(this, Translations.GetString("IDS_NO_VIDEO_AVAILABLE"), Translations.GetString("IDS_ACTION_NOT_POSSIBLE"), MessageBox.EType.TYPE_INFO, MessageBox.EButtons.BUTTONS_OK);
+			if (StateManager.GetDesktopPanel() == this)
+				MessageBox.ShowMsgBox(this, Translations.GetString("IDS_NO_VIDEO_AVAILABLE"), Translations.GetString("IDS_ACTION_NOT_POSSIBLE"), MessageBox.EType.TYPE_INFO, MessageBox.EButtons.BUTTONS_OK);
 		}
 
 		private void OnAdvertisingPrefetchDidComplete()
@@ -1317,7 +1325,8 @@ namespace VellaVo
 				m_clOverlayPleaseWait.Close(ControlPanel.ECloseCode.CLOSE_CODE_OK);
 				m_clOverlayPleaseWait = null;
 			}
-			MessageBox.ShowMsgBox(this, Translations.GetString("IDS_FAILED_TO_LOAD_VIDEO"), Translations.GetString("IDS_ACTION_NOT_POSSIBLE"), MessageBox.EType.TYPE_INFO, MessageBox.EButtons.BUTTONS_OK);
+			if (StateManager.GetDesktopPanel() == this)
+				MessageBox.ShowMsgBox(this, Translations.GetString("IDS_FAILED_TO_LOAD_VIDEO"), Translations.GetString("IDS_ACTION_NOT_POSSIBLE"), MessageBox.EType.TYPE_INFO, MessageBox.EButtons.BUTTONS_OK);
 		}
 
 		private void OnAdvertisingWillShow()
