@@ -92,6 +92,14 @@ namespace BF_Graphic
                     i = j + 1;
                 }
             }
+            if (i == 0)
+            {
+                return this._points[0].Y;
+            }
+            if (i >= this._points.Length)
+            {
+                return this._points[this._points.Length - 1].Y;
+            }
             var diff = key - max;
             var syntx = (this._h[i] - diff);
             var value =
