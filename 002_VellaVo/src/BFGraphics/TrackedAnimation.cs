@@ -85,6 +85,7 @@ namespace BF_Graphic
         private float m_fTime;
         private EDirection m_eDirection;
         private int m_iRepeatCount;
+        private int m_iInitialRepeatCount;
         private ERepeatMode m_eRepeatMode;
 
         private bool m_bFinished;
@@ -160,6 +161,7 @@ namespace BF_Graphic
             m_fDelay = fDelay;
 
             m_iRepeatCount = iRepeatCount;
+            m_iInitialRepeatCount = iRepeatCount;
             m_eRepeatMode = eRepeatMode;
         }
 
@@ -260,6 +262,8 @@ namespace BF_Graphic
         public void Start(TransformMatrix clTransform, ref Color color)
         {
             m_fTime = 0;
+            m_iRepeatCount = m_iInitialRepeatCount;
+            m_eDirection = EDirection.FORWARDS;
             m_bFinished = false;
             m_bInterPolationFinished = false;
             if (m_fDelay < 1e-05f)
