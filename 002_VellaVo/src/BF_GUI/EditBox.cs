@@ -27,12 +27,14 @@ namespace BF_GUI
 
         public void AddChar(char cChar)
         {
+            m_iCaretPos = System.Math.Min(m_iCaretPos, Text.Length);
             Text = Text.Insert(m_iCaretPos, cChar.ToString());
             m_iCaretPos++;
         }
 
         public void RemovePreCaretChar()
         {
+            m_iCaretPos = System.Math.Min(m_iCaretPos, Text.Length);
             if (m_iCaretPos > 0)
             {
                 m_iCaretPos--;
