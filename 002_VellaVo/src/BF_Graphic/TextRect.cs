@@ -380,6 +380,9 @@ namespace BF_Graphic
 				// Adjust rectangle size
 				m_sRect.Width = iWidth + m_iBorderLeft + m_iBorderRight;
 				m_sRect.Height = iHeight + m_iBorderTop + m_iBorderBottom;
+
+				// Re-align text for the new size
+				AlignText();
 			}
 		}
 
@@ -390,7 +393,8 @@ namespace BF_Graphic
 		{
 			if (m_clRows.Count > 0)
 			{
-				// Set the width
+				// Set the width with unrestricted height so no rows are cut off
+				m_sRect.Height = int.MaxValue;
 				Width = iWidth;
 	
 				// Calculate height
@@ -448,6 +452,10 @@ namespace BF_Graphic
 		/// </summary>
 		private void ParseText(string strText)
 		{
+			// No font loaded yet - nothing to measure
+			if (null == m_clFont)
+				return;
+
 			// Text to split into rows
 			List<string>		astrRows = new List<string>();
 			Rectangle			sRect;
