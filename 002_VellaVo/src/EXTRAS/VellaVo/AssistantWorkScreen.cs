@@ -411,10 +411,12 @@ namespace VellaVo
                     if (collectAssistantGoldCall.ConnectionTimeOut)
                     {
                         StateManager.DisplayConnectionTimeoutMsgBox(false);
+                        return;
                     }
                     else if (collectAssistantGoldCall.CallFailed)
                     {
                         StateManager.DisplayServerCallErrorMsgBox(false);
+                        return;
                     }
                     else
                     {
