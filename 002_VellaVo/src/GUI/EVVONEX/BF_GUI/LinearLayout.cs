@@ -625,7 +625,7 @@ namespace BF_GUI
 					{
 						int iCellBorder = m_listCells[i].m_iBorderLeft + m_listCells[i].m_iBorderRight;
 						iCellBorder = (int)(iCellBorder * m_fScaleX);
-						int iCellSize = m_listCells[i].m_clControl.Rect.Width;
+						int iCellSize = m_listCells[i].m_clControl != null ? m_listCells[i].m_clControl.Rect.Width : 0;
 
 						iDynSize -= iCellSize + iCellBorder;
 					}
@@ -641,7 +641,7 @@ namespace BF_GUI
 					{
 						int iCellBorder = m_listCells[i].m_iBorderTop + m_listCells[i].m_iBorderBottom;
 						iCellBorder = (int)(iCellBorder * m_fScaleY);
-						int iCellSize = m_listCells[i].m_clControl.Rect.Height;
+						int iCellSize = m_listCells[i].m_clControl != null ? m_listCells[i].m_clControl.Rect.Height : 0;
 
 						iDynSize -= iCellSize + iCellBorder;
 					}
