@@ -236,7 +236,7 @@ namespace VellaVo
             {
                 m_fUpdateTimer = 0f;
 
-                for (int i = 0; i < m_arBuildingControls.Length; i++)
+                for (int i = 0; m_arBuildingControls != null && i < m_arBuildingControls.Length; i++)
                 {
                     if (m_arBuildingControls[i].m_lUpgradeTimer > 0)
                     {
@@ -523,7 +523,8 @@ namespace VellaVo
 
         public void UpdateBuilding(Enums.BuildingPositions eBuildingPosition)
         {
-            SBuildingControls sBuildingControls = m_arBuildingControls[(int)eBuildingPosition];
+            int iIndex = Array.FindIndex(m_arBuildingControls, s => s.m_eBuildingPosition == eBuildingPosition);
+            SBuildingControls sBuildingControls = m_arBuildingControls[iIndex];
             Enums.BuildingTypes eBuilding = CUser.Instance.GetBuildingByPositionID((int)eBuildingPosition);
             CUser.SBuildingInfo sBuildingInfo = CUser.Instance.GetBuilding(eBuilding);
 
@@ -555,7 +556,7 @@ namespace VellaVo
             sBuildingControls.m_clLytRegion.RecalcLayout();
             m_clLytBuildingInfo[(int)sBuildingControls.m_eBuildingPosition].RecalcLayout();            
 
-            m_arBuildingControls[(int)eBuildingPosition] = sBuildingControls;
+            m_arBuildingControls[iIndex] = sBuildingControls;
 
             UpdateInfoTextColors();
         }
@@ -589,7 +590,7 @@ namespace VellaVo
                     sBuildingControls.m_clLytRegion.RecalcLayout();
                     m_clLytBuildingInfo[(int)sBuildingControls.m_eBuildingPosition].RecalcLayout();
 
-                    SetBuildingControlsUpgradeTimer(eBuilding, sBuildingInfo.m_lConstructionComplete + 1);                        
+                    SetBuildingControlsUpgradeTimer(eBuilding, sBuildingInfo.m_lConstructionComplete > 0 ? sBuildingInfo.m_lConstructionComplete + 1 : 0);                        
 
 
                     UpdateInfoTextColors();
@@ -708,6 +709,14 @@ namespace VellaVo
 
             m_clLytBuildings.SwapCells(iFirstRow, iFirstCol, iSecondRow, iSecondCol);
             m_clLytBuildings.RecalcLayout();
+
+            Enums.BuildingPositions eFirstPosition = sFirstBuilding.m_eBuildingPosition;
+            sFirstBuilding.m_eBuildingPosition = sSecondBuilding.m_eBuildingPosition;
+            sSecondBuilding.m_eBuildingPosition = eFirstPosition;
+            m_clLytBuildingInfo[(int)sFirstBuilding.m_eBuildingPosition] = sFirstBuilding.m_clLytBuildingInfo;
+            m_clLytBuildingInfo[(int)sSecondBuilding.m_eBuildingPosition] = sSecondBuilding.m_clLytBuildingInfo;
+            m_arBuildingControls[Array.FindIndex(m_arBuildingControls, s => s.m_eBuilding == eFirstBuilding)] = sFirstBuilding;
+            m_arBuildingControls[Array.FindIndex(m_arBuildingControls, s => s.m_eBuilding == eSecondBuilding)] = sSecondBuilding;
 
             sFirstBuilding.m_clLytBuildingInfo.RecalcLayout();
             sFirstBuilding.m_clLytRegion.RecalcLayout();
