@@ -36,7 +36,7 @@ namespace ServerCall.AcademyInterface
                     cast_cost = new Dictionary<int, int>();
 				}
 
-				duration = float.Parse(strElements[dictDataToColumnIndex["duration"]]);
+				duration = float.Parse(strElements[dictDataToColumnIndex["duration"]], CultureInfo.GetCultureInfo("en-us").NumberFormat);
 				
 				effect_value = float.Parse(strElements[dictDataToColumnIndex["effect_value"]], CultureInfo.GetCultureInfo("en-us").NumberFormat);
 				
@@ -71,6 +71,7 @@ namespace ServerCall.AcademyInterface
             {
 				SpellData clSpell = new SpellData(result.value[i].ToString(), dictDataToColumnIndex);
 				m_dictSpellData.Add(clSpell.spell_type_id, clSpell);
+				m_arSpellData[i - 1] = clSpell;
 			}
 		}
 
