@@ -294,6 +294,7 @@ namespace BF_GUI
 			//Child after
 			fTop     = fOriginalTop;
 			fScaleTop   = fLast;
+			child       = (Transform)m_clSlideTransform.GetChild( m_iEntry );
 			for( int i = m_iEntry + 1 ; i < m_clSlideTransform.ChildCount ; i++ )
 			{
 				fTop     += (child.Rect.Width + m_iBorder) * fScaleTop / 2;
