@@ -102,7 +102,7 @@ namespace BF_GUI
 		{
 			int iDiff	    = Height - m_clBar.Height;
 			int iRange	    = m_iMaxValue - m_iMinValue;
-			float fPercent	= (float)m_iValue / (float)iRange;
+			float fPercent	= (float)(m_iValue - m_iMinValue) / (float)iRange;
 			Point clLoc	    = m_clBar.Location;
 			clLoc.Y		    = m_sRect.Y + (int)((float)iDiff * fPercent);
 			m_clBar.Location	    = clLoc;
