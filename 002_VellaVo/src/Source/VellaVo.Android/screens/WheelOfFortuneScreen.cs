@@ -237,6 +237,14 @@ namespace VellaVo
             m_clLblPrize.Init(null, new Rectangle(0, 0, 32, 32), m_clTbPrize, 8, LabelledControl.ELabelPosition.LEFT);
             m_clLblPrize.Visible = false;
 
+            if (m_clLytWeeklyWin == null)
+            {
+                BF_GUI.LinearLayout.SCell clPrizeCell = LinearLayout.CreateDefaultCell(m_clLblPrize);
+                clPrizeCell.m_fWeight = 1.0f;
+                clPrizeCell.m_bControlFillCell = false;
+                clLayout.AddCell(clPrizeCell);
+            }
+
             clLayout.Rect = new Rectangle(0, 0, clLayout.Width, 183);
 
             return clLayout;
