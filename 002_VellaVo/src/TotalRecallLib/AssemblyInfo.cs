@@ -22,4 +22,4 @@ using Android.App;
 [assembly: Application (Label = "@string/ApplicationName", 
                         Icon = "@drawable/Icon", 
                         Theme = "@android:style/Theme.NoTitle.Fullscreen", 
-                        Debuggable = true)]
+                        Debuggable = false)]
