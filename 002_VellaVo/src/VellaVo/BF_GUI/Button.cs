@@ -47,7 +47,7 @@ namespace BF_GUI
 
 			for (int currVisualState = 0; currVisualState < (int)EVisualStates.VsMaxVisualStates; currVisualState++)
 			{
-				if (m_clTextures[currVisualState].Type == BF_Graphic.ETextureType.ImageTexture)
+				if (m_clTextures[currVisualState] != null && m_clTextures[currVisualState].Type == BF_Graphic.ETextureType.ImageTexture)
 				{
 					iWidth = Math.Max(iWidth, m_clTextures[currVisualState].m_sRects[0].Width);
 					iHeight = Math.Max(iHeight, m_clTextures[currVisualState].m_sRects[0].Height);
