@@ -258,7 +258,7 @@ namespace VellaVo
         {
             get
             {
-                int iArrayIndex = this[Enums.SpellTypes.SPELL_AURA].spell_level;
+                int iArrayIndex = Math.Max(0, this[Enums.SpellTypes.SPELL_AURA].spell_level - 1);
                 return m_arPlantWitheringAuraBonus[iArrayIndex];
             }
         }
