@@ -178,6 +178,8 @@ namespace GameStates
             }
             else if (MethodCall.LastErrorCode == 45)
             {
+                m_bGoBackToTitleScreenAfterConnectionTimeOutMsgBox = bGoBackToTitleScreen;
+                
                 if (m_clConnectionTimeoutMsgBox == null)
                 {
                     m_clConnectionTimeoutMsgBox = VellaVo.MessageBox.ShowMsgBox(StateManager.GetTopMostPanel(), VellaVo.Translations.GetString("IDS_NO_CONNECTION_MSG_BOX_TEXT"), VellaVo.Translations.GetString("IDS_NO_CONNECTION_MSG_BOX_CAPTION"), VellaVo.MessageBox.EType.TYPE_INFO, VellaVo.MessageBox.EButtons.BUTTONS_OK, OnClosePanel);
