@@ -541,6 +541,7 @@ namespace VellaVo
 			if (m_clBtReveal == clSender)
 			{
 				m_clBtReveal.Visible = false;
+				m_bPlaceholderUncovered = true;
 
 				// Call native scratch and handle full card scratch off.
 				m_bScratchOffEntireCard = true;
