@@ -183,7 +183,7 @@ namespace VellaVo
 		
 		public static void SetActivityInForeground( bool bActivityInForeground )
 		{
-			JNIEnv.CallStaticVoidMethod( m_clGANSdk, m_metSetActivityInForeground, new JValue(new Java.Lang.Boolean(bActivityInForeground)) );
+			JNIEnv.CallStaticVoidMethod( m_clGANSdk, m_metSetActivityInForeground, new JValue(bActivityInForeground) );
 		}
 		
 		public static void Shutdown()
