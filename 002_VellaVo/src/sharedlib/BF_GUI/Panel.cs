@@ -170,7 +170,7 @@ namespace BF_GUI {
             lReverseSubPanels.Reverse();
 
             foreach (ControlPanel clControlPanel in lReverseSubPanels) {
-                Panel clSubPanel = (Panel)clControlPanel;
+                Panel clSubPanel = clControlPanel as Panel;
 
                 if (clSubPanel != null && !clSubPanel.IsClosing) {
                     Panel clSubPanelDown = clSubPanel.GetTopMostSubPanel();
