@@ -273,6 +273,9 @@ namespace VellaVo.GameTests
             Spin(clWheel);
             Assert.Equal(iGold + 100, P.Res(GameServer.Player.GOLD));
             Assert.False(string.IsNullOrEmpty(Text(clWheel, "m_clTbPrize")));
+            // the prize is in the screen's layout, also with no weekly win on offer
+            Control clPrize = GameRun.Field<Control>(clWheel, "m_clLblPrize");
+            Assert.True(GameRun.OnGame(() => clPrize.Visible && GameRun.Controls(clWheel.MasterTransform).Contains(clPrize)));
             Assert.Equal("( 5 ) " + strSpin + "!", Text(clWheel, "m_clBtSpinWheel"));
 
             Spin(clWheel);
