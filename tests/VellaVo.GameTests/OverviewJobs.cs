@@ -514,6 +514,18 @@ namespace VellaVo.GameTests
             Assert.Equal(iFree, P.Buildings[5].Position);
             Assert.NotEqual(default, P.Buildings[5].ReadyAt);
             Assert.Equal(Ids("IDS_DETAILS"), Text(Slot(clScreen, 5), "m_clBtDetailsOrBuild"));
+
+            // cancelling the new building's construction frees its own slot again
+            GameRun.Tap(GameRun.Field<Control>(Slot(clScreen, 5), "m_clBtDetailsOrBuild"));
+            BuildingDetailsScreen clDetails = WaitTop<BuildingDetailsScreen>();
+            GameRun.WaitFor(() => GameRun.Field<Control>(clDetails, "m_clBtCancelExtension").Visible, "the cancel button");
+            TapField(clDetails, "m_clBtCancelExtension");
+            Answer(WaitTop<MessageBox>());
+            GameRun.WaitFor(() => Gone(clDetails), "the details closed");
+            Assert.Equal(-1, P.Buildings[5].Position);
+            clFree = Slot(clScreen, (int)Enums.BuildingTypes.FREE);
+            Assert.Equal(iFree, (int)GameRun.Field<Enums.BuildingPositions>(clFree, "m_eBuildingPosition"));
+            Assert.Equal(Ids("IDS_BUILD"), Text(clFree, "m_clBtDetailsOrBuild"));
             CloseScreen(clScreen);
         }
 
