@@ -570,10 +570,10 @@ namespace VellaVo
                         m_dictResources[Enums.ResourceTypes.XP] = clResources.resource_groups[3].resources[8].amount;
                         m_dictResources[Enums.ResourceTypes.DUNG_SACK] = clResources.resource_groups[11].resources[76].amount;
                         m_dictResources[Enums.ResourceTypes.DUNG_SACK_XXL] = clResources.resource_groups[11].resources[77].amount;
-                        m_dictResources[Enums.ResourceTypes.GOLD_MUSHROOM] = clResources.resource_groups[NUM_PLANT_WITHERING_AURA_BONUS_ENTRIES].resources[51].amount;
-                        m_dictResources[Enums.ResourceTypes.XP_MUSHROOM] = clResources.resource_groups[NUM_PLANT_WITHERING_AURA_BONUS_ENTRIES].resources[52].amount;
-                        m_dictResources[Enums.ResourceTypes.PLANT_MUSHROOM] = clResources.resource_groups[NUM_PLANT_WITHERING_AURA_BONUS_ENTRIES].resources[53].amount;
-                        m_dictResources[Enums.ResourceTypes.MANA_MUSHROOM] = clResources.resource_groups[NUM_PLANT_WITHERING_AURA_BONUS_ENTRIES].resources[54].amount;
+                        m_dictResources[Enums.ResourceTypes.GOLD_MUSHROOM] = clResources.resource_groups[(int)Enums.ResourceGroups.GATHER_ITEMS].resources[51].amount;
+                        m_dictResources[Enums.ResourceTypes.XP_MUSHROOM] = clResources.resource_groups[(int)Enums.ResourceGroups.GATHER_ITEMS].resources[52].amount;
+                        m_dictResources[Enums.ResourceTypes.PLANT_MUSHROOM] = clResources.resource_groups[(int)Enums.ResourceGroups.GATHER_ITEMS].resources[53].amount;
+                        m_dictResources[Enums.ResourceTypes.MANA_MUSHROOM] = clResources.resource_groups[(int)Enums.ResourceGroups.GATHER_ITEMS].resources[54].amount;
                         foreach (KeyValuePair<int, ServerCall.ResourcesInterface.get_resources.ResourceGroup.Resource> clItemAmounts in clResources.resource_groups[4].resources)
                         {
                             m_dictResources[(Enums.ResourceTypes)clItemAmounts.Key] = clItemAmounts.Value.amount;
@@ -594,10 +594,10 @@ namespace VellaVo
                     m_dictResources[Enums.ResourceTypes.XP] = clResources.resource_groups[3].resources[8].amount;
                     m_dictResources[Enums.ResourceTypes.DUNG_SACK] = clResources.resource_groups[11].resources[76].amount;
                     m_dictResources[Enums.ResourceTypes.DUNG_SACK_XXL] = clResources.resource_groups[11].resources[77].amount;
-                    m_dictResources[Enums.ResourceTypes.GOLD_MUSHROOM] = clResources.resource_groups[NUM_PLANT_WITHERING_AURA_BONUS_ENTRIES].resources[51].amount;
-                    m_dictResources[Enums.ResourceTypes.XP_MUSHROOM] = clResources.resource_groups[NUM_PLANT_WITHERING_AURA_BONUS_ENTRIES].resources[52].amount;
-                    m_dictResources[Enums.ResourceTypes.PLANT_MUSHROOM] = clResources.resource_groups[NUM_PLANT_WITHERING_AURA_BONUS_ENTRIES].resources[53].amount;
-                    m_dictResources[Enums.ResourceTypes.MANA_MUSHROOM] = clResources.resource_groups[NUM_PLANT_WITHERING_AURA_BONUS_ENTRIES].resources[54].amount;
+                    m_dictResources[Enums.ResourceTypes.GOLD_MUSHROOM] = clResources.resource_groups[(int)Enums.ResourceGroups.GATHER_ITEMS].resources[51].amount;
+                    m_dictResources[Enums.ResourceTypes.XP_MUSHROOM] = clResources.resource_groups[(int)Enums.ResourceGroups.GATHER_ITEMS].resources[52].amount;
+                    m_dictResources[Enums.ResourceTypes.PLANT_MUSHROOM] = clResources.resource_groups[(int)Enums.ResourceGroups.GATHER_ITEMS].resources[53].amount;
+                    m_dictResources[Enums.ResourceTypes.MANA_MUSHROOM] = clResources.resource_groups[(int)Enums.ResourceGroups.GATHER_ITEMS].resources[54].amount;
                     foreach (KeyValuePair<int, ServerCall.ResourcesInterface.get_resources.ResourceGroup.Resource> clItemAmounts in clResources.resource_groups[4].resources)
                     {
                         m_dictResources[(Enums.ResourceTypes)clItemAmounts.Key] = clItemAmounts.Value.amount;
@@ -625,10 +625,10 @@ namespace VellaVo
                         m_dictResources[Enums.ResourceTypes.XP] = clResources.resource_groups[3].resources[8].amount;
                         m_dictResources[Enums.ResourceTypes.DUNG_SACK] = clResources.resource_groups[11].resources[76].amount;
                         m_dictResources[Enums.ResourceTypes.DUNG_SACK_XXL] = clResources.resource_groups[11].resources[77].amount;
-                        m_dictResources[Enums.ResourceTypes.GOLD_MUSHROOM] = clResources.resource_groups[NUM_PLANT_WITHERING_AURA_BONUS_ENTRIES].resources[51].amount;
-                        m_dictResources[Enums.ResourceTypes.XP_MUSHROOM] = clResources.resource_groups[NUM_PLANT_WITHERING_AURA_BONUS_ENTRIES].resources[52].amount;
-                        m_dictResources[Enums.ResourceTypes.PLANT_MUSHROOM] = clResources.resource_groups[NUM_PLANT_WITHERING_AURA_BONUS_ENTRIES].resources[53].amount;
-                        m_dictResources[Enums.ResourceTypes.MANA_MUSHROOM] = clResources.resource_groups[NUM_PLANT_WITHERING_AURA_BONUS_ENTRIES].resources[54].amount;
+                        m_dictResources[Enums.ResourceTypes.GOLD_MUSHROOM] = clResources.resource_groups[(int)Enums.ResourceGroups.GATHER_ITEMS].resources[51].amount;
+                        m_dictResources[Enums.ResourceTypes.XP_MUSHROOM] = clResources.resource_groups[(int)Enums.ResourceGroups.GATHER_ITEMS].resources[52].amount;
+                        m_dictResources[Enums.ResourceTypes.PLANT_MUSHROOM] = clResources.resource_groups[(int)Enums.ResourceGroups.GATHER_ITEMS].resources[53].amount;
+                        m_dictResources[Enums.ResourceTypes.MANA_MUSHROOM] = clResources.resource_groups[(int)Enums.ResourceGroups.GATHER_ITEMS].resources[54].amount;
                         foreach (KeyValuePair<int, ServerCall.ResourcesInterface.get_resources.ResourceGroup.Resource> clItemAmounts in clResources.resource_groups[4].resources)
                         {
                             m_dictResources[(Enums.ResourceTypes)clItemAmounts.Key] = clItemAmounts.Value.amount;
@@ -689,10 +689,10 @@ namespace VellaVo
                     m_dictResources[Enums.ResourceTypes.XP] = clResources.resource_groups[3].resources[8].amount;
                     m_dictResources[Enums.ResourceTypes.DUNG_SACK] = clResources.resource_groups[11].resources[76].amount;
                     m_dictResources[Enums.ResourceTypes.DUNG_SACK_XXL] = clResources.resource_groups[11].resources[77].amount;
-                    m_dictResources[Enums.ResourceTypes.GOLD_MUSHROOM] = clResources.resource_groups[NUM_PLANT_WITHERING_AURA_BONUS_ENTRIES].resources[51].amount;
-                    m_dictResources[Enums.ResourceTypes.XP_MUSHROOM] = clResources.resource_groups[NUM_PLANT_WITHERING_AURA_BONUS_ENTRIES].resources[52].amount;
-                    m_dictResources[Enums.ResourceTypes.PLANT_MUSHROOM] = clResources.resource_groups[NUM_PLANT_WITHERING_AURA_BONUS_ENTRIES].resources[53].amount;
-                    m_dictResources[Enums.ResourceTypes.MANA_MUSHROOM] = clResources.resource_groups[NUM_PLANT_WITHERING_AURA_BONUS_ENTRIES].resources[54].amount;
+                    m_dictResources[Enums.ResourceTypes.GOLD_MUSHROOM] = clResources.resource_groups[(int)Enums.ResourceGroups.GATHER_ITEMS].resources[51].amount;
+                    m_dictResources[Enums.ResourceTypes.XP_MUSHROOM] = clResources.resource_groups[(int)Enums.ResourceGroups.GATHER_ITEMS].resources[52].amount;
+                    m_dictResources[Enums.ResourceTypes.PLANT_MUSHROOM] = clResources.resource_groups[(int)Enums.ResourceGroups.GATHER_ITEMS].resources[53].amount;
+                    m_dictResources[Enums.ResourceTypes.MANA_MUSHROOM] = clResources.resource_groups[(int)Enums.ResourceGroups.GATHER_ITEMS].resources[54].amount;
                     foreach (KeyValuePair<int, ServerCall.ResourcesInterface.get_resources.ResourceGroup.Resource> clItemAmounts in clResources.resource_groups[4].resources)
                     {
                         m_dictResources[(Enums.ResourceTypes)clItemAmounts.Key] = clItemAmounts.Value.amount;

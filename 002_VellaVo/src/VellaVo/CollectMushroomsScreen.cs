@@ -14,6 +14,7 @@ namespace VellaVo
         /* Animation variables */
         private const int MIN_ANIM_TIME_VALUE = 5;              /* The minimum time for the animation, the higher the value the lower the probability of the animation to appear */
         private const int MAX_ANIM_TIME_VALUE = 10;             /* The maximum time for the animation, the higher the value the lower the probability of the animation to appear */
+        private const int BUTTONS_BOTTOM_OFFSET = 10;
 
         #region Private class MushroomData
         /// <summary>
@@ -396,7 +397,7 @@ namespace VellaVo
             sCell.m_eVAlignment = Graphic.EAlignmentV.ALIGN_BOTTOM;
             sCell.m_fWeight = 1.0F;
             sCell.m_bControlFillCell = false;           /* Don't fill the cell otherwise, the control won't be centered */
-            sCell.m_iBorderBottom = MAX_ANIM_TIME_VALUE;
+            sCell.m_iBorderBottom = BUTTONS_BOTTOM_OFFSET;
             m_clLytMain.AddCell(sCell);
 
             m_clLytMain.RecalcLayout();

@@ -617,15 +617,15 @@ namespace VellaVo
         //************************************************************************
         private void Reset() 
         {
-			GetTileContainer(0, NUM_TILES_X - 1).GardenTile = new PaymentTile(GetTileContainer(0, NUM_TILES_X - 1));
-			GetTileContainer(1, NUM_TILES_X - 1).GardenTile = new PaymentTile(GetTileContainer(1, NUM_TILES_X - 1));
-			GetTileContainer(2, NUM_TILES_X - 1).GardenTile = new PaymentTile(GetTileContainer(2, NUM_TILES_X - 1));
-			GetTileContainer(3, NUM_TILES_X - 1).GardenTile = new PaymentTile(GetTileContainer(3, NUM_TILES_X - 1));
-			GetTileContainer(4, NUM_TILES_X - 1).GardenTile = new PaymentTile(GetTileContainer(4, NUM_TILES_X - 1));
-			GetTileContainer(5, NUM_TILES_X - 1).GardenTile = new PaymentTile(GetTileContainer(5, NUM_TILES_X - 1));
-			GetTileContainer(6, NUM_TILES_X - 1).GardenTile = new PaymentTile(GetTileContainer(6, NUM_TILES_X - 1));
-			GetTileContainer(7, NUM_TILES_X - 1).GardenTile = new PaymentTile(GetTileContainer(7, NUM_TILES_X - 1));
-			GetTileContainer(8, NUM_TILES_X - 1).GardenTile = new PaymentTile(GetTileContainer(8, NUM_TILES_X - 1));
+			GetTileContainer(0, NUM_TILES_Y - 1).GardenTile = new PaymentTile(GetTileContainer(0, NUM_TILES_Y - 1));
+			GetTileContainer(1, NUM_TILES_Y - 1).GardenTile = new PaymentTile(GetTileContainer(1, NUM_TILES_Y - 1));
+			GetTileContainer(2, NUM_TILES_Y - 1).GardenTile = new PaymentTile(GetTileContainer(2, NUM_TILES_Y - 1));
+			GetTileContainer(3, NUM_TILES_Y - 1).GardenTile = new PaymentTile(GetTileContainer(3, NUM_TILES_Y - 1));
+			GetTileContainer(4, NUM_TILES_Y - 1).GardenTile = new PaymentTile(GetTileContainer(4, NUM_TILES_Y - 1));
+			GetTileContainer(5, NUM_TILES_Y - 1).GardenTile = new PaymentTile(GetTileContainer(5, NUM_TILES_Y - 1));
+			GetTileContainer(6, NUM_TILES_Y - 1).GardenTile = new PaymentTile(GetTileContainer(6, NUM_TILES_Y - 1));
+			GetTileContainer(7, NUM_TILES_Y - 1).GardenTile = new PaymentTile(GetTileContainer(7, NUM_TILES_Y - 1));
+			GetTileContainer(8, NUM_TILES_Y - 1).GardenTile = new PaymentTile(GetTileContainer(8, NUM_TILES_Y - 1));
 
             foreach (GardenTileContainer clCur in m_arMap) 
             {

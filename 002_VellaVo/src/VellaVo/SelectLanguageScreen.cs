@@ -41,8 +41,8 @@ namespace VellaVo
             SlideSelection clSr = new SlideSelection();
             clSr.Init(sRect, 128.0f, 0.6f, 128.0f, 0.6f, 5);
 
-            m_arBtLanguages = new LanguageButton[BUTTONS_BOTTOM_OFFSET];
-            for (int i = 0; i < BUTTONS_BOTTOM_OFFSET; ++i)
+            m_arBtLanguages = new LanguageButton[(int)Translations.ELanguage.NUM_LANGUAGES];
+            for (int i = 0; i < (int)Translations.ELanguage.NUM_LANGUAGES; ++i)
             {
                 m_arBtLanguages[i] = new LanguageButton();
                 m_arBtLanguages[i].Init((Translations.ELanguage)i);
@@ -58,7 +58,7 @@ namespace VellaVo
         private void OnButtonClick(Button clSender)
         {
             int iSender = -1;
-            for (int i = 0; i < BUTTONS_BOTTOM_OFFSET; ++i)
+            for (int i = 0; i < (int)Translations.ELanguage.NUM_LANGUAGES; ++i)
             {
                 if (m_arBtLanguages[i] == clSender)
                 {
@@ -80,8 +80,6 @@ namespace VellaVo
 
         #endregion
         #region VARIABLES
-        private const int BUTTONS_BOTTOM_OFFSET = 10;
-
         private BF_Graphic.FontID m_sButtonFont;
         private SlideSelection m_clSrLanguages;
 
