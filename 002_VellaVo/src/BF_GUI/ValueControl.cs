@@ -82,7 +82,7 @@ namespace BF_GUI
             }
         }
 
-        public ValueControl(BF_Graphic.FontID sFontID, Color sTextColor, int fMin, int fMax, int fValue)
+        public ValueControl(BF_Graphic.FontID sFontID, Color sTextColor, int iMin, int iMax, int iValue)
         {
             m_clLytMain = new LinearLayout(LinearLayout.EType.TYPE_HORIZONTAL, 0, 0);
 
@@ -109,9 +109,9 @@ namespace BF_GUI
 
             FitSizeToContents();
 
-            m_iMin = fMin;
-            m_iMax = fMax;
-            Value = fValue;
+            m_iMin = iMin;
+            m_iMax = iMax;
+            Value = iValue;
         }
 
         public void SetValueUnit(string strValueUnitSingular, string strValueUnitPlural)

@@ -49,14 +49,14 @@ namespace BF_Graphic
 			/// <summary>
 			/// Constructor
 			/// </summary>
-			public Row(string strText, SpriteFont clFont, int iRowCount)
+			public Row(string strText, SpriteFont clFont, int iRowIndex)
 			{
 				// Save properties
 				m_strText = strText;
 
 				// Calculate size in pixels
 				Vector2 sVec = clFont.MeasureString(m_strText);
-				m_sRect = new Rectangle(0, (int)sVec.Y*iRowCount, (int)sVec.X, (int)sVec.Y);
+				m_sRect = new Rectangle(0, (int)sVec.Y*iRowIndex, (int)sVec.X, (int)sVec.Y);
 			}
 		}
 		

@@ -892,13 +892,13 @@ namespace VellaVo
             {
                 lock (m_clsyncRoot)
                 {
-                    ServerCall.GameGlobalInterface.get_client_properties clFrontYardData = new ServerCall.GameGlobalInterface.get_client_properties();
-                    bResult = !(clFrontYardData.CallFailed);
+                    ServerCall.GameGlobalInterface.get_client_properties clClientProperties = new ServerCall.GameGlobalInterface.get_client_properties();
+                    bResult = !(clClientProperties.CallFailed);
                     if (bResult == true)
                     {
-                        m_iPlantWitheringAuraDuration = clFrontYardData.plant_withering_aura_duration;
-                        m_iMagicMushroomsHarvestAllCosts = clFrontYardData.magic_mushrooms_harvest_all_costs;
-                        string[] arBonus = clFrontYardData.plant_withering_aura_bonus.Split(',');
+                        m_iPlantWitheringAuraDuration = clClientProperties.plant_withering_aura_duration;
+                        m_iMagicMushroomsHarvestAllCosts = clClientProperties.magic_mushrooms_harvest_all_costs;
+                        string[] arBonus = clClientProperties.plant_withering_aura_bonus.Split(',');
                         int iCount = 0;
 
                         foreach (string s in arBonus)
@@ -914,13 +914,13 @@ namespace VellaVo
             }
             else
             {
-                ServerCall.GameGlobalInterface.get_client_properties clFrontYardData = new ServerCall.GameGlobalInterface.get_client_properties();
-                bResult = !(clFrontYardData.CallFailed);
+                ServerCall.GameGlobalInterface.get_client_properties clClientProperties = new ServerCall.GameGlobalInterface.get_client_properties();
+                bResult = !(clClientProperties.CallFailed);
                 if (bResult == true)
                 {
-                    m_iPlantWitheringAuraDuration = clFrontYardData.plant_withering_aura_duration;
-                    m_iMagicMushroomsHarvestAllCosts = clFrontYardData.magic_mushrooms_harvest_all_costs;
-                    string[] arBonus = clFrontYardData.plant_withering_aura_bonus.Split(',');
+                    m_iPlantWitheringAuraDuration = clClientProperties.plant_withering_aura_duration;
+                    m_iMagicMushroomsHarvestAllCosts = clClientProperties.magic_mushrooms_harvest_all_costs;
+                    string[] arBonus = clClientProperties.plant_withering_aura_bonus.Split(',');
                     int iCount = 0;
 
                     foreach (string s in arBonus)

@@ -702,11 +702,11 @@ namespace VellaVo
 
 		private LinearLayout CreateTooltipLayout()
 		{
-			LinearLayout clLytRemainingAuraTime = new LinearLayout(LinearLayout.EType.TYPE_VERTICAL, 212, 58);
-			clLytRemainingAuraTime.Visible = (Enums.SpellTypes.SPELL_MOVE_FIELD == CUser.Instance.SelectedSpell);
-			clLytRemainingAuraTime.Hitable = false;
-			clLytRemainingAuraTime.SetTexture(TextureManager.GetLoginDayFrame());
-			clLytRemainingAuraTime.Color = Color.White;
+			LinearLayout clLytTooltip = new LinearLayout(LinearLayout.EType.TYPE_VERTICAL, 212, 58);
+			clLytTooltip.Visible = (Enums.SpellTypes.SPELL_MOVE_FIELD == CUser.Instance.SelectedSpell);
+			clLytTooltip.Hitable = false;
+			clLytTooltip.SetTexture(TextureManager.GetLoginDayFrame());
+			clLytTooltip.Color = Color.White;
 
 			m_clTooltipCaption = new TextBox("", new FontID(7, 1.0f), Color.Black, Color.Transparent, true, ETextAlignmentV.ALIGN_TOP, ETextAlignmentH.ALIGN_LEFT, 0, 0, 0, 0);
 			m_clTooltipCaption.Hitable = false;
@@ -716,7 +716,7 @@ namespace VellaVo
 			sCellCaption.m_iBorderTop = 10;
 			sCellCaption.m_iBorderRight = 10;
 			sCellCaption.m_iBorderBottom = 0;
-			clLytRemainingAuraTime.AddCell(sCellCaption);
+			clLytTooltip.AddCell(sCellCaption);
 
 			m_clTooltipText = new TextBox("", new FontID(1, 1.0f), Color.Black, Color.Transparent, true, ETextAlignmentV.ALIGN_TOP, ETextAlignmentH.ALIGN_CENTERED, 0, 0, 0, 0);
 			m_clTooltipText.Hitable = false;
@@ -725,11 +725,11 @@ namespace VellaVo
 			sCellValue.m_iBorderTop = 2;
 			sCellValue.m_iBorderRight = 10;
 			sCellValue.m_iBorderBottom = 10;
-			clLytRemainingAuraTime.AddCell(sCellValue);
+			clLytTooltip.AddCell(sCellValue);
 
-			clLytRemainingAuraTime.Visible = false;
+			clLytTooltip.Visible = false;
 
-			return clLytRemainingAuraTime;
+			return clLytTooltip;
 		}
 
 		private void SetTooltip(string strTooltipCaption, string strTooltipText)

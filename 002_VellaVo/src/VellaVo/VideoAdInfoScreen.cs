@@ -80,12 +80,12 @@ namespace VellaVo
 			m_clChkDontShowAnymore.FitSizeToContents();
 			m_clChkDontShowAnymore.OnCheckedStatusChanged += OnCheckedStatusChanged;
 
-			LinearLayout.SCell clCellEditBox = LinearLayout.CreateDefaultCell( m_clChkDontShowAnymore );
-			clCellEditBox.m_eHAlignment = BF_Graphic.Graphic.EAlignmentH.ALIGN_LEFT;
-			clCellEditBox.m_iBorderLeft = 13;
-			clCellEditBox.m_iBorderBottom = 4;
+			LinearLayout.SCell clCellCheckBox = LinearLayout.CreateDefaultCell( m_clChkDontShowAnymore );
+			clCellCheckBox.m_eHAlignment = BF_Graphic.Graphic.EAlignmentH.ALIGN_LEFT;
+			clCellCheckBox.m_iBorderLeft = 13;
+			clCellCheckBox.m_iBorderBottom = 4;
 			
-			m_clLytMain.AddCell( clCellEditBox );
+			m_clLytMain.AddCell( clCellCheckBox );
 
 			m_clBtOK = new TextButton();
 			m_clBtOK.Init( Translations.GetString( "IDS_OK" ), new BF_Graphic.FontID( (short)Enums.EFonts.FONT_DIALOG_BUTTON, 1.0f ), 

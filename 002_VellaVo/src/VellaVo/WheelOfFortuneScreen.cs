@@ -96,18 +96,18 @@ namespace VellaVo
             m_clLytMain.AddCell(clContentCell);
 
             m_clLytInfo = CreateInfoLayout();
-            BF_GUI.LinearLayout.SCell s = BF_GUI.LinearLayout.CreateDefaultCell(m_clLytInfo);
-            s.m_iBorderLeft = INFO_BORDER_H;
-            s.m_iBorderRight = INFO_BORDER_H;
-            m_clLytContent.AddCell(s);
+            BF_GUI.LinearLayout.SCell clInfoCell = BF_GUI.LinearLayout.CreateDefaultCell(m_clLytInfo);
+            clInfoCell.m_iBorderLeft = INFO_BORDER_H;
+            clInfoCell.m_iBorderRight = INFO_BORDER_H;
+            m_clLytContent.AddCell(clInfoCell);
 
             m_clLytButtons = CreateButtonsLayout();
-            BF_GUI.LinearLayout.SCell d = BF_GUI.LinearLayout.CreateDefaultCell(m_clLytButtons);
-            d.m_fWeight = 1.0f;
-            d.m_iBorderBottom = BUTTONS_BOTTOM_OFFSET;
-            d.m_bControlFillCell = false;
-            d.m_eVAlignment = Graphic.EAlignmentV.ALIGN_BOTTOM;
-            m_clLytContent.AddCell(d);
+            BF_GUI.LinearLayout.SCell clButtonsCell = BF_GUI.LinearLayout.CreateDefaultCell(m_clLytButtons);
+            clButtonsCell.m_fWeight = 1.0f;
+            clButtonsCell.m_iBorderBottom = BUTTONS_BOTTOM_OFFSET;
+            clButtonsCell.m_bControlFillCell = false;
+            clButtonsCell.m_eVAlignment = Graphic.EAlignmentV.ALIGN_BOTTOM;
+            m_clLytContent.AddCell(clButtonsCell);
 
             m_clLytMain.RecalcLayout();
 

@@ -75,7 +75,7 @@ namespace ServerCall.AcademyInterface
 			}
 		}
 
-		public delegate void get_user_spellsCB(get_user_spells cHarvest);
+		public delegate void get_user_spellsCB(get_user_spells clGetUserSpells);
 
 		private get_user_spellsCB m_get_user_spellsCallback;
 
