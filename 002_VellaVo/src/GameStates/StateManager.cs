@@ -165,18 +165,18 @@ namespace GameStates
         {
             m_bGoBackToTitleScreenAfterServerCallErrorMsgBox = bGoBackToTitleScreen;
             
-            if (MethodCall.LastErrorCode == 16)
+            if (MethodCall.LastErrorCode == (int)VellaVo.Enums.ErrorCodes.ERROR_CODE_USER_IS_NOT_LOGGED_IN)
             {
                 VellaVo.NotificationManager.AddNotification(new VellaVo.NotLoggedInNotification());
             }
-            else if (MethodCall.LastErrorCode == 46)
+            else if (MethodCall.LastErrorCode == (int)VellaVo.Enums.ErrorCodes.ERROR_CODE_RESOURCE_CAPACITY_LIMIT_REACHED)
             {
                 if (m_clServerCallErrorMsgBox == null)
                 {
                     m_clServerCallErrorMsgBox = VellaVo.MessageBox.ShowMsgBox(StateManager.GetTopMostPanel(), VellaVo.Translations.GetString("IDS_RESOURCE_CAPACITY_LIMIT_REACHED_MSG_BOX_TEXT"), VellaVo.Translations.GetString("IDS_ACTION_NOT_POSSIBLE"), VellaVo.MessageBox.EType.TYPE_INFO, VellaVo.MessageBox.EButtons.BUTTONS_OK, OnClosePanel);
                 }
             }
-            else if (MethodCall.LastErrorCode == 45)
+            else if (MethodCall.LastErrorCode == (int)VellaVo.Enums.ErrorCodes.ERROR_CODE_CLIENT_TOO_OLD)
             {
                 m_bGoBackToTitleScreenAfterConnectionTimeOutMsgBox = bGoBackToTitleScreen;
                 
@@ -185,7 +185,7 @@ namespace GameStates
                     m_clConnectionTimeoutMsgBox = VellaVo.MessageBox.ShowMsgBox(StateManager.GetTopMostPanel(), VellaVo.Translations.GetString("IDS_NO_CONNECTION_MSG_BOX_TEXT"), VellaVo.Translations.GetString("IDS_NO_CONNECTION_MSG_BOX_CAPTION"), VellaVo.MessageBox.EType.TYPE_INFO, VellaVo.MessageBox.EButtons.BUTTONS_OK, OnClosePanel);
                 }
             }
-            else if (MethodCall.LastErrorCode == 17)
+            else if (MethodCall.LastErrorCode == (int)VellaVo.Enums.ErrorCodes.ERROR_CODE_NOT_ENOUGH_RESOURCES)
             {
                 if (m_clServerCallErrorMsgBox == null)
                 {
@@ -214,14 +214,14 @@ namespace GameStates
                     m_clServerCallErrorMsgBox = VellaVo.MessageBox.ShowMsgBox(StateManager.GetTopMostPanel(), VellaVo.Translations.GetString("IDS_NOT_ENOUGH_RESOURCES_MSG_BOX_TEXT") + "\n" + strResourceList, VellaVo.Translations.GetString("IDS_ACTION_NOT_POSSIBLE"), VellaVo.MessageBox.EType.TYPE_INFO, VellaVo.MessageBox.EButtons.BUTTONS_OK, OnClosePanel);
                 }
             }
-            else if (MethodCall.LastErrorCode == 60)
+            else if (MethodCall.LastErrorCode == (int)VellaVo.Enums.ErrorCodes.ERROR_CODE_NO_FREE_BUILDING_SLOTS)
             {
                 if (m_clServerCallErrorMsgBox == null)
                 {
                     m_clServerCallErrorMsgBox = VellaVo.MessageBox.ShowMsgBox(StateManager.GetTopMostPanel(), VellaVo.Translations.GetString("IDS_NO_FREE_BUILDING_SLOTS_ERROR_MSG_BOX_TEXT"), VellaVo.Translations.GetString("IDS_ACTION_NOT_POSSIBLE"), VellaVo.MessageBox.EType.TYPE_INFO, VellaVo.MessageBox.EButtons.BUTTONS_OK, OnClosePanel);
                 }
             }
-            else if (MethodCall.LastErrorCode == 110)
+            else if (MethodCall.LastErrorCode == (int)VellaVo.Enums.ErrorCodes.ERROR_CODE_FB_LOGIN_NO_SUCH_USER)
             {
                 if (m_clServerCallErrorMsgBox == null)
                 {

@@ -670,7 +670,7 @@ namespace VellaVo
         private void HarvestAllMushroomsCB(ServerCall.GatherItemInterface.harvest_all_mushrooms cl)
         {
             /* Depot is full */
-            if (cl.CallFailed && cl.ErrorCode == 46)
+            if (cl.CallFailed && cl.ErrorCode == (int)Enums.ErrorCodes.ERROR_CODE_RESOURCE_CAPACITY_LIMIT_REACHED)
             {
                 /* Show the message box */
                 m_clDepotFullMsgBox = MessageBox.ShowMsgBox(this,

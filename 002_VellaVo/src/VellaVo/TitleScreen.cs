@@ -278,7 +278,7 @@ namespace VellaVo
                 m_bConnectionFailed = true;
             else if (clGetServerInfo.CallFailed)
             {
-                if (clGetServerInfo.ErrorCode == 181)
+                if (clGetServerInfo.ErrorCode == (int)Enums.ErrorCodes.ERROR_CODE_UPDATE_REQUIRED)
                 {
                     m_bInvalidVersion = true;
                     return;
@@ -327,13 +327,13 @@ namespace VellaVo
             }
             else
             {
-                if (m_clLogin.ErrorCode == 13)
+                if (m_clLogin.ErrorCode == (int)Enums.ErrorCodes.ERROR_CODE_LOGIN_WRONG_PASSWORD)
                     m_clLoginFailedMsgBox = MessageBox.ShowMsgBox(this, Translations.GetString("IDS_WRONG_PASSWORD_MSG_BOX_TEXT"), Translations.GetString("IDS_WRONG_PASSWORD_MSG_BOX_CAPTION"), MessageBox.EType.TYPE_INFO, MessageBox.EButtons.BUTTONS_OK, OnClosePanel);
-                else if (m_clLogin.ErrorCode == 12)
+                else if (m_clLogin.ErrorCode == (int)Enums.ErrorCodes.ERROR_CODE_LOGIN_NO_SUCH_USER)
                     m_clLoginFailedMsgBox = MessageBox.ShowMsgBox(this, Translations.GetString("IDS_NO_SUCH_USER_MSG_BOX_TEXT"), Translations.GetString("IDS_LOGIN_ERROR"), MessageBox.EType.TYPE_INFO, MessageBox.EButtons.BUTTONS_OK, OnClosePanel);
-                else if (m_clLogin.ErrorCode == 34)
+                else if (m_clLogin.ErrorCode == (int)Enums.ErrorCodes.ERROR_CODE_LOGIN_ACCOUNT_IS_INACTIVE)
                     m_clLoginFailedMsgBox = MessageBox.ShowMsgBox(this, Translations.GetString("IDS_INACTIVE_ACCOUNT_MSG_BOX_TEXT"), Translations.GetString("IDS_INACTIVE_ACCOUNT_MSG_BOX_CAPTION"), MessageBox.EType.TYPE_INFO, MessageBox.EButtons.BUTTONS_OK, OnClosePanel);
-                else if (m_clLogin.ErrorCode == 14)
+                else if (m_clLogin.ErrorCode == (int)Enums.ErrorCodes.ERROR_CODE_LOGIN_NO_AVATAR_YET)
                     m_clLoginFailedMsgBox = MessageBox.ShowMsgBox(this, Translations.GetString("IDS_NO_AVATAR_MSG_BOX_TEXT"), Translations.GetString("IDS_NO_AVATAR_MSG_BOX_CAPTION"), MessageBox.EType.TYPE_INFO, MessageBox.EButtons.BUTTONS_OK, OnClosePanel);
                 else
                     m_clLoginFailedMsgBox = MessageBox.ShowMsgBox(this, Translations.GetString("IDS_SERVER_CALL_ERROR_MSG_BOX_TEXT") + string.Format(" ({0}: {1})", Translations.GetString("IDS_ERROR"), ServerCall.MethodCall.LastErrorCode), Translations.GetString("IDS_ACTION_NOT_POSSIBLE"), MessageBox.EType.TYPE_INFO, MessageBox.EButtons.BUTTONS_OK, OnClosePanel);
@@ -393,7 +393,7 @@ namespace VellaVo
                 m_clConnectionFailedMsgBox = MessageBox.ShowMsgBox(this, Translations.GetString("IDS_NO_CONNECTION_MSG_BOX_TEXT"), Translations.GetString("IDS_NO_CONNECTION_MSG_BOX_CAPTION"), MessageBox.EType.TYPE_INFO, MessageBox.EButtons.BUTTONS_OK, OnClosePanel);
             else if (clGetServerInfo.CallFailed)
             {
-                if (clGetServerInfo.ErrorCode == 181)
+                if (clGetServerInfo.ErrorCode == (int)Enums.ErrorCodes.ERROR_CODE_UPDATE_REQUIRED)
                     m_clAppUpdateMsgBox = MessageBox.ShowMsgBox(this, Translations.GetString("IDS_UPDATE_NECESSARY_MSG_BOX_TEXT"), Translations.GetString("IDS_UPDATE_NECESSARY"), MessageBox.EType.TYPE_INFO, MessageBox.EButtons.BUTTONS_YES_NO, OnClosePanel);
                 else 
                     GameStates.StateManager.DisplayServerCallErrorMsgBox(false);

@@ -183,9 +183,9 @@ namespace VellaVo
             }
             if (clLogin.CallFailed || clLogin.result == null || !clLogin.result.IsValidDBCall())
             {
-                if (clLogin.ErrorCode == 13)
+                if (clLogin.ErrorCode == (int)Enums.ErrorCodes.ERROR_CODE_LOGIN_WRONG_PASSWORD)
                     MessageBox.ShowMsgBox(this, Translations.GetString("IDS_WRONG_PASSWORD_MSG_BOX_TEXT"), Translations.GetString("IDS_WRONG_PASSWORD_MSG_BOX_CAPTION"), MessageBox.EType.TYPE_INFO, MessageBox.EButtons.BUTTONS_OK);
-                else if (clLogin.ErrorCode == 12)
+                else if (clLogin.ErrorCode == (int)Enums.ErrorCodes.ERROR_CODE_LOGIN_NO_SUCH_USER)
                     MessageBox.ShowMsgBox(this, Translations.GetString("IDS_NO_SUCH_USER_MSG_BOX_TEXT"), Translations.GetString("IDS_LOGIN_ERROR"), MessageBox.EType.TYPE_INFO, MessageBox.EButtons.BUTTONS_OK);
                 else
                     GameStates.StateManager.DisplayServerCallErrorMsgBox(false);
