@@ -31,7 +31,7 @@ namespace VellaVo
 			m_clGraphicsDevice = clGraphicsDevice;
 			m_clContent = clContentManager;
 
-			m_clDebugFont = FontPool.Load(new FontID(1, 1.0f));
+			m_clDebugFont = FontPool.Load(new FontID(Font.GAME_10, 1.0f));
 
 			m_clFpsCounter = new FpsCounter();
 

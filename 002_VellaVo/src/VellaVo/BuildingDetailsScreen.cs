@@ -185,7 +185,7 @@ namespace VellaVo
 			m_clLytContentsV.AddCell(sLytHCell);
 
 			m_clTbExtensionInProgress = new TextBox();
-			m_clTbExtensionInProgress.Init("", new FontID(1,1.0f), Color.Black, Color.White, 4, 4, 4, 4, BF_Graphic.ETextAlignmentV.ALIGN_CENTERED, BF_Graphic.ETextAlignmentH.ALIGN_CENTERED, true);
+			m_clTbExtensionInProgress.Init("", new FontID(Font.GAME_10,1.0f), Color.Black, Color.White, 4, 4, 4, 4, BF_Graphic.ETextAlignmentV.ALIGN_CENTERED, BF_Graphic.ETextAlignmentH.ALIGN_CENTERED, true);
 			DateTime sEndpoint = DateTime.Now.AddSeconds(sInfo.m_iCurrentUpgradeDuration);
 			m_clTbExtensionInProgress.SetTextAndFitSizeToContents(string.Format(Translations.GetString("IDS_CONSTRUCTION_IN_PROCESS"), sEndpoint.ToShortDateString() + " " + sEndpoint.ToLongTimeString()));
 			m_clTbExtensionInProgress.SetTexture(TextureManager.GetBackground());
@@ -275,12 +275,12 @@ namespace VellaVo
 		{
 			TableLayout clLayout = new TableLayout();
 
-			m_sLabelFont = new FontID(1,1.0f);
+			m_sLabelFont = new FontID(Font.GAME_10,1.0f);
 
-			m_sValueFont = new FontID(1, 1.0f);
+			m_sValueFont = new FontID(Font.GAME_10, 1.0f);
 
 			TextBox clLblBuildingInfo = new TextBox();
-			clLblBuildingInfo.Init(Translations.GetString("IDS_BUILDING_LVL"), new FontID(7, 1.0f), Color.Black, Color.White * 0.5f, 4, 2, 2, 2, ETextAlignmentV.ALIGN_CENTERED, ETextAlignmentH.ALIGN_LEFT, true);
+			clLblBuildingInfo.Init(Translations.GetString("IDS_BUILDING_LVL"), new FontID(Font.GAME_10_BOLD, 1.0f), Color.Black, Color.White * 0.5f, 4, 2, 2, 2, ETextAlignmentV.ALIGN_CENTERED, ETextAlignmentH.ALIGN_LEFT, true);
 			clLblBuildingInfo.FitSizeToContents();
 			clLayout.AddRow(ROW_WIDTH, ROW_HEIGHT, 0, 0, 0, 0, -1);
 			LinearLayout.SCell sCellBuildingInfo = LinearLayout.CreateDefaultCell(clLblBuildingInfo);
@@ -366,7 +366,7 @@ namespace VellaVo
 		private LinearLayout CreateButtonsLayout()
 		{
 			LinearLayout clLayout = new LinearLayout(LinearLayout.EType.TYPE_HORIZONTAL, 0, 0);
-			FontID sBtEventFont = new FontID(8, 1.0f);
+			FontID sBtEventFont = new FontID(Font.GAME_12_BOLD, 1.0f);
 			
 			m_clBtExtend = new TextButton();
 			m_clBtExtend.Init(Translations.GetString("IDS_EXTEND"), sBtEventFont, Color.White, Color.White, 20, BUTTONS_BOTTOM_OFFSET, 20, BUTTONS_BOTTOM_OFFSET, ETextAlignmentV.ALIGN_CENTERED, ETextAlignmentH.ALIGN_CENTERED, false);

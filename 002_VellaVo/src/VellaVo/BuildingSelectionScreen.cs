@@ -56,8 +56,8 @@ namespace VellaVo
                 return;
             }
 
-            m_sLabelFont = new FontID(1, 1);
-            m_sValueFont = new FontID(1, 1);
+            m_sLabelFont = new FontID(Font.GAME_10, 1);
+            m_sValueFont = new FontID(Font.GAME_10, 1);
             
             m_clSlideSelection = new SlideSelection();
             m_clSlideSelection.Init(m_clMasterTransform.Rect, 100, 0.6f, 100, 0.5f, 0);
@@ -65,7 +65,7 @@ namespace VellaVo
             m_clLytBuildings = new LinearLayout(LinearLayout.EType.TYPE_VERTICAL, 0, 0);
 
             TextBox clTbCaption = new TextBox();
-            clTbCaption.Init(Translations.GetString("IDS_BUILDINGS"), new FontID(7, 1.0f), Color.Black, Color.White * 0.5f, 4, 2, 2, 2, ETextAlignmentV.ALIGN_CENTERED, ETextAlignmentH.ALIGN_LEFT, true);
+            clTbCaption.Init(Translations.GetString("IDS_BUILDINGS"), new FontID(Font.GAME_10_BOLD, 1.0f), Color.Black, Color.White * 0.5f, 4, 2, 2, 2, ETextAlignmentV.ALIGN_CENTERED, ETextAlignmentH.ALIGN_LEFT, true);
             clTbCaption.FitSizeToContents();
             LinearLayout.SCell sCell = LinearLayout.CreateDefaultCell(clTbCaption);
 
@@ -76,7 +76,7 @@ namespace VellaVo
             m_clLytBuildings.AddCell(sCell);
 
             m_clTbBuildingInfoHeader = new TextBox();
-            m_clTbBuildingInfoHeader.Init("", new FontID(7, 1.0f), Color.Black, Color.White * 0.5f, 4, 2, 2, 2, ETextAlignmentV.ALIGN_CENTERED, ETextAlignmentH.ALIGN_LEFT, true);
+            m_clTbBuildingInfoHeader.Init("", new FontID(Font.GAME_10_BOLD, 1.0f), Color.Black, Color.White * 0.5f, 4, 2, 2, 2, ETextAlignmentV.ALIGN_CENTERED, ETextAlignmentH.ALIGN_LEFT, true);
             m_clTbBuildingInfoHeader.FitSizeToContents();
             sCell = LinearLayout.CreateDefaultCell(m_clTbBuildingInfoHeader);
             m_clLytBuildings.AddCell(sCell);
@@ -104,7 +104,7 @@ namespace VellaVo
 
             // add ok button
             m_clBtBuild = new TextButton();
-            m_clBtBuild.Init(Translations.GetString("IDS_OK"), new FontID(8, 1.0f), Color.White, Color.White, 20, 10, 20, 10, ETextAlignmentV.ALIGN_CENTERED, ETextAlignmentH.ALIGN_CENTERED, false);
+            m_clBtBuild.Init(Translations.GetString("IDS_OK"), new FontID(Font.GAME_12_BOLD, 1.0f), Color.White, Color.White, 20, 10, 20, 10, ETextAlignmentV.ALIGN_CENTERED, ETextAlignmentH.ALIGN_CENTERED, false);
             m_clBtBuild.SetTexture(Button.EVisualStates.VsInactive, TextureManager.GetTextButtonBackground(Button.EVisualStates.VsInactive));
             m_clBtBuild.SetTexture(Button.EVisualStates.VsActive, TextureManager.GetTextButtonBackground(Button.EVisualStates.VsActive));
             m_clBtBuild.SetTexture(Button.EVisualStates.VsDisabled, TextureManager.GetTextButtonBackground(Button.EVisualStates.VsDisabled));

@@ -183,9 +183,9 @@ namespace VellaVo
         public CollectMushroomsScreen(ContentManager clContent, Panel clParent) : base(clContent, clParent, Translations.GetString("IDS_COLLECT_MUSHROOMS")) 
 		{			
             /* Initialize all required text fonts (resolution of 800x480 (magic number included)) */
-            m_sTextFont = new FontID(1, 1.0F);
-            m_sTextFont12 = new FontID(1, 1.0F);
-            m_sTextFont12Bold = new FontID(7, 1.0F);
+            m_sTextFont = new FontID(Font.GAME_10, 1.0F);
+            m_sTextFont12 = new FontID(Font.GAME_10, 1.0F);
+            m_sTextFont12Bold = new FontID(Font.GAME_10_BOLD, 1.0F);
 
             /* The village keeps no connection to the server, poll for the mushroom data */
             m_clTimerGetMushroomData = new System.Timers.Timer();
@@ -388,7 +388,7 @@ namespace VellaVo
             m_clBtCollect.SetTexture(BF_GUI.Button.EVisualStates.VsActive, TextureManager.GetTextButtonBackground(BF_GUI.Button.EVisualStates.VsActive));
             m_clBtCollect.SetTexture(BF_GUI.Button.EVisualStates.VsDisabled, TextureManager.GetTextButtonBackground(BF_GUI.Button.EVisualStates.VsDisabled));
             m_clBtCollect.Init(TextureManager.GetResourceIconTexture(ResourceTypes.PAYMENT),
-                                new FontID(8, 1.0F),
+                                new FontID(Font.GAME_12_BOLD, 1.0F),
                                 String.Format("( {0} ) {1}", m_iHarvestRubyCosts, Translations.GetString("IDS_COLLECT_MUSHROOMS_COLLECT")),
                                 Color.White, 0, 1.0F);
             m_clBtCollect.OnClick += new ImageTextButton.OnClickEvent(OnButtonClick);

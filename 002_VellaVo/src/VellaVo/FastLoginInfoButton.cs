@@ -75,8 +75,8 @@ namespace VellaVo
 
 		public void Init()
 		{
-			BF_Graphic.FontID fidTitle = new BF_Graphic.FontID(7, 1.0f);
-			BF_Graphic.FontID fidDescription = new BF_Graphic.FontID(1, 1.0f);
+			BF_Graphic.FontID fidTitle = new BF_Graphic.FontID(Font.GAME_10_BOLD, 1.0f);
+			BF_Graphic.FontID fidDescription = new BF_Graphic.FontID(Font.GAME_10, 1.0f);
 
 			m_clLytMain = new LinearLayout(LinearLayout.EType.TYPE_VERTICAL, base.Rect.Width, base.Rect.Height);
 			m_clLytMain.Hitable = false;

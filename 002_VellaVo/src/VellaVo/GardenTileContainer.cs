@@ -408,19 +408,19 @@ namespace VellaVo
             switch (eSpellType)
             {
                 case Enums.SpellTypes.SPELL_INCREASE_CROP_0:
-                    m_clSpell = new AnimHarvestResult("", TextureManager.GetTexture(Enums.TextureID.ICON_ZONE_COLD), new FontID(15), new Point(0, 0), new Point(0, -100), 2);
+                    m_clSpell = new AnimHarvestResult("", TextureManager.GetTexture(Enums.TextureID.ICON_ZONE_COLD), new FontID(Font.RUBIES), new Point(0, 0), new Point(0, -100), 2);
                     m_clSpell.Start();
                     break;
                 case Enums.SpellTypes.SPELL_INCREASE_CROP_1:
-                    m_clSpell = new AnimHarvestResult("", TextureManager.GetTexture(Enums.TextureID.ICON_ZONE_SHADY), new FontID(15), new Point(0, -0), new Point(0, -100), 2);
+                    m_clSpell = new AnimHarvestResult("", TextureManager.GetTexture(Enums.TextureID.ICON_ZONE_SHADY), new FontID(Font.RUBIES), new Point(0, -0), new Point(0, -100), 2);
                     m_clSpell.Start();
                     break;
                 case Enums.SpellTypes.SPELL_INCREASE_CROP_2:
-                    m_clSpell = new AnimHarvestResult("", TextureManager.GetTexture(Enums.TextureID.ICON_ZONE_WARM), new FontID(15), new Point(0, -0), new Point(0, -100), 2);
+                    m_clSpell = new AnimHarvestResult("", TextureManager.GetTexture(Enums.TextureID.ICON_ZONE_WARM), new FontID(Font.RUBIES), new Point(0, -0), new Point(0, -100), 2);
                     m_clSpell.Start();
                     break;
                 case Enums.SpellTypes.SPELL_INCREASE_CROP_3:
-                    m_clSpell = new AnimHarvestResult("", TextureManager.GetTexture(Enums.TextureID.ICON_ZONE_ISLAND), new FontID(15), new Point(0, 0), new Point(0, -100), 2);
+                    m_clSpell = new AnimHarvestResult("", TextureManager.GetTexture(Enums.TextureID.ICON_ZONE_ISLAND), new FontID(Font.RUBIES), new Point(0, 0), new Point(0, -100), 2);
                     m_clSpell.Start();
                     break;
 
@@ -430,7 +430,7 @@ namespace VellaVo
                     CUser.Instance[eSpellType].cast_cost.TryGetValue((int)Enums.ResourceID.RUBIES, out iMana);
                     if (0 != iMana)
                     {
-                        m_clSpell = new AnimHarvestResult((-iMana).ToString(), TextureManager.GetTexture(Enums.TextureID.RUBIES_DECREASE), new FontID(15), new Point(0, 0), new Point(0, -100), 2);
+                        m_clSpell = new AnimHarvestResult((-iMana).ToString(), TextureManager.GetTexture(Enums.TextureID.RUBIES_DECREASE), new FontID(Font.RUBIES), new Point(0, 0), new Point(0, -100), 2);
                         m_clSpell.Start();
                     }
                     break;
@@ -442,7 +442,7 @@ namespace VellaVo
 
                     if (0 != iMana2)
                     {
-                        m_clSpell = new AnimHarvestResult("", TextureManager.GetTexture(Enums.TextureID.CAST_FAIRY), new FontID(15), new Point(0, 0), new Point(0, -100), 2);
+                        m_clSpell = new AnimHarvestResult("", TextureManager.GetTexture(Enums.TextureID.CAST_FAIRY), new FontID(Font.RUBIES), new Point(0, 0), new Point(0, -100), 2);
                         m_clSpell.Start();
                     }
                     break;
@@ -457,32 +457,32 @@ namespace VellaVo
         {
             if (0 != iSeeds && 0 == iMana && 0 == iMiragie)
             {
-                m_clAnimationHarvesResult[0] = new AnimHarvestResult(iSeeds.ToString(), TextureManager.GetTexture(Enums.TextureID.HARVEST_RESULT_SEEDS), new FontID(12), new Point(-58, 0), new Point(-68, -100), 0);
+                m_clAnimationHarvesResult[0] = new AnimHarvestResult(iSeeds.ToString(), TextureManager.GetTexture(Enums.TextureID.HARVEST_RESULT_SEEDS), new FontID(Font.SEEDS), new Point(-58, 0), new Point(-68, -100), 0);
                 m_clAnimationHarvesResult[0].Start();
             }
             else if (0 == iSeeds && 0 != iMana)
             {
-                m_clAnimationHarvesResult[2] = new AnimHarvestResult(iMana.ToString(), TextureManager.GetTexture(Enums.TextureID.HARVEST_RESULT_MANA), new FontID(14), new Point(-58, 0), new Point(-68, -100), 0);
+                m_clAnimationHarvesResult[2] = new AnimHarvestResult(iMana.ToString(), TextureManager.GetTexture(Enums.TextureID.HARVEST_RESULT_MANA), new FontID(Font.MANA), new Point(-58, 0), new Point(-68, -100), 0);
                 m_clAnimationHarvesResult[2].Start();
             }
             else if (0 != iSeeds && 0 != iMana)
             {
-                m_clAnimationHarvesResult[0] = new AnimHarvestResult(iSeeds.ToString(), TextureManager.GetTexture(Enums.TextureID.HARVEST_RESULT_SEEDS), new FontID(12), new Point(-58, 0), new Point(-68, -100), 0);
+                m_clAnimationHarvesResult[0] = new AnimHarvestResult(iSeeds.ToString(), TextureManager.GetTexture(Enums.TextureID.HARVEST_RESULT_SEEDS), new FontID(Font.SEEDS), new Point(-58, 0), new Point(-68, -100), 0);
                 m_clAnimationHarvesResult[0].Start();
 
-                m_clAnimationHarvesResult[2] = new AnimHarvestResult(iMana.ToString(), TextureManager.GetTexture(Enums.TextureID.HARVEST_RESULT_MANA), new FontID(14), new Point(0, 35), new Point(0, -65), 0);
+                m_clAnimationHarvesResult[2] = new AnimHarvestResult(iMana.ToString(), TextureManager.GetTexture(Enums.TextureID.HARVEST_RESULT_MANA), new FontID(Font.MANA), new Point(0, 35), new Point(0, -65), 0);
                 m_clAnimationHarvesResult[2].Start();
             }
             else if (0 != iSeeds && 0 != iMiragie)
             {
-                m_clAnimationHarvesResult[0] = new AnimHarvestResult(iSeeds.ToString(), TextureManager.GetTexture(Enums.TextureID.HARVEST_RESULT_SEEDS), new FontID(12), new Point(-58, 0), new Point(-68, -100), 0);
+                m_clAnimationHarvesResult[0] = new AnimHarvestResult(iSeeds.ToString(), TextureManager.GetTexture(Enums.TextureID.HARVEST_RESULT_SEEDS), new FontID(Font.SEEDS), new Point(-58, 0), new Point(-68, -100), 0);
                 m_clAnimationHarvesResult[0].Start();
 
-                m_clAnimationHarvesResult[2] = new AnimHarvestResult(iMiragie.ToString(), TextureManager.GetTexture(Enums.TextureID.HARVEST_RESULT_MIRAGIE), new FontID(16), new Point(0, 35), new Point(0, -65), 0);
+                m_clAnimationHarvesResult[2] = new AnimHarvestResult(iMiragie.ToString(), TextureManager.GetTexture(Enums.TextureID.HARVEST_RESULT_MIRAGIE), new FontID(Font.MIRAGIE), new Point(0, 35), new Point(0, -65), 0);
                 m_clAnimationHarvesResult[2].Start();
             }
 
-            m_clAnimationHarvesResult[1] = new AnimHarvestResult(iExperience.ToString(), TextureManager.GetTexture(Enums.TextureID.HARVEST_RESULT_EXPERIENCE), new FontID(13), new Point(58, 0), new Point(68, -100), 0);
+            m_clAnimationHarvesResult[1] = new AnimHarvestResult(iExperience.ToString(), TextureManager.GetTexture(Enums.TextureID.HARVEST_RESULT_EXPERIENCE), new FontID(Font.EXPERIENCE), new Point(58, 0), new Point(68, -100), 0);
             m_clAnimationHarvesResult[1].Start();
         }
 

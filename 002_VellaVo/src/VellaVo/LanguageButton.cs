@@ -84,7 +84,7 @@ namespace VellaVo
     /// </summary>
     public void Init( Translations.ELanguage eLanguage )
     {
-      FontID enuFntButtonText = new FontID( 8, 1.0f );
+      FontID enuFntButtonText = new FontID( Font.GAME_12_BOLD, 1.0f );
 
       m_clLytMain = new LinearLayout( LinearLayout.EType.TYPE_VERTICAL, 0, 0 );
       m_clLytMain.Hitable = false;

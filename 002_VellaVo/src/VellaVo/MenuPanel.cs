@@ -96,8 +96,8 @@ class MainMenuPanel :
 		m_clAnimTransform = new Transform();
 		m_clAnimTransform.Rect = m_clMasterTransform.Rect;
 
-        m_sCaptionFont = new FontID( 10, 1 );
-        m_sTextFont    = new FontID( 2, 1 );
+        m_sCaptionFont = new FontID( Font.GAME_16_BOLD, 1 );
+        m_sTextFont    = new FontID( Font.GAME_12, 1 );
 
         // Caption
         m_clTbCaption = new TextBox();
@@ -489,9 +489,9 @@ class MessageBox :
 		m_clTrfmBackground.AddChild( m_clImgBackground );
         m_clMasterTransform.AddChild( m_clTrfmBackground );
 
-        m_sCaptionFont          = new FontID( 10, 1 );
-        m_sTextFont             = new FontID( 2, 1 );
-		m_sButtonFont			= new FontID( 8, 1 );
+        m_sCaptionFont          = new FontID( Font.GAME_16_BOLD, 1 );
+        m_sTextFont             = new FontID( Font.GAME_12, 1 );
+		m_sButtonFont			= new FontID( Font.GAME_12_BOLD, 1 );
 
 		base.InitPanel();
 		Rectangle sWidthRect = m_clLytMain.Rect;

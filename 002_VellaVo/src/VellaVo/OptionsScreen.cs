@@ -111,7 +111,7 @@ namespace VellaVo
         {
             base.InitPanel();
 
-            m_sButtonFont = new FontID(8, 1f);
+            m_sButtonFont = new FontID(Font.GAME_12_BOLD, 1f);
 
             // create main layout
             m_clLytContent = new LinearLayout(LinearLayout.EType.TYPE_VERTICAL, m_clLytMain.Width);

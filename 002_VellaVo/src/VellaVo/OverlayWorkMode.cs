@@ -151,7 +151,7 @@ namespace VellaVo
 
             //////////////////////////////////////////////////////////////////////////////
             // Create Header
-            FontID clFont = new FontID(1, 1f);
+            FontID clFont = new FontID(Font.GAME_10, 1f);
 
 			m_clNextHarvestTimeIcon = new LayeredControl(27, 27); 
 
@@ -682,13 +682,13 @@ namespace VellaVo
 			clLytRemainingAuraTime.SetTexture(TextureManager.GetLoginDayFrame());
 			clLytRemainingAuraTime.Color = Color.White;
 
-			FontID clFontID = new FontID(7, 1.0f);
+			FontID clFontID = new FontID(Font.GAME_10_BOLD, 1.0f);
 			m_clTbRemainingAuraTimeCaption = new TextBox();
 			m_clTbRemainingAuraTimeCaption.Init(Translations.GetString("IDS_SPELL_65"), clFontID, Color.Black, Color.Transparent, 10, 10, 10, 0, ETextAlignmentV.ALIGN_CENTERED, ETextAlignmentH.ALIGN_CENTERED);
 			m_clTbRemainingAuraTimeCaption.FitSizeToContents();
 			clLytRemainingAuraTime.AddCell(LinearLayout.CreateDefaultCell(m_clTbRemainingAuraTimeCaption));
 
-			FontID clFont = new FontID(1, 1.0f);
+			FontID clFont = new FontID(Font.GAME_10, 1.0f);
 			m_clTbRemainingAuraTime = new TextBox();
 			m_clTbRemainingAuraTime.Init("", clFont, Color.Black, Color.Transparent, 10, 2, 10, 10, ETextAlignmentV.ALIGN_CENTERED, ETextAlignmentH.ALIGN_CENTERED);
 			UpdateRemainingAuraTimeTextBox();
@@ -708,7 +708,7 @@ namespace VellaVo
 			clLytTooltip.SetTexture(TextureManager.GetLoginDayFrame());
 			clLytTooltip.Color = Color.White;
 
-			m_clTooltipCaption = new TextBox("", new FontID(7, 1.0f), Color.Black, Color.Transparent, true, ETextAlignmentV.ALIGN_TOP, ETextAlignmentH.ALIGN_LEFT, 0, 0, 0, 0);
+			m_clTooltipCaption = new TextBox("", new FontID(Font.GAME_10_BOLD, 1.0f), Color.Black, Color.Transparent, true, ETextAlignmentV.ALIGN_TOP, ETextAlignmentH.ALIGN_LEFT, 0, 0, 0, 0);
 			m_clTooltipCaption.Hitable = false;
 			m_clTooltipCaption.FitSizeToContents();
 			LinearLayout.SCell sCellCaption = LinearLayout.CreateDefaultCell(m_clTooltipCaption);
@@ -718,7 +718,7 @@ namespace VellaVo
 			sCellCaption.m_iBorderBottom = 0;
 			clLytTooltip.AddCell(sCellCaption);
 
-			m_clTooltipText = new TextBox("", new FontID(1, 1.0f), Color.Black, Color.Transparent, true, ETextAlignmentV.ALIGN_TOP, ETextAlignmentH.ALIGN_CENTERED, 0, 0, 0, 0);
+			m_clTooltipText = new TextBox("", new FontID(Font.GAME_10, 1.0f), Color.Black, Color.Transparent, true, ETextAlignmentV.ALIGN_TOP, ETextAlignmentH.ALIGN_CENTERED, 0, 0, 0, 0);
 			m_clTooltipText.Hitable = false;
 			LinearLayout.SCell sCellValue = LinearLayout.CreateDefaultCell(m_clTooltipText);
 			sCellValue.m_iBorderLeft = 10;
@@ -873,14 +873,14 @@ namespace VellaVo
 			clLytFairyTimes.Color = Color.White;
 			clLytFairyTimes.Hitable = false;
 
-			FontID clTitleFontID = new FontID(7, 1.0f);
+			FontID clTitleFontID = new FontID(Font.GAME_10_BOLD, 1.0f);
 			m_clTbRemainingFairyTimesCaption = new TextBox();
 			m_clTbRemainingFairyTimesCaption.Init(Translations.GetString("IDS_PLANT_FAIRY_PLURAL"), clTitleFontID, Color.Black, Color.Transparent, 10, 10, 10, 5, ETextAlignmentV.ALIGN_CENTERED, ETextAlignmentH.ALIGN_CENTERED);
 			m_clTbRemainingFairyTimesCaption.FitSizeToContents();
 			m_clTbRemainingFairyTimesCaption.Hitable = false;
 			clLytFairyTimes.AddCell(LinearLayout.CreateDefaultCell(m_clTbRemainingFairyTimesCaption));
 
-			FontID clFontID = new FontID(1, 1.0f);
+			FontID clFontID = new FontID(Font.GAME_10, 1.0f);
 			m_clTbRemainingFairyTimes = new TextBox();
 			m_clTbRemainingFairyTimes.Init("", clFontID, Color.Black, Color.Transparent, 10, 5, 10, 5, ETextAlignmentV.ALIGN_CENTERED, ETextAlignmentH.ALIGN_CENTERED, true);
 			UpdateRemainingFairyTimesTextBox();

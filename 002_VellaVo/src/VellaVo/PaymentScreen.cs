@@ -34,7 +34,7 @@ namespace VellaVo
         {
             base.InitPanel();
 
-            m_sButtonFont = new FontID(8, 1f);
+            m_sButtonFont = new FontID(Font.GAME_12_BOLD, 1f);
 
             m_arProducts = ProductManager.GetProducts();
             if (m_arProducts != null)

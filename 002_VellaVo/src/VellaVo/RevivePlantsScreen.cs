@@ -27,7 +27,7 @@ namespace VellaVo
         {
             base.InitPanel();
 
-            BF_Graphic.FontID sFontID = new BF_Graphic.FontID(8);
+            BF_Graphic.FontID sFontID = new BF_Graphic.FontID(Font.GAME_12_BOLD);
 
             if (!UpdateDataFromServer())
             {

@@ -20,7 +20,7 @@ namespace VellaVo
 			m_iScratchCardCount = iScratchCardCount;
 			m_iCostsInRubies = iCostsInRubies;
 
-			BF_Graphic.FontID clFontID = new BF_Graphic.FontID( 8, 1.0f );
+			BF_Graphic.FontID clFontID = new BF_Graphic.FontID( Font.GAME_12_BOLD, 1.0f );
 
 			m_clLytMain = new LinearLayout( LinearLayout.EType.TYPE_VERTICAL, 0, 0 );
 

@@ -29,7 +29,7 @@ namespace VellaVo
                 return false;
 
             m_eRegion = eRegion;
-            Init(TextureManager.GetTexture(eRegion), new FontID(8, 1.0f), Translations.GetString("IDS_REGION_" + strRegion), Color.Black, 0, 1.0f);
+            Init(TextureManager.GetTexture(eRegion), new FontID(Font.GAME_12_BOLD, 1.0f), Translations.GetString("IDS_REGION_" + strRegion), Color.Black, 0, 1.0f);
             return true;
         }
     }

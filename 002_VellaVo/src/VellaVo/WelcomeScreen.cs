@@ -209,7 +209,7 @@ namespace VellaVo
 
         private LinearLayout CreateLoginBonusDaysLayout()
         {
-            FontID sFont = new FontID(7, 1.0f);
+            FontID sFont = new FontID(Font.GAME_10_BOLD, 1.0f);
             LinearLayout clLoginBonusDays = new LinearLayout(LinearLayout.EType.TYPE_HORIZONTAL, 0, 0);
 
             m_arLoginBonusImages = new LayeredControl[NUM_DISPLAYED_LOGIN_BONUS_DAYS];
@@ -327,7 +327,7 @@ namespace VellaVo
 
         private LinearLayout CreateLoginBonusMilestonesLayout()
         {
-            FontID sFont = new FontID(7, 1.0f);
+            FontID sFont = new FontID(Font.GAME_10_BOLD, 1.0f);
             LinearLayout clLoginBonusMilestones = new LinearLayout(LinearLayout.EType.TYPE_HORIZONTAL, 0, 0);
 
             m_arMilestonesImages = new LayeredControl[NUM_LOGIN_BONUS_MILESTONES];
@@ -404,8 +404,8 @@ namespace VellaVo
         {
             base.InitPanel();
 
-            FontID sFontSmall = new FontID(7, 1.0f);
-            FontID sFontBig = new FontID(1, 1.0f);
+            FontID sFontSmall = new FontID(Font.GAME_10_BOLD, 1.0f);
+            FontID sFontBig = new FontID(Font.GAME_10, 1.0f);
             LinearLayout.SCell clCell;
 
             // kann nicht auf Server zugreifen?

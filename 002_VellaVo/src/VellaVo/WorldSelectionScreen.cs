@@ -22,7 +22,7 @@ namespace VellaVo
         {
             base.InitPanel();
 
-            m_sButtonFont = new FontID(8, 1.0f);
+            m_sButtonFont = new FontID(Font.GAME_12_BOLD, 1.0f);
 
             m_clSrRealms = CreateRealmSelection();
             if (m_clSrRealms != null)
