@@ -92,8 +92,8 @@ namespace BF_GUI
         public void FitSizeToContents()
         {
             Rectangle sTextBoxRect = m_clTbText.Rect;
-            sTextBoxRect.Width = 480;
-            sTextBoxRect.Height = 320;
+            sTextBoxRect.Width = GUI.NATIVE_RESOLUTION_X;
+            sTextBoxRect.Height = GUI.NATIVE_RESOLUTION_Y;
             m_clTbText.Rect = sTextBoxRect;
             m_clTbText.FitSizeToContents();
 

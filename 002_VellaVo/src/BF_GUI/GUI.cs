@@ -82,8 +82,8 @@ namespace BF_GUI {
             m_iResolutionX = sViewport.Width;
             m_iResolutionY = sViewport.Height;
 
-            m_fScaleX = sViewport.Width / 480.0f;
-            m_fScaleY = sViewport.Height / 320.0f;
+            m_fScaleX = sViewport.Width / (float)NATIVE_RESOLUTION_X;
+            m_fScaleY = sViewport.Height / (float)NATIVE_RESOLUTION_Y;
         }
 
         public static void ApplyScaleFactors(Control clControl, bool bNoResizeOnGrow = false) {

@@ -28,8 +28,8 @@ namespace BF_GUI
         {
             // HACK we do this to recalc the correct height when we change the text on the button
             Rectangle r = Rect;
-            r.Width = (int)(480 * GUI.ScaleX);
-            r.Height = (int)(320 * GUI.ScaleY);
+            r.Width = (int)(GUI.NATIVE_RESOLUTION_X * GUI.ScaleX);
+            r.Height = (int)(GUI.NATIVE_RESOLUTION_Y * GUI.ScaleY);
             Rect = r;
 
             Text = strText;

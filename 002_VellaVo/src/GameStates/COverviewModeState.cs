@@ -110,7 +110,7 @@ namespace GameStates
                 // the overlay is the desktop panel while it is built: the boxes of its first server calls
                 // (StateManager.Display...MsgBox) open over it; Update draws and moves it only once it is built
                 m_clOverlay = new VellaVo.OverlayOverviewMode(StateManager.m_clContent, null);
-                m_clOverlay.Create(new Rectangle(0, 0, 480, 320));
+                m_clOverlay.Create(new Rectangle(0, 0, GUI.NATIVE_RESOLUTION_X, GUI.NATIVE_RESOLUTION_Y));
 
                 m_bLoadingData = false;
 

@@ -83,7 +83,7 @@ namespace GameStates
             
             // create title screen
             m_clTitleScreen = new VellaVo.TitleScreen(StateManager.m_clContent, null);
-            m_clTitleScreen.Create(new Rectangle(0, 0, 480, 320));
+            m_clTitleScreen.Create(new Rectangle(0, 0, GUI.NATIVE_RESOLUTION_X, GUI.NATIVE_RESOLUTION_Y));
             m_clTitleScreen.OnClose += OnClosePanel;
             
             m_bLoadingData = false;

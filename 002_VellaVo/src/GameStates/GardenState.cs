@@ -121,7 +121,7 @@ namespace GameStates
             if (bSuccess)
             {
                 m_clOverlay = new VellaVo.OverlayWorkMode(StateManager.m_clContent, null);
-                m_clOverlay.Create(new Rectangle(0, 0, 480, 320));
+                m_clOverlay.Create(new Rectangle(0, 0, GUI.NATIVE_RESOLUTION_X, GUI.NATIVE_RESOLUTION_Y));
 
                 LoadTextures();
                 LoadSounds();

@@ -447,7 +447,7 @@ namespace VellaVo
             if (m_clVcWorkDuration == clValueControl)
             {
                 Microsoft.Xna.Framework.Rectangle clRect = m_clTbSalaryValue.Rect;
-                clRect.Width = 480;
+                clRect.Width = GUI.NATIVE_RESOLUTION_X;
                 m_clTbSalaryValue.Rect = clRect;
 
                 m_clTbSalaryValue.Text = String.Format("{0:n0} {1}", m_clVcWorkDuration.Value * m_iSalary, Translations.GetString("IDS_ITEM_1"));

@@ -123,16 +123,16 @@ namespace VellaVo
 		public void Set(string strTitle, string strDescription)
 		{
 			Rectangle sTitleRect = m_clTbTitle.Rect;
-			sTitleRect.Width = (int)(480 * BF_GUI.GUI.ScaleX);
-			sTitleRect.Height = (int)(320 * BF_GUI.GUI.ScaleY);
+			sTitleRect.Width = (int)(BF_GUI.GUI.NATIVE_RESOLUTION_X * BF_GUI.GUI.ScaleX);
+			sTitleRect.Height = (int)(BF_GUI.GUI.NATIVE_RESOLUTION_Y * BF_GUI.GUI.ScaleY);
 			m_clTbTitle.Rect = sTitleRect;
 			m_clTbTitle.Text = strTitle;
 
 			m_clTbTitle.FitSizeToContents();
 
 			Rectangle sDesciptionRect = m_clTbDescription.Rect;
-			sDesciptionRect.Width = (int)(480 * BF_GUI.GUI.ScaleX);
-			sDesciptionRect.Height = (int)(320 * BF_GUI.GUI.ScaleY);
+			sDesciptionRect.Width = (int)(BF_GUI.GUI.NATIVE_RESOLUTION_X * BF_GUI.GUI.ScaleX);
+			sDesciptionRect.Height = (int)(BF_GUI.GUI.NATIVE_RESOLUTION_Y * BF_GUI.GUI.ScaleY);
 			m_clTbDescription.Rect = sDesciptionRect;
 			m_clTbDescription.Text = strDescription;
 			m_clTbDescription.FitSizeToContents();

@@ -550,7 +550,7 @@ namespace VellaVo
 			m_clTbPrize.Text = GetRewardText((FortuneTellerRewardIds)m_iRewardID, m_iAmount, m_iObjectID);
 
 			Rectangle rect = m_clTbPrize.Rect;
-			rect.Height = 320;
+			rect.Height = GUI.NATIVE_RESOLUTION_Y;
 			m_clTbPrize.Rect = rect;
 
 			m_clTbPrize.FitHeightToContents(m_clTbPrize.Width);

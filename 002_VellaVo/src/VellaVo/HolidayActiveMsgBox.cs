@@ -47,7 +47,7 @@ namespace VellaVo
 				EButtons.BUTTONS_YES_NO, null);
 
 			// Create it using a standard size
-			clMsgBox.Create(new Rectangle(0, 0, 480, 320));
+			clMsgBox.Create(new Rectangle(0, 0, GUI.NATIVE_RESOLUTION_X, GUI.NATIVE_RESOLUTION_Y));
 
 			// Attach event for when message box is closed
 			if (null != OnClose)

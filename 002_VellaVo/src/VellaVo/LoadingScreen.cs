@@ -16,7 +16,7 @@ namespace VellaVo
                 if (m_clLoadingScreen == null)
                 {
                     m_clLoadingScreen = new LoadingScreen(GameStates.StateManager.m_clContent, null);
-                    m_clLoadingScreen.Create(new Rectangle(0, 0, 480, 320));
+                    m_clLoadingScreen.Create(new Rectangle(0, 0, GUI.NATIVE_RESOLUTION_X, GUI.NATIVE_RESOLUTION_Y));
                 }
                 return m_clLoadingScreen;
             }
@@ -39,7 +39,7 @@ namespace VellaVo
             m_clImgBackground.SetTexture(TileTexture.CreateTile1(m_clContent.Load<Texture2D>("backgrounds/overview_background"),
                 new Rectangle(0, 0, 480, 320)));
             m_clImgBackground.Color = Color.White;
-            m_clImgBackground.Rect = new Rectangle(0, 0, 480, 320);
+            m_clImgBackground.Rect = new Rectangle(0, 0, GUI.NATIVE_RESOLUTION_X, GUI.NATIVE_RESOLUTION_Y);
             AddControl(m_clImgBackground, false);
 
             m_clOverlayPleaseWait = new OverlayPleaseWait(GameStates.StateManager.m_clContent, this);

@@ -397,7 +397,7 @@ class MessageBox :
         MessageBox clMessageBox = new MessageBox( clPanel.Content, null, strCaption );
         clMessageBox.Setup( strText, eType, eButtons, clImageTexture, sImageSize );
 
-        clMessageBox.Create( new Rectangle( 0, 0, 480, 320 ) );
+        clMessageBox.Create( new Rectangle( 0, 0, GUI.NATIVE_RESOLUTION_X, GUI.NATIVE_RESOLUTION_Y ) );
 
 		if( OnClose != null ) {
 			clMessageBox.OnClose += OnClose;
@@ -419,7 +419,7 @@ class MessageBox :
         MessageBox clMessageBox = new MessageBox( clPanel.Content, null, strCaption );
         clMessageBox.Setup( strText, eType, eButtons, null, null );
 
-        clMessageBox.Create( new Rectangle( 0, 0, 480, 320 ) );
+        clMessageBox.Create( new Rectangle( 0, 0, GUI.NATIVE_RESOLUTION_X, GUI.NATIVE_RESOLUTION_Y ) );
 
 		if( OnClose != null ) {
 			clMessageBox.OnClose += OnClose;
@@ -569,9 +569,9 @@ class MessageBox :
 		m_clLytMain.FitHeightToContents();
 
 		// restrict height (320 pixel allowed)
-		if( m_clLytMain.Height > 320 ) {
+		if( m_clLytMain.Height > GUI.NATIVE_RESOLUTION_Y ) {
 			Rectangle sRect = m_clTbText.Rect;
-			sRect.Height = 320 - m_clLytCaption.Height - m_clLytButtons.Height - BUTTONS_BOTTOM_OFFSET;
+			sRect.Height = GUI.NATIVE_RESOLUTION_Y - m_clLytCaption.Height - m_clLytButtons.Height - BUTTONS_BOTTOM_OFFSET;
 			m_clTbText.Rect = sRect;
 			m_clLytMain.FitHeightToContents();
 		}

@@ -20,7 +20,7 @@ namespace VellaVo
 			NotPossibleWhileWorkingMsgBox clMsgBox = new NotPossibleWhileWorkingMsgBox(clPanel.Content, null, Translations.GetString("IDS_ACTION_NOT_POSSIBLE"));
 			clMsgBox.SetCustomButtonsText(new string[] { Translations.GetString("IDS_OK"), Translations.GetString("IDS_ABORT_WORK") });
 			clMsgBox.Setup(Translations.GetString("IDS_NOT_POSSIBLE_WHILE_WORKING_MSG_BOX_TEXT"), MessageBox.EType.TYPE_INFO, MessageBox.EButtons.BUTTONS_YES_NO, null);
-			clMsgBox.Create(new Rectangle(0, 0, 480, 320));
+			clMsgBox.Create(new Rectangle(0, 0, BF_GUI.GUI.NATIVE_RESOLUTION_X, BF_GUI.GUI.NATIVE_RESOLUTION_Y));
 
 			if (OnClose != null)
 			{

@@ -924,7 +924,7 @@ namespace VellaVo
 			m_clLytRemainingFairyTimes.FitSizeToContents();
 
 			Rectangle clFairyTimesRect = m_clLytRemainingFairyTimes.Rect;
-			Graphic.AlignInRect(ref clFairyTimesRect, new Rectangle(0, 0, (int)(480.0f * GUI.ScaleX), (int)(320.0f * GUI.ScaleY)), Graphic.EAlignmentV.ALIGN_BOTTOM, Graphic.EAlignmentH.ALIGN_LEFT, -5, 5);
+			Graphic.AlignInRect(ref clFairyTimesRect, new Rectangle(0, 0, (int)(GUI.NATIVE_RESOLUTION_X * GUI.ScaleX), (int)(GUI.NATIVE_RESOLUTION_Y * GUI.ScaleY)), Graphic.EAlignmentV.ALIGN_BOTTOM, Graphic.EAlignmentH.ALIGN_LEFT, -5, 5);
 			m_clLytRemainingFairyTimes.Rect = clFairyTimesRect;
 			m_clLytRemainingFairyTimes.RecalcLayout();
 		}
@@ -982,8 +982,8 @@ namespace VellaVo
 			}
 
 			Rectangle clRect = m_clTbRemainingFairyTimes.Rect;
-			clRect.Width = (int)(480.0f * GUI.ScaleX);
-			clRect.Height = (int)(320.0f * GUI.ScaleY);
+			clRect.Width = (int)(GUI.NATIVE_RESOLUTION_X * GUI.ScaleX);
+			clRect.Height = (int)(GUI.NATIVE_RESOLUTION_Y * GUI.ScaleY);
 			m_clTbRemainingFairyTimes.Rect = clRect;
 			m_clTbRemainingFairyTimes.Text = clBuilder.ToString();
 			m_clTbRemainingFairyTimes.FitSizeToContents();
@@ -992,8 +992,8 @@ namespace VellaVo
 		private void UpdateFairyBonusTextBox()
 		{
 			Rectangle clRect = m_clTbFairyBonus.Rect;
-			clRect.Width = (int)(480.0f * GUI.ScaleX);
-			clRect.Height = (int)(320.0f * GUI.ScaleY);
+			clRect.Width = (int)(GUI.NATIVE_RESOLUTION_X * GUI.ScaleX);
+			clRect.Height = (int)(GUI.NATIVE_RESOLUTION_Y * GUI.ScaleY);
 			m_clTbFairyBonus.Rect = clRect;
 			m_clTbFairyBonus.Text = string.Format(Translations.GetString("IDS_FAIRY_GROWTH_BONUS"), (int)Math.Round((1.0f - CUser.Instance.FairyBonus) * 100.0f));
 			m_clTbFairyBonus.FitSizeToContents();
@@ -1004,7 +1004,7 @@ namespace VellaVo
 			DateTime clEndDate = Garden.Instance.AuraEndTime;
 
 			Rectangle clRect = m_clTbRemainingAuraTime.Rect;
-			clRect.Width = (int)(480.0f * GUI.ScaleX);
+			clRect.Width = (int)(GUI.NATIVE_RESOLUTION_X * GUI.ScaleX);
 			m_clTbRemainingAuraTime.Rect = clRect;
 			m_clTbRemainingAuraTime.Text = Translations.GetString("IDS_ACTIVE_UNTIL") + " " + clEndDate.ToLongDateString() + ", " + clEndDate.ToLongTimeString();
 			m_clTbRemainingAuraTime.FitSizeToContents();
@@ -1264,7 +1264,7 @@ namespace VellaVo
 			if (strCount.CompareTo(m_clTbFairyCount.Text) != 0)
 			{
 				Rectangle clRect = m_clTbFairyCount.Rect;
-				clRect.Width = (int)(480.0f * GUI.ScaleX);
+				clRect.Width = (int)(GUI.NATIVE_RESOLUTION_X * GUI.ScaleX);
 				m_clTbFairyCount.Rect = clRect;
 
 				m_clTbFairyCount.Text = strCount;
@@ -1291,7 +1291,7 @@ namespace VellaVo
 				m_clOverlayPleaseWait = new OverlayPleaseWait(StateManager.m_clContent, this);
 				m_clOverlayPleaseWait.OnClose += new ControlPanel.OnCloseEvent(OnClosePanel);
 				Rectangle clOverlayRect = new Rectangle(0, 0, 120, 120);
-				Graphic.AlignInRect(ref clOverlayRect, new Rectangle(0, 0, 480, 320), Graphic.EAlignmentV.ALIGN_CENTERED, Graphic.EAlignmentH.ALIGN_CENTERED, 0, 0);
+				Graphic.AlignInRect(ref clOverlayRect, new Rectangle(0, 0, GUI.NATIVE_RESOLUTION_X, GUI.NATIVE_RESOLUTION_Y), Graphic.EAlignmentV.ALIGN_CENTERED, Graphic.EAlignmentH.ALIGN_CENTERED, 0, 0);
 				m_clOverlayPleaseWait.Create(clOverlayRect);
 
 				GANManager.PlayAdvertising();

@@ -97,14 +97,14 @@ namespace VellaVo
         {
             Rectangle sTitleTextBoxRect = m_clTbTitle.Rect;
             sTitleTextBoxRect.Width = (int)(480f * BF_GUI.GUI.ScaleX);
-            sTitleTextBoxRect.Height = (int)(320 * BF_GUI.GUI.ScaleY);
+            sTitleTextBoxRect.Height = (int)(BF_GUI.GUI.NATIVE_RESOLUTION_Y * BF_GUI.GUI.ScaleY);
             m_clTbTitle.Rect = sTitleTextBoxRect;
             m_clTbTitle.Text = strTitle;
             m_clTbTitle.FitSizeToContents();
 
             Rectangle sDescriptionTextBoxRect = m_clTbDescription.Rect;
             sDescriptionTextBoxRect.Width = (int)(480f * BF_GUI.GUI.ScaleX);
-            sDescriptionTextBoxRect.Height = (int)(320 * BF_GUI.GUI.ScaleY);
+            sDescriptionTextBoxRect.Height = (int)(BF_GUI.GUI.NATIVE_RESOLUTION_Y * BF_GUI.GUI.ScaleY);
             m_clTbDescription.Rect = sDescriptionTextBoxRect;
             m_clTbDescription.Text = strDescription;
             m_clTbDescription.FitSizeToContents();

@@ -180,7 +180,7 @@ namespace VellaVo
                 m_clOverlayPleaseWait = new OverlayPleaseWait(GameStates.StateManager.m_clContent, this);
                 m_clOverlayPleaseWait.OnClose += OnClosePanel;
                 Rectangle clRect = new Rectangle(0, 0, 120, 120);
-                Graphic.AlignInRect(ref clRect, new Rectangle(0, 0, 480, 320), Graphic.EAlignmentV.ALIGN_CENTERED, Graphic.EAlignmentH.ALIGN_CENTERED, 0, 0);
+                Graphic.AlignInRect(ref clRect, new Rectangle(0, 0, GUI.NATIVE_RESOLUTION_X, GUI.NATIVE_RESOLUTION_Y), Graphic.EAlignmentV.ALIGN_CENTERED, Graphic.EAlignmentH.ALIGN_CENTERED, 0, 0);
                 m_clOverlayPleaseWait.Create(clRect);
                 System.Threading.Tasks.Task.Factory.StartNew(CreateWorldSelectionScreen);
             }
@@ -359,7 +359,7 @@ namespace VellaVo
                 m_clOverlayPleaseWait = new OverlayPleaseWait(GameStates.StateManager.m_clContent, this);
                 m_clOverlayPleaseWait.OnClose += OnClosePanel;
                 Rectangle clRect = new Rectangle(0, 0, 120, 120);
-                Graphic.AlignInRect(ref clRect, new Rectangle(0, 0, 480, 320), Graphic.EAlignmentV.ALIGN_CENTERED, Graphic.EAlignmentH.ALIGN_CENTERED, 0, 0);
+                Graphic.AlignInRect(ref clRect, new Rectangle(0, 0, GUI.NATIVE_RESOLUTION_X, GUI.NATIVE_RESOLUTION_Y), Graphic.EAlignmentV.ALIGN_CENTERED, Graphic.EAlignmentH.ALIGN_CENTERED, 0, 0);
                 m_clOverlayPleaseWait.Create(clRect);
                 System.Threading.Tasks.Task.Factory.StartNew(CreateSelectServerRegionDlg);
             }

@@ -429,7 +429,7 @@ namespace VellaVo
 
                 m_clTbPrize.Text = GetRewardText((Enums.WheelOfFortuneRewardIds)m_eRewardID, m_iAmount);
                 Rectangle clRect = m_clTbPrize.Rect;
-                clRect.Height = 320;
+                clRect.Height = GUI.NATIVE_RESOLUTION_Y;
                 m_clTbPrize.Rect = clRect;
                 m_clTbPrize.FitHeightToContents(m_clTbPrize.Width);
 
