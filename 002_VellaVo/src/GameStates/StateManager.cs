@@ -13,7 +13,7 @@ namespace GameStates
 {
     static class StateManager
     {
-        private static CBaseState[]     m_arrStates = new CBaseState[6];
+        private static CBaseState[]     m_arrStates = new CBaseState[(int)States.NUM_STATES];
         private static States           m_eCurrentState = States.SPLASH_SCREEN;
         
         private static VellaVo.MessageBox      m_clConnectionTimeoutMsgBox;

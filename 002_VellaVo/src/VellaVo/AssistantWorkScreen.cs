@@ -113,7 +113,7 @@ namespace VellaVo
             m_clLytButtons = CreateButtonsLayout();
             sCell = BF_GUI.LinearLayout.CreateDefaultCell(m_clLytButtons);
             sCell.m_fWeight = 1.0f;
-            sCell.m_iBorderBottom = 10;
+            sCell.m_iBorderBottom = BUTTONS_BOTTOM_OFFSET;
             sCell.m_bControlFillCell = false;
             sCell.m_eVAlignment = BF_Graphic.Graphic.EAlignmentV.ALIGN_BOTTOM;
             m_clLytContent.AddCell(sCell);

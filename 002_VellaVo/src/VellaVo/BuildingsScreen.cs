@@ -76,30 +76,30 @@ namespace VellaVo
             m_clLytBuildingInfo = new TableLayout[4];
 
             //top-left
-            Enums.BuildingTypes eBuilding = CUser.Instance.GetBuildingByPositionID(0);
-            m_clLytBuildingInfo[0] = CreateBuildingInfo(eBuilding, Enums.BuildingPositions.TOP_LEFT, ref m_arBuildingControls[0]);
-            LinearLayout.SCell cellTL = LinearLayout.CreateDefaultCell(m_clLytBuildingInfo[0]);
+            Enums.BuildingTypes eBuilding = CUser.Instance.GetBuildingByPositionID((int)Enums.BuildingPositions.TOP_LEFT);
+            m_clLytBuildingInfo[(int)Enums.BuildingPositions.TOP_LEFT] = CreateBuildingInfo(eBuilding, Enums.BuildingPositions.TOP_LEFT, ref m_arBuildingControls[0]);
+            LinearLayout.SCell cellTL = LinearLayout.CreateDefaultCell(m_clLytBuildingInfo[(int)Enums.BuildingPositions.TOP_LEFT]);
             cellTL.m_fWeight = 0.5f;
             m_clLytBuildings.AddCell(0, cellTL);
 
             //top-right
-            eBuilding = CUser.Instance.GetBuildingByPositionID(3);
-            m_clLytBuildingInfo[3] = CreateBuildingInfo(eBuilding, Enums.BuildingPositions.TOP_RIGHT, ref m_arBuildingControls[1]);
-            LinearLayout.SCell cellTR = LinearLayout.CreateDefaultCell(m_clLytBuildingInfo[3]);
+            eBuilding = CUser.Instance.GetBuildingByPositionID((int)Enums.BuildingPositions.TOP_RIGHT);
+            m_clLytBuildingInfo[(int)Enums.BuildingPositions.TOP_RIGHT] = CreateBuildingInfo(eBuilding, Enums.BuildingPositions.TOP_RIGHT, ref m_arBuildingControls[1]);
+            LinearLayout.SCell cellTR = LinearLayout.CreateDefaultCell(m_clLytBuildingInfo[(int)Enums.BuildingPositions.TOP_RIGHT]);
             cellTR.m_fWeight = 0.5f;
             m_clLytBuildings.AddCell(0, cellTR);
 
             //bottom-left
-            eBuilding = CUser.Instance.GetBuildingByPositionID(1);
-            m_clLytBuildingInfo[1] = CreateBuildingInfo(eBuilding, Enums.BuildingPositions.BOTTOM_LEFT, ref m_arBuildingControls[2]);
-            LinearLayout.SCell cellBL = LinearLayout.CreateDefaultCell(m_clLytBuildingInfo[1]);
+            eBuilding = CUser.Instance.GetBuildingByPositionID((int)Enums.BuildingPositions.BOTTOM_LEFT);
+            m_clLytBuildingInfo[(int)Enums.BuildingPositions.BOTTOM_LEFT] = CreateBuildingInfo(eBuilding, Enums.BuildingPositions.BOTTOM_LEFT, ref m_arBuildingControls[2]);
+            LinearLayout.SCell cellBL = LinearLayout.CreateDefaultCell(m_clLytBuildingInfo[(int)Enums.BuildingPositions.BOTTOM_LEFT]);
             cellBL.m_fWeight = 0.5f;
             m_clLytBuildings.AddCell(1, cellBL);
 
             //bottom-right
-            eBuilding = CUser.Instance.GetBuildingByPositionID(2);
-            m_clLytBuildingInfo[2] = CreateBuildingInfo(eBuilding, Enums.BuildingPositions.BOTTOM_RIGHT, ref m_arBuildingControls[3]);
-            LinearLayout.SCell cellBR = LinearLayout.CreateDefaultCell(m_clLytBuildingInfo[2]);
+            eBuilding = CUser.Instance.GetBuildingByPositionID((int)Enums.BuildingPositions.BOTTOM_RIGHT);
+            m_clLytBuildingInfo[(int)Enums.BuildingPositions.BOTTOM_RIGHT] = CreateBuildingInfo(eBuilding, Enums.BuildingPositions.BOTTOM_RIGHT, ref m_arBuildingControls[3]);
+            LinearLayout.SCell cellBR = LinearLayout.CreateDefaultCell(m_clLytBuildingInfo[(int)Enums.BuildingPositions.BOTTOM_RIGHT]);
             cellBR.m_fWeight = 0.5f;
             m_clLytBuildings.AddCell(1, cellBR);
 

@@ -1143,7 +1143,7 @@ namespace VellaVo
         public int GetNumPlantsInDepot()
         {
             int iNumPlants = 0;
-            for (int iIndex = 101; iIndex <= 160; iIndex++)
+            for (int iIndex = (int)Enums.ResourceTypes.FIRST_PLANT; iIndex <= (int)Enums.ResourceTypes.LAST_PLANT; iIndex++)
             {
                 iNumPlants += this[(Enums.ResourceTypes)iIndex];
             }

@@ -52,7 +52,7 @@ namespace VellaVo
 		/// <returns>The language.</returns>
 		public static Translations.ELanguage GetLanguage()
 		{
-			return (Translations.ELanguage)s_clSettings.GetInt( "Language", 10 );
+			return (Translations.ELanguage)s_clSettings.GetInt( "Language", (int)Translations.ELanguage.NUM_LANGUAGES );
 		}
 
 		/// <summary>

@@ -86,15 +86,15 @@ namespace VellaVo
             }
             else
             {
-                return (iTileY * 9 + iTileX);
+                return (iTileY * NUM_TILES_X + iTileX);
             }
         }
 
         //************************************************************************
         public static void GetTileCoords(int iIndex, ref int iTileX, ref int iTileY)
         {
-            iTileX = iIndex % 9;
-            iTileY = iIndex / 9;
+            iTileX = iIndex % NUM_TILES_X;
+            iTileY = iIndex / NUM_TILES_X;
         }
         
         //************************************************************************
@@ -124,9 +124,9 @@ namespace VellaVo
         public int CalcEmptyTiles()
         {
             int iEmptyTiles = 0;
-            for (int iTileY = 0; iTileY < 9; ++iTileY)
+            for (int iTileY = 0; iTileY < NUM_TILES_Y; ++iTileY)
             {
-                for (int iTileX = 0; iTileX < 9; ++iTileX)
+                for (int iTileX = 0; iTileX < NUM_TILES_X; ++iTileX)
                 {
                     EmptyTile clEmptyTile = GetTileContainer(iTileX, iTileY).GardenTile as EmptyTile;
                     if (clEmptyTile != null)

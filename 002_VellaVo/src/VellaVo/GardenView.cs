@@ -1638,7 +1638,7 @@ namespace VellaVo
             {
                 m_sSpeedGrowingIndicatorDestRect.Width = (int)((float)m_clSpeedGrowingIndicatorTexture.m_sRects[0].Width * 0.5f);
                 m_sSpeedGrowingIndicatorDestRect.Height = (int)((float)m_clSpeedGrowingIndicatorTexture.m_sRects[0].Height * 0.5f);
-                m_sSpeedGrowingIndicatorDestRect.X = iScreenX + 116 - m_sSpeedGrowingIndicatorDestRect.Width - 16;
+                m_sSpeedGrowingIndicatorDestRect.X = iScreenX + ACTUAL_TILE_WIDTH - m_sSpeedGrowingIndicatorDestRect.Width - 16;
                 m_sSpeedGrowingIndicatorDestRect.Y = iScreenY + 48;
                 GameStates.StateManager.m_clSpriteBatch.Draw(m_clSpeedGrowingIndicatorTexture.m_clTextures[0], m_sSpeedGrowingIndicatorDestRect, m_clSpeedGrowingIndicatorTexture.m_sRects[0], Color.White * 0.75f);
             }

@@ -617,7 +617,7 @@ namespace VellaVo
             Translations.UpdateThreadCultureInfo();
 			WelcomeScreen clWelcome = new WelcomeScreen(StateManager.m_clContent, this);
 
-            clWelcome.Create(new Rectangle(HEADER_LAYOUT_OFFSET_X, HEADER_LAYOUT_OFFSET_X, 460, 300));
+            clWelcome.Create(m_clRectScreenSize);
         }
 
         private void CreateFirstLoginBonusScreen()
@@ -625,7 +625,7 @@ namespace VellaVo
             Translations.UpdateThreadCultureInfo();
             m_clFirstLoginBonusScreen = new FirstLoginBonusScreen(StateManager.m_clContent, this);
             m_clFirstLoginBonusScreen.OnClose += this.OnClosePanel;
-            m_clFirstLoginBonusScreen.Create(new Rectangle(HEADER_LAYOUT_OFFSET_X, HEADER_LAYOUT_OFFSET_X, 460, 300));
+            m_clFirstLoginBonusScreen.Create(m_clRectScreenSize);
         }
 
         private string GetButtonTitle(Enums.Buttons eButton)

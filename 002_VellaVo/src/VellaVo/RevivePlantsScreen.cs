@@ -104,7 +104,7 @@ namespace VellaVo
         private bool UpdateDataFromServer()
         {
             ServerCall.AcademyInterface.cast_spell clCastSpell = new ServerCall.AcademyInterface.cast_spell(
-                new string[] { 67.ToString(), "null", ((int)(-1)).ToString() });
+                new string[] { ((int)Enums.SpellTypes.SPELL_REVIVE).ToString(), "null", (-1).ToString() });
 
             if (clCastSpell.ConnectionTimeOut)
             {

@@ -964,7 +964,7 @@ namespace VellaVo
             {
                 fDestScale = 0.5f;
 
-                if (iGroupId == 3) // accessories
+                if (iGroupId == (int)Enums.WeeklyPrizeProductGroups.ACCESSORY) // accessories
                 {
                     return TileTexture.CreateTile1(m_clContent.Load<Texture2D>(String.Format("icons/weekly_wins/icon_{0}_{1}_{2}", iGroupId, iIconID, (int)eGender)), new Rectangle(0, 0, 64, 64));
                 }
@@ -1108,7 +1108,7 @@ namespace VellaVo
 			}
 			
 
-			if( iResourceGroup == 14 )
+			if( iResourceGroup == (int)Enums.ResourceGroups.DYE )
 			{
 				return TileTexture.CreateTile1( m_clContent.Load<Texture2D>( "screens/welcome" ), new Rectangle(   0, 225,   26, 26 ) ); //dye
 			}
@@ -1153,12 +1153,12 @@ namespace VellaVo
 								case Enums.FrontgardenItemTypes.KRISTALL_LAMPE:			return TileTexture.CreateTile1( m_clContent.Load<Texture2D>( "screens/welcome" ), new Rectangle(  56, 207,   26, 24 ) );//crystal lamp
 								case Enums.FrontgardenItemTypes.GLUEHLAMPE:				return TileTexture.CreateTile1( m_clContent.Load<Texture2D>( "screens/welcome" ), new Rectangle( 129, 128,   27, 26 ) );//light bulb
 								}
-								if( iResourceGroup == 6 )
+								if( iResourceGroup == (int)Enums.ResourceGroups.DECORATION )
 								{
 									return TileTexture.CreateTile1( m_clContent.Load<Texture2D>( "screens/welcome" ), new Rectangle( 227, 57, 24, 24 ) );
 								}
 								else
-								if( iResourceGroup == 7 )
+								if( iResourceGroup == (int)Enums.ResourceGroups.ACCESSORY )
 								{
 									switch( (Enums.AccessoryItems)iResourceType )
 									{

@@ -109,7 +109,7 @@ namespace VellaVo
                 sText = Translations.GetString("IDS_ITEM_" + sLoginBonusDay.m_iResourceType);
             }
 
-            if (sLoginBonusDay.m_iAmount > 1 && sLoginBonusDay.m_iResourceType != 5003)
+            if (sLoginBonusDay.m_iAmount > 1 && sLoginBonusDay.m_iResourceType != (int)Enums.ResourceTypes.XP_BONUS_WITH_DURATION)
             {
                 sText += string.Format(" ({0:n0})", sLoginBonusDay.m_iAmount);
             }
@@ -141,7 +141,7 @@ namespace VellaVo
 
             //  ... normales Bild
             Image clImgNormal = new Image();
-            TileTexture clTexLoginBonus = TextureManager.GetLoginBonus((Enums.WelcomeItemTypes)sLoginBonusDay.m_iWelcomeItemType, sLoginBonusDay.m_iResourceGroup, sLoginBonusDay.m_iResourceType, (m_iLoginCount == sLoginBonusDay.m_iDay) || sLoginBonusDay.m_iResourceGroup == 9);
+            TileTexture clTexLoginBonus = TextureManager.GetLoginBonus((Enums.WelcomeItemTypes)sLoginBonusDay.m_iWelcomeItemType, sLoginBonusDay.m_iResourceGroup, sLoginBonusDay.m_iResourceType, (m_iLoginCount == sLoginBonusDay.m_iDay) || sLoginBonusDay.m_iResourceGroup == (int)Enums.ResourceGroups.SPELLS);
 
             clImgNormal.SetTexture(clTexLoginBonus);
             clImgNormal.Rect = new Rectangle(0, 0, clTexLoginBonus.m_sRects[0].Width, clTexLoginBonus.m_sRects[0].Height);
@@ -314,7 +314,7 @@ namespace VellaVo
             clImgMilestone.SetTexture(clTexLoginBonusMilestone);
             clImgMilestone.Rect = new Rectangle(0, 0, clTexLoginBonusMilestone.m_sRects[0].Width, clTexLoginBonusMilestone.m_sRects[0].Height);
             Vector2 vclImgMilestoneOffset = Vector2.Zero;
-            if (1009 == sLoginBonusMilestone.m_iWelcomeItemType)
+            if ((int)Enums.WelcomeItemTypes.LOGIN_BONUS_MILESTONE_SEEDLING == sLoginBonusMilestone.m_iWelcomeItemType)
             {
                 vclImgMilestoneOffset.X += 1;
                 vclImgMilestoneOffset.Y += -6;
@@ -380,8 +380,8 @@ namespace VellaVo
                         this.m_arLoginBonusDays[iIndex].m_iResourceType = clGetLoginBonus.m_sData.bonus_list[i].resource_type_id;
                         this.m_arLoginBonusDays[iIndex].m_iAmount = clGetLoginBonus.m_sData.bonus_list[i].amount;
 
-                        if (m_arLoginBonusDays[iIndex].m_iWelcomeItemType == 1003 ||
-                            m_arLoginBonusDays[iIndex].m_iWelcomeItemType == 1004)
+                        if (m_arLoginBonusDays[iIndex].m_iWelcomeItemType == (int)Enums.WelcomeItemTypes.LOGIN_BONUS_DAY_SPECIAL ||
+                            m_arLoginBonusDays[iIndex].m_iWelcomeItemType == (int)Enums.WelcomeItemTypes.LOGIN_BONUS_DAY_SEEDLING_FIRST_TIME)
                         {
                             m_bNoLoginBonusDayCrown = false;
                         }
@@ -669,7 +669,7 @@ namespace VellaVo
         //-----------------------------------------------------------------------------------------
         private bool IsExperienceBonusActive()
         {
-            return (m_iRemainingBonusDuration > 0 && m_iBonusResourceType == 8);
+            return (m_iRemainingBonusDuration > 0 && m_iBonusResourceType == (int)Enums.ResourceTypes.XP);
         }
 
         // Zeigt den "Done"-Haken an, sobald das Panel geoeffnet ist.

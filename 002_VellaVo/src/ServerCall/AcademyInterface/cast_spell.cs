@@ -164,7 +164,7 @@ namespace ServerCall.AcademyInterface
 				{
 					CUser.Instance[(ResourceTypes)iPlantType] += (int)added_plants[iPlantType];
 					m_iAddedSeeds += (int)added_plants[iPlantType];
-					if( iPlantType == 3 )
+					if( iPlantType == (int)ResourceTypes.LUMERIUM )
 					{
 						CUser.Instance[ResourceTypes.LUMERIUM] += added_mana;
 					}
@@ -175,7 +175,7 @@ namespace ServerCall.AcademyInterface
 					foreach( int iResourceType in add_resources.Keys )
 					{
 						CUser.Instance[(ResourceTypes)iResourceType] += add_resources[iResourceType];
-						if( iResourceType == 6 )
+						if( iResourceType == (int)ResourceTypes.MIRAGIE )
 						{
 							m_iAddedMiragie = add_resources[iResourceType];
 						}
