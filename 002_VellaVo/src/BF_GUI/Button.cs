@@ -36,7 +36,7 @@ namespace BF_GUI
 			m_clColors = new Color[(int)EVisualStates.VsMaxVisualStates];
 			for (int currState = 0; currState < (int)EVisualStates.VsMaxVisualStates; currState++)
 			{
-				m_clColors[(int)currState] = Color.White;
+				m_clColors[currState] = Color.White;
 			}
 		}
 

@@ -46,13 +46,11 @@ namespace BF_GUI
 		{
 			foreach (SControlData sData in m_listControls)
 			{
-				SControlData	sCurData = sData;
-
 				Point sPos = Location;
-				sPos.X += (int)sCurData.m_clRelativePos.X;
-				sPos.Y += (int)sCurData.m_clRelativePos.Y;
+				sPos.X += (int)sData.m_clRelativePos.X;
+				sPos.Y += (int)sData.m_clRelativePos.Y;
 
-				sCurData.m_clControl.Location = sPos;
+				sData.m_clControl.Location = sPos;
 			}
 		}
 

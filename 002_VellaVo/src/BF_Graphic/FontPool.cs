@@ -58,8 +58,6 @@ namespace BF_Graphic
 
         public static SpriteFont Load(FontID sFont)
         {
-            SpriteFont cSpriteFont = null;
-
             List<SFont> clPreloadedList = null;
             if (m_clFonts.TryGetValue(sFont.m_iFontID, out clPreloadedList) == true)
             {
@@ -68,7 +66,7 @@ namespace BF_Graphic
                 return m_clContent.Load<SpriteFont>(strFont);
             }
 
-            return cSpriteFont;
+            return null;
         }
 
         public static int GetLineSpacing(FontID sFont)

@@ -69,7 +69,7 @@ namespace BF_Graphic
             }
             else
             {
-                y = (float)this.GetValue(x);
+                y = this.GetValue(x);
             }
             return new Vector2(x, y);
         }

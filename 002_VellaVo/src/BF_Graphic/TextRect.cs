@@ -366,7 +366,7 @@ namespace BF_Graphic
 			if (m_clRows.Count > 0)
 			{
 				// Calculate height
-				int iHeight = (int)(m_clRows.Count * m_clRows[0].m_sRect.Height);
+				int iHeight = m_clRows.Count * m_clRows[0].m_sRect.Height;
 
 				// Calculate width of rows
 				int iWidth = 0;
@@ -398,7 +398,7 @@ namespace BF_Graphic
 				Width = iWidth;
 	
 				// Calculate height
-				int iHeight = (int)(m_clRows.Count * m_clRows[0].m_sRect.Height);
+				int iHeight = m_clRows.Count * m_clRows[0].m_sRect.Height;
 
 				// Adjust rectangle size
 				Height = iHeight + m_iBorderTop + m_iBorderBottom;
@@ -627,7 +627,7 @@ namespace BF_Graphic
 				// character available.
 
 				// Calc height of block of text
-				int iHeight = (int)(m_clRows.Count * m_clRows[0].m_sRect.Height);
+				int iHeight = m_clRows.Count * m_clRows[0].m_sRect.Height;
 			
 				// Calc the y position
 				switch (m_eVAlignment)

@@ -115,7 +115,7 @@ namespace GameStates
         
         public override BF_GUI.Panel GetDesktopPanel()
         {
-            return m_clTitleScreen as BF_GUI.Panel;
+            return m_clTitleScreen;
         }
     }
 }

@@ -41,12 +41,12 @@ namespace GameStates
             m_clContent = clContentManager;
             m_clSpriteBatch = new SpriteBatch(m_clGraphicsDevice);
             
-            m_arrStates[(int)States.SPLASH_SCREEN]                  = (CBaseState)new CSplashScreenState();
-            m_arrStates[(int)States.TITLE_SCREEN]                   = (CBaseState)new CTitleScreenState();
-            m_arrStates[(int)States.LOGIN]                          = (CBaseState)new CLoginState();
-            m_arrStates[(int)States.LOADING_WORLD]                  = (CBaseState)new CLoadingWorldState();
-            m_arrStates[(int)States.OVERVIEW_MODE]                  = (CBaseState)new COverviewModeState();
-            m_arrStates[(int)States.WORK_MODE]                      = (CBaseState)new CWorkModeState();
+            m_arrStates[(int)States.SPLASH_SCREEN]                  = new CSplashScreenState();
+            m_arrStates[(int)States.TITLE_SCREEN]                   = new CTitleScreenState();
+            m_arrStates[(int)States.LOGIN]                          = new CLoginState();
+            m_arrStates[(int)States.LOADING_WORLD]                  = new CLoadingWorldState();
+            m_arrStates[(int)States.OVERVIEW_MODE]                  = new COverviewModeState();
+            m_arrStates[(int)States.WORK_MODE]                      = new CWorkModeState();
             
             m_arrStates[(int)m_eCurrentState].Start();
         }

@@ -71,7 +71,7 @@ namespace VellaVo
 			m_eBuilding = eBuilding;
 			m_eBuildingPosition = eBuildingPosition;
 
-			m_clBuildingsScreen = (BuildingsScreen)clParent;
+			m_clBuildingsScreen = clParent;
 		}
 
 

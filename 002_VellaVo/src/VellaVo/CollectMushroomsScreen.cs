@@ -737,7 +737,6 @@ namespace VellaVo
                 if (cl.mushroom_map != null && cl.mushroom_map.Count > 0)
                 {
                     int                                                 iIdx = 0;
-                    Comparison<MushroomData>                            comparison1 = null;
 
                     m_clMushroomData = new MushroomData[cl.mushroom_map.Count];
 
@@ -752,25 +751,20 @@ namespace VellaVo
                     }
 
                     /* Sort the array, the mushrooms later in the list must hide the mushrooms earlier in the list */
-                    var clArray = m_clMushroomData;
-                    if (comparison1 == null)
-                    {
-                        comparison1 = (value1, value2) =>
+                    Array.Sort(m_clMushroomData, (value1, value2) =>
+                        {
+                            Vector2 val1 = CalcMushroomPosition(value1.position_index);
+                            Vector2 val2 = CalcMushroomPosition(value2.position_index);
+                            if (val1.Y < val2.Y)
                             {
-                                Vector2 val1 = CalcMushroomPosition(value1.position_index);
-                                Vector2 val2 = CalcMushroomPosition(value2.position_index);
-                                if (val1.Y < val2.Y)
-                                {
-                                    return -1;
-                                }
-                                else if (val1.Y > val2.Y)
-                                {
-                                    return 1;
-                                }
-                                else return 0;
-                            };
-                    }
-                    Array.Sort(clArray, comparison1);
+                                return -1;
+                            }
+                            else if (val1.Y > val2.Y)
+                            {
+                                return 1;
+                            }
+                            else return 0;
+                        });
                 }
                 else
                 {

@@ -1199,18 +1199,7 @@ namespace VellaVo
 
         public static bool IsPlantTile( Enums.ResourceTypes eType )
         {
-            bool flag = eType >= ResourceTypes.FIRST_PLANT;
-            bool result;
-            if ( flag )
-            {
-                bool flag2 = eType > ResourceTypes.LAST_PLANT;
-                result = !flag2;
-            }
-            else
-            {
-                result = false;
-            }
-            return result;
+            return eType >= ResourceTypes.FIRST_PLANT && eType <= ResourceTypes.LAST_PLANT;
         }
 
         public static bool IsPremiumPlant( Enums.ResourceTypes eType )
@@ -1220,18 +1209,7 @@ namespace VellaVo
 
         public static bool IsBlockedTile( Enums.ResourceTypes eType )
         {
-            bool flag = eType >= Enums.ResourceTypes.FIRST_BLOCKED_TILE;
-            bool result;
-            if ( flag )
-            {
-                bool flag2 = eType > Enums.ResourceTypes.LAST_BLOCKED_TILE;
-                result = !flag2;
-            }
-            else
-            {
-                result = false;
-            }
-            return result;
+            return eType >= Enums.ResourceTypes.FIRST_BLOCKED_TILE && eType <= Enums.ResourceTypes.LAST_BLOCKED_TILE;
         }
 
         public static bool IsWaterSpell( Enums.SpellTypes eType )

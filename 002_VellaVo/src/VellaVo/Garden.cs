@@ -319,7 +319,7 @@ namespace VellaVo
         //************************************************************************
         public void UpdateFairies(GameTime clGameTime)
         {
-            float fTimeDelta = (float)(clGameTime.ElapsedGameTime.Milliseconds / 1000.0f);
+            float fTimeDelta = clGameTime.ElapsedGameTime.Milliseconds / 1000.0f;
 
             m_fFairyUpdateTimer += fTimeDelta;
             if (m_fFairyUpdateTimer >= 1.0f)
@@ -418,7 +418,7 @@ namespace VellaVo
         //************************************************************************
         public void Update(GameTime clGameTime)
         {
-            float fTimeDelta = (float)(clGameTime.ElapsedGameTime.Milliseconds / 1000.0f);
+            float fTimeDelta = clGameTime.ElapsedGameTime.Milliseconds / 1000.0f;
             
             m_fUpdateTimer += fTimeDelta;
             if (m_fUpdateTimer > 1.0f)

@@ -1059,11 +1059,11 @@ namespace VellaVo
 
         private void DoZoneSpellCB(AcademyInterface.cast_spell clCastSpell)
         {
-            if ((bool)clCastSpell.ConnectionTimeOut)
+            if (clCastSpell.ConnectionTimeOut)
             {
                 StateManager.DisplayConnectionTimeoutMsgBox(false);
             }
-            else if ((bool)clCastSpell.CallFailed)
+            else if (clCastSpell.CallFailed)
             {
                 StateManager.DisplayServerCallErrorMsgBox(false);
             }
@@ -1071,7 +1071,7 @@ namespace VellaVo
             {
                 if (clCastSpell.zone_data != null)
                 {
-                    m_clGarden.UpdateZone((Enums.ZoneTypes)clCastSpell.zone_data.zone_type_id, (int)clCastSpell.zone_data.level, (int)clCastSpell.zone_data.remaining_time);
+                    m_clGarden.UpdateZone((Enums.ZoneTypes)clCastSpell.zone_data.zone_type_id, clCastSpell.zone_data.level, clCastSpell.zone_data.remaining_time);
                 }
                 m_clGarden.GetTileContainer(m_iSelectedTileX, m_iSelectedTileY).StartSpellCooldown();
             }
@@ -1209,11 +1209,11 @@ namespace VellaVo
         {
             m_clGarden.GetTileContainer(m_iSelectedTileX, m_iSelectedTileY).StartSpellCooldown();
 
-            if ((bool)clCastSpell.ConnectionTimeOut)
+            if (clCastSpell.ConnectionTimeOut)
             {
                 GameStates.StateManager.DisplayConnectionTimeoutMsgBox(false);
             }
-            else if ((bool)clCastSpell.CallFailed)
+            else if (clCastSpell.CallFailed)
             {
                 GameStates.StateManager.DisplayServerCallErrorMsgBox(false);
             }
@@ -1307,11 +1307,11 @@ namespace VellaVo
 
         private void GatherCancelMore(AcademyInterface.cast_spell clCastSpell)
         {
-            if ((bool)clCastSpell.ConnectionTimeOut)
+            if (clCastSpell.ConnectionTimeOut)
             {
                 GameStates.StateManager.DisplayConnectionTimeoutMsgBox(false);
             }
-            else if (clCastSpell.result == null || (bool)clCastSpell.CallFailed)
+            else if (clCastSpell.result == null || clCastSpell.CallFailed)
             {
                 GameStates.StateManager.DisplayServerCallErrorMsgBox(false);
             }
@@ -1363,11 +1363,11 @@ namespace VellaVo
 
         private void GatherWaterMore(AcademyInterface.cast_spell clCastSpell)
         {
-            if ((bool)clCastSpell.ConnectionTimeOut)
+            if (clCastSpell.ConnectionTimeOut)
             {
                 GameStates.StateManager.DisplayConnectionTimeoutMsgBox(false);
             }
-            else if (clCastSpell.result == null || (bool)clCastSpell.CallFailed)
+            else if (clCastSpell.result == null || clCastSpell.CallFailed)
             {
                 GameStates.StateManager.DisplayServerCallErrorMsgBox(false);
             }
@@ -1422,11 +1422,11 @@ namespace VellaVo
         {
             m_clGarden.GetTileContainer(m_iSelectedTileX, m_iSelectedTileY).StartSpellCooldown();
 
-            if ((bool)clCastSpell.ConnectionTimeOut)
+            if (clCastSpell.ConnectionTimeOut)
             {
                 GameStates.StateManager.DisplayConnectionTimeoutMsgBox(false);
             }
-            else if (clCastSpell.result == null || (bool)clCastSpell.CallFailed)
+            else if (clCastSpell.result == null || clCastSpell.CallFailed)
             {
                 GameStates.StateManager.DisplayServerCallErrorMsgBox(false);
             }

@@ -159,8 +159,7 @@ namespace VellaVo
             // divde by 1,000,000
             if (iValue >= 10000000)
             {
-                int iTemp = iValue / 1000000;
-                return iTemp.ToString("n0", Translations.Culture) + "M";
+                return (iValue / 1000000).ToString("n0", Translations.Culture) + "M";
             }
             else if (iValue >= 10000)
             {

@@ -856,7 +856,7 @@ namespace VellaVo
         private void UpdateWeeklyWinAlreadyWonImageAlignment()
         {
             Rectangle clStampRect = m_clImgWeeklyWinAlreadyWon.Rect;
-            Graphic.AlignInRect(ref clStampRect, m_clImgWeeklyWinPrize.Rect, Graphic.EAlignmentV.ALIGN_BOTTOM, Graphic.EAlignmentH.ALIGN_RIGHT, 0, (int)(clStampRect.Width / 4));
+            Graphic.AlignInRect(ref clStampRect, m_clImgWeeklyWinPrize.Rect, Graphic.EAlignmentV.ALIGN_BOTTOM, Graphic.EAlignmentH.ALIGN_RIGHT, 0, clStampRect.Width / 4);
             m_clImgWeeklyWinAlreadyWon.Rect = clStampRect;
         }
 
