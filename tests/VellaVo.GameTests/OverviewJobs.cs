@@ -9,7 +9,7 @@ using Xunit;
 
 namespace VellaVo.GameTests
 {
-    // The jobs of the village overview (gaps/jobs.md rows 13-31), played from the overview as a player does.
+    // The jobs of the village overview, played from the overview as a player does.
     public partial class GameJobs
     {
         static GameServer.Player P => GameRun.Player;

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace VellaVo.GameTests
 {
-    // The jobs from the title screen into the world (issue 10): jobs.md rows 3-9, 11 and 52.
+    // The jobs from the title screen into the world.
     public partial class GameJobs
     {
         static string Text(string strId) => GameRun.OnGame(() => Translations.GetString(strId));
