@@ -258,8 +258,7 @@ namespace VellaVo
         {
             get
             {
-                int iArrayIndex = Math.Max(0, this[Enums.SpellTypes.SPELL_AURA].spell_level - 1);
-                return m_arPlantWitheringAuraBonus[iArrayIndex];
+                return GetPlantWitheringAuraBonus();
             }
         }
 
