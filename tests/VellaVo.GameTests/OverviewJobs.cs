@@ -485,14 +485,33 @@ namespace VellaVo.GameTests
             // no countdown left: the buildings screen would end it every second anew, resetting the details' buttons
             Assert.Equal(0L, GameRun.Field<long>(Slot(clScreen, 2), "m_lUpgradeTimer"));
 
+            // started a while after the screen opened: it ends the full duration after the start
+            System.Threading.Thread.Sleep(2000);
             TapField(clDetails, "m_clBtExtend");
             GameRun.WaitFor(() => GameRun.Field<Button>(clDetails, "m_clBtInstantExtension").Enabled && GameRun.Field<Control>(clDetails, "m_clBtInstantExtension").Visible, "the instant extension button");
+            AssertEndsIn(clDetails, 1200);
             TapField(clDetails, "m_clBtInstantExtension");
             GameRun.WaitFor(() => P.Buildings[2].Level == 2, "the building extended");
             Assert.Equal(iRubies - 5, P.Res(GameServer.Player.RUBIES));
             CloseScreen(clDetails);
             Assert.Contains("2", Text(Slot(clScreen, 2), "m_clTbLevel"));
             CloseScreen(clScreen);
+
+            // opened while a construction runs: it ends when the server says, not the full duration from now
+            P.Buildings[2].ReadyAt = DateTime.UtcNow.AddHours(1);
+            clScreen = Open<BuildingsScreen>("m_clBtBuildings");
+            GameRun.Tap(GameRun.Field<Control>(Slot(clScreen, 2), "m_clBtDetailsOrBuild"));
+            clDetails = WaitTop<BuildingDetailsScreen>();
+            AssertEndsIn(clDetails, 3600);
+            P.Buildings[2].ReadyAt = default;
+            CloseScreen(clDetails);
+            CloseScreen(clScreen);
+        }
+
+        static void AssertEndsIn(BuildingDetailsScreen clDetails, int iSeconds)
+        {
+            string strText = Text(clDetails, "m_clTbExtensionInProgress");
+            Assert.Contains(GameRun.OnGame(() => Enumerable.Range(-2, 3).Select(i => DateTime.Now.AddSeconds(iSeconds + i).ToLongTimeString()).ToArray()), strText.Contains);
         }
 
         [Fact]

@@ -81,6 +81,11 @@ namespace VellaVo
 			{
 				case EState.EXTENSION_IN_PROGRESS:
 				{
+					// the buildings screen counts the running construction down; one just started takes the full duration
+					long lRemaining = m_clBuildingsScreen.GetBuildingControlsUpgradeTimer(m_eBuilding);
+					DateTime sEndpoint = DateTime.Now.AddSeconds(lRemaining > 0 ? lRemaining : CUser.Instance.GetBuilding(m_eBuilding).m_iCurrentUpgradeDuration);
+					m_clTbExtensionInProgress.SetTextAndFitSizeToContents(string.Format(Translations.GetString("IDS_CONSTRUCTION_IN_PROCESS"), sEndpoint.ToShortDateString() + " " + sEndpoint.ToLongTimeString()));
+
 					m_clLytButtons.MakeCellVisible(m_clBtExtend, false);
 					m_clLytButtons.MakeCellVisible(m_clBtInstantExtension, true);
 					m_clLytButtons.MakeCellVisible(m_clBtCancelExtension, true);
@@ -186,8 +191,6 @@ namespace VellaVo
 
 			m_clTbExtensionInProgress = new TextBox();
 			m_clTbExtensionInProgress.Init("", new FontID(Font.GAME_10,1.0f), Color.Black, Color.White, 4, 4, 4, 4, BF_Graphic.ETextAlignmentV.ALIGN_CENTERED, BF_Graphic.ETextAlignmentH.ALIGN_CENTERED, true);
-			DateTime sEndpoint = DateTime.Now.AddSeconds(sInfo.m_iCurrentUpgradeDuration);
-			m_clTbExtensionInProgress.SetTextAndFitSizeToContents(string.Format(Translations.GetString("IDS_CONSTRUCTION_IN_PROCESS"), sEndpoint.ToShortDateString() + " " + sEndpoint.ToLongTimeString()));
 			m_clTbExtensionInProgress.SetTexture(TextureManager.GetBackground());
 			LinearLayout.SCell sInProgressCell = LinearLayout.CreateDefaultCell(m_clTbExtensionInProgress);
 			sInProgressCell.m_iBorderTop = 4;

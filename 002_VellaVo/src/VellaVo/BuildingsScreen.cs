@@ -649,6 +649,13 @@ namespace VellaVo
             return false;
         }
 
+        public long GetBuildingControlsUpgradeTimer(Enums.BuildingTypes eBuilding)
+        {
+            SBuildingControls sBuildingControls = new SBuildingControls();
+            GetBuildingControls(eBuilding, ref sBuildingControls);
+            return sBuildingControls.m_lUpgradeTimer;
+        }
+
         void SetBuildingControlsUpgradeTimer(Enums.BuildingTypes eBuilding, long lUpgradeTimer)
         {
             for (int i = 0; i < m_arBuildingControls.Length; i++)
