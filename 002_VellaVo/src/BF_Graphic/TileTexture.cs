@@ -91,8 +91,8 @@ namespace BF_Graphic
 			// Vertical
 			if( bVertical )
 			{
-				m_iRows     = 1;
-				m_iColumns  = 3;
+				m_iRows     = 3;
+				m_iColumns  = 1;
 				m_sRects[ 0 ].X        = sTextureRect.X;
 				m_sRects[ 0 ].Y        = sTextureRect.Y;
 				m_sRects[ 0 ].Width    = sTextureRect.Width;
@@ -109,8 +109,8 @@ namespace BF_Graphic
 			// Horizontal
 			else
 			{
-				m_iRows     = 3;
-				m_iColumns  = 1;
+				m_iRows     = 1;
+				m_iColumns  = 3;
 				m_sRects[ 0 ].X        = sTextureRect.X;
 				m_sRects[ 0 ].Y        = sTextureRect.Y;
 				m_sRects[ 0 ].Width    = iBorder;

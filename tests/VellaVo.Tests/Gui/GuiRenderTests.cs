@@ -41,6 +41,15 @@ namespace VellaVo.Tests.Gui
         }
 
         [Fact]
+        public void ThreeSliceTileMeasuresItsSlicesAlongItsDirection()
+        {
+            TileTexture clVertical = TileTexture.CreateTile3(null, new Rectangle(0, 0, 8, 30), 2, true);
+            Assert.Equal(new Point(8, 30), new Point(clVertical.Width, clVertical.Height));
+            TileTexture clHorizontal = TileTexture.CreateTile3(null, new Rectangle(0, 47, 8, 81), 2, false);
+            Assert.Equal(new Point(8, 81), new Point(clHorizontal.Width, clHorizontal.Height));
+        }
+
+        [Fact]
         public void PanelDrawsItsControls_ClipRectClips_TextIsCentered()
         {
             Gfx.Run(() =>
