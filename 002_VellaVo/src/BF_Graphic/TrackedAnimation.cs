@@ -64,6 +64,7 @@ namespace BF_Graphic
         private OnFinishedEvent m_OnFinished;
 
         private int m_iUsedChannels;    // Channels bit field
+        private int m_iSetChannels;     // Channels given values, animated or not: a start places only these
 
         // Animation channel params
         private Vector2 m_sStartOrigin;
@@ -268,11 +269,16 @@ namespace BF_Graphic
             m_bInterPolationFinished = false;
             if (m_fDelay < 1e-05f)
             {
-                clTransform.Origin = new Vector2(m_sStartOrigin.X, m_sStartOrigin.Y);
-                clTransform.Scale = new Vector2(m_sStartScale.X, m_sStartScale.Y);
-                clTransform.Rotation = m_fStartRotation;
-                clTransform.Position = new Vector2(m_sStartTranslation.X, m_sStartTranslation.Y);
-                color = m_sStartColor;
+                if (IsChannelSet(EChannels.ORIGIN))
+                    clTransform.Origin = new Vector2(m_sStartOrigin.X, m_sStartOrigin.Y);
+                if (IsChannelSet(EChannels.SCALE))
+                    clTransform.Scale = new Vector2(m_sStartScale.X, m_sStartScale.Y);
+                if (IsChannelSet(EChannels.ROTATION))
+                    clTransform.Rotation = m_fStartRotation;
+                if (IsChannelSet(EChannels.TRANSLATION))
+                    clTransform.Position = new Vector2(m_sStartTranslation.X, m_sStartTranslation.Y);
+                if (IsChannelSet(EChannels.COLOR))
+                    color = m_sStartColor;
             }
         }
 
@@ -285,11 +291,16 @@ namespace BF_Graphic
             m_bInterPolationFinished = false;
             if (m_fDelay < 1e-05f)
             {
-                clTransform.Origin = new Vector2(m_sStartOrigin.X, m_sStartOrigin.Y);
-                clTransform.Scale = new Vector2(m_sStartScale.X, m_sStartScale.Y);
-                clTransform.Rotation = m_fStartRotation;
-                clTransform.Position = new Vector2(m_sStartTranslation.X, m_sStartTranslation.Y);
-                color = m_sStartColor;
+                if (IsChannelSet(EChannels.ORIGIN))
+                    clTransform.Origin = new Vector2(m_sStartOrigin.X, m_sStartOrigin.Y);
+                if (IsChannelSet(EChannels.SCALE))
+                    clTransform.Scale = new Vector2(m_sStartScale.X, m_sStartScale.Y);
+                if (IsChannelSet(EChannels.ROTATION))
+                    clTransform.Rotation = m_fStartRotation;
+                if (IsChannelSet(EChannels.TRANSLATION))
+                    clTransform.Position = new Vector2(m_sStartTranslation.X, m_sStartTranslation.Y);
+                if (IsChannelSet(EChannels.COLOR))
+                    color = m_sStartColor;
             }
 
         }
@@ -423,8 +434,14 @@ namespace BF_Graphic
             return ((int)eChannel == (m_iUsedChannels & (int)eChannel));
         }
 
+        private bool IsChannelSet(EChannels eChannel)
+        {
+            return ((int)eChannel == (m_iSetChannels & (int)eChannel));
+        }
+
         private void EnableChannel(EChannels eChannel, bool bEnable)
         {
+            m_iSetChannels |= (int)eChannel;
             if (bEnable)
             {
                 m_iUsedChannels |= (int)eChannel;

@@ -43,6 +43,17 @@ namespace VellaVo.Tests.Gui
             Assert.Equal(new Vector2(100, 50), clTransform.Position);
             Assert.Equal(Color.White, clTransform.BlendColor);
             Assert.Equal(1, iFinished);
+
+            // a start places what the track sets, a still value too, and leaves the rest as it is
+            TrackedAnimation clFade = new TrackedAnimation();
+            clFade.SetTiming(1.0f, 0.0f);
+            clFade.SetColorChannel(Color.White, Color.Transparent, TrackedAnimation.EInterpolation.LINEAR);
+            clFade.SetOriginChannel(new Vector2(4, 4), new Vector2(4, 4), TrackedAnimation.EInterpolation.LINEAR);
+            clTransform.AddTrack(clFade);
+            clTransform.StartTrack(2);
+            Assert.Equal(new Vector2(100, 50), clTransform.Position);
+            Assert.Equal(new Vector2(3, 3), clTransform.Scale);
+            Assert.Equal(new Vector2(4, 4), clTransform.Origin);
         }
 
         [Fact]
