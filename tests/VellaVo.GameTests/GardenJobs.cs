@@ -170,6 +170,8 @@ namespace VellaVo.GameTests
             Assert.IsType<EmptyTile>(GameRun.OnGame(() => Tile<GardenTile>(3, 3)));
             GameRun.Tap(GameRun.Field<Button>(clGarden, "m_clBtGoToOverviewMode"));
             GameRun.WaitForState(States.OVERVIEW_MODE);
+            // the garden left behind updates its resource info no more
+            Assert.False(GameRun.Field<System.Timers.Timer>(clGarden, "m_clTimerUpdateResourceInfo").Enabled);
 
             GameRun.ToGarden();
             GameRun.Key(Keys.Escape);

@@ -32,6 +32,10 @@ namespace GameStates
 
         public override void End()
         {
+            if (null != m_clOverlay)
+            {
+                m_clOverlay.Close();
+            }
             VellaVo.GardenView.Instance.ClearQueuedSpells();
         }
 

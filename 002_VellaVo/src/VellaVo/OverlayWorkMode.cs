@@ -367,6 +367,12 @@ namespace VellaVo
 			}
 		}
 
+		public override void Close(ControlPanel.ECloseCode eCloseCode = ControlPanel.ECloseCode.CLOSE_CODE_OK)
+		{
+			m_clTimerUpdateResourceInfo.Dispose();
+			base.Close(eCloseCode);
+		}
+
 		
 		///////////////////////////////////////////////////////////////////////
 		// Event Handlers
