@@ -409,7 +409,10 @@ namespace VellaVo.GameTests
             Assert.Equal(iStock + 4, new[] { 51, 52, 53, 54 }.Sum(P.Res));
             Assert.Equal(iStock + 4, s_arStock.Sum(f => int.Parse(Text(clMushrooms, f))));
             Assert.Equal(1, P.HarvestToday);
+            Assert.True(GameRun.Field<System.Timers.Timer>(clMushrooms, "m_clTimerGetMushroomData").Enabled);
             CloseScreen(clMushrooms);
+            // the closed screen polls the server no more
+            Assert.False(GameRun.Field<System.Timers.Timer>(clMushrooms, "m_clTimerGetMushroomData").Enabled);
         }
 
         [Fact]

@@ -211,6 +211,16 @@ namespace VellaVo
         }
 
 
+        /// <summary>
+        /// The closed screen polls the mushroom data no more.
+        /// </summary>
+        protected override bool OnCloseRequest(ControlPanel.ECloseCode eCloseCode)
+        {
+            m_clTimerGetMushroomData.Stop();
+            return true;
+        }
+
+
         protected override void InitPanel()
         {
             base.InitPanel();
