@@ -1,3 +1,4 @@
+using System;
 using Android.Util;
 
 namespace ServerCall
@@ -21,7 +22,15 @@ namespace ServerCall
 		{
 			if ((m_bConnectionTimeOut == false) && (m_bCallFailed == false) && (result != null) && (result.IsValidDBCall() == true))
 			{
-				DeserializeValueData(result.value.Length);
+				// data that cannot be read fails the call, also on an asynchronous call's worker thread
+				try
+				{
+					DeserializeValueData(result.value.Length);
+				}
+				catch (Exception)
+				{
+					m_bCallFailed = true;
+				}
 			}
 		}
 

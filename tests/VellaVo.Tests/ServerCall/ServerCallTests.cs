@@ -277,6 +277,14 @@ namespace VellaVo.Tests
 			Assert.Equal(3600, clResult.time_to_next_ad_playback);
 			Assert.Equal(1, clResult.garden_map.GetNumTiles());
 			Assert.Equal(2, new get_garden.GardenTileData(clResult.garden_map.GetTileData(0)).m_iY);
+
+			// data that cannot be read fails the call: the callback hears of it, the worker thread does not die
+			m_fnAnswer = (r, resp) => "{\"result\":{\"result_code\":0,\"value\":[\"spell_type_id,spell_level\",\"x,1\"]}}";
+			ServerCall.AcademyInterface.get_user_spells clSpells = null;
+			ManualResetEventSlim clSpellsDone = new ManualResetEventSlim();
+			new ServerCall.AcademyInterface.get_user_spells(cl => { clSpells = cl; clSpellsDone.Set(); });
+			Assert.True(clSpellsDone.Wait(10000));
+			Assert.True(clSpells.CallFailed);
 		}
 	}
 }
